@@ -15,7 +15,9 @@ public class quiz_main : MonoBehaviour
 	{
 		mirevik,
 		uig,
-		xoxo}
+		xoxo,
+		sellania,
+		pelnemex}
 
 	;
 
@@ -5383,7 +5385,7 @@ public class quiz_main : MonoBehaviour
 			maxNose = 9;
 			aktNose = 1;
 		}
-		public void Make(int wo)
+		public void Make(int wo = -1)
 		{
 			if(String.Length >= 10)
 			{

@@ -1,0 +1,129 @@
+// Stand-in for the game's PHP server (and the news feed and ad servers it is joined with): one small
+// HTTP program on 127.0.0.1, state in memory, every answer computed from what it stored and what it
+// was sent, in the client's format "key=value&key=value".
+using System;
+using System.Collections.Generic;
+using System.Net;
+using System.Text;
+using System.Threading;
+
+public partial class QuizServer
+{
+	/// <summary>One request: the script's file name, its mode and the decoded query values.</summary>
+	public class Request
+	{
+		public string script;
+		public string mode;
+		public Dictionary<string, string> query = new Dictionary<string, string>();
+
+		public string this[string key] { get { string v; return query.TryGetValue(key, out v) ? v : string.Empty; } }
+	}
+
+	public partial class User
+	{
+		public int id;
+		public string name;
+		public string pass;
+	}
+
+	readonly HttpListener listener = new HttpListener();
+	readonly List<User> users = new List<User>();
+	public readonly int Port;
+
+	public QuizServer(int port)
+	{
+		Port = port;
+		listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		listener.Start();
+		new Thread(Serve) { IsBackground = true }.Start();
+	}
+
+	public static void Main(string[] args)
+	{
+		QuizServer server = new QuizServer(args.Length > 0 ? int.Parse(args[0]) : 8090);
+		Console.WriteLine("quiz server stand-in on http://127.0.0.1:" + server.Port + "/");
+		Thread.Sleep(Timeout.Infinite);
+	}
+
+	public void Stop()
+	{
+		listener.Close();
+	}
+
+	void Serve()
+	{
+		while (listener.IsListening)
+		{
+			HttpListenerContext context;
+			try { context = listener.GetContext(); }
+			catch (Exception) { return; }
+			ThreadPool.QueueUserWorkItem(delegate { Handle(context); });
+		}
+	}
+
+	void Handle(HttpListenerContext context)
+	{
+		string answer;
+		try
+		{
+			Request r = Parse(context.Request.Url);
+			lock (this) answer = Answer(r);
+		}
+		catch (Exception e)
+		{
+			Console.WriteLine(e);
+			answer = null;
+		}
+		context.Response.StatusCode = answer == null ? 404 : 200;
+		byte[] body = Encoding.UTF8.GetBytes(answer ?? "not found");
+		context.Response.ContentType = "text/plain; charset=utf-8";
+		context.Response.ContentLength64 = body.Length;
+		context.Response.OutputStream.Write(body, 0, body.Length);
+		context.Response.Close();
+	}
+
+	/// <summary>Query values are decoded as PHP does: '+' is a space, then %XX.</summary>
+	static Request Parse(Uri url)
+	{
+		Request r = new Request();
+		r.script = url.AbsolutePath;
+		foreach (string pair in url.Query.TrimStart('?').Split('&'))
+		{
+			int i = pair.IndexOf('=');
+			if (i <= 0) continue;
+			r.query[pair.Substring(0, i)] = Uri.UnescapeDataString(pair.Substring(i + 1).Replace('+', ' '));
+		}
+		r.mode = r["mode"];
+		return r;
+	}
+
+	string Answer(Request r)
+	{
+		string answer = null;
+		if (r.script == "/scripts/quiz_service.php") answer = Reply("ok", 1, "anz_runden", anz_runden, "fragen_pro_runde", fragen_pro_runde);
+		if (r.script == "/scripts/quiz_track.php") answer = Track(r);
+		return answer;
+	}
+
+	const int anz_runden = 3;
+	const int fragen_pro_runde = 3;
+	readonly List<string> tracked = new List<string>();
+
+	string Track(Request r)
+	{
+		tracked.Add(r["user_id"] + " " + r["page"]);
+		return Reply("ok", 1);
+	}
+
+	/// <summary>Joins keys and values: Reply("ok", 1, "id", 5) gives "ok=1&amp;id=5".</summary>
+	public static string Reply(params object[] pairs)
+	{
+		StringBuilder sb = new StringBuilder();
+		for (int i = 0; i + 1 < pairs.Length; i += 2)
+		{
+			if (sb.Length > 0) sb.Append('&');
+			sb.Append(pairs[i]).Append('=').Append(pairs[i + 1]);
+		}
+		return sb.ToString();
+	}
+}
