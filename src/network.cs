@@ -75,6 +75,75 @@ public class network : MonoBehaviour
 				quiz_main.Init_Start();
 			}
 		}
+
+		//LOGIN
+		if (modus == "login" || modus == "register")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				quiz_main.user_id = Get_Data("user_id=");
+				quiz_main.Init_Menu();
+			}
+			else
+			{
+				AMSG.Make(LANG._LOCA(modus == "login" ? "lang_error_login" : "lang_error_name_taken"), Color.red, 2.0f);
+			}
+		}
+
+		if (modus == "forgot_pass")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				quiz_main.code_sent_per_mail = true;
+			}
+			else
+			{
+				AMSG.Make(LANG._LOCA("lang_error_name_mail"), Color.red, 2.0f);
+			}
+		}
+
+		if (modus == "verify_code")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				quiz_main.Init_Konto_Passwort(true);
+			}
+			else
+			{
+				AMSG.Make(LANG._LOCA("lang_error_code"), Color.red, 2.0f);
+			}
+		}
+
+		if (modus == "set_new_pass" || modus == "set_pass")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				quiz_main.input_pass = quiz_main.new_1pass;
+				PlayerPrefs.SetString("input_pass", quiz_main.input_pass);
+				AMSG.Make(LANG._LOCA("lang_pass_changed"), Color.green, 2.0f);
+				if (modus == "set_new_pass")
+				{
+					quiz_main.user_id = Get_Data("user_id=");
+					quiz_main.Init_Menu();
+				}
+			}
+			else
+			{
+				AMSG.Make(LANG._LOCA("lang_error_old_pass"), Color.red, 2.0f);
+			}
+		}
+
+		//MENU
+
+		//AVATAR
+
+		//STATISTIK
+
+		//LIVE-DUELL
+
+		//IAP
+
+		//EINLADUNG
 	}
 
 	/// <summary>

@@ -93,6 +93,24 @@ public sealed class Player
 	/// <summary>What the engine caught and logged: exceptions thrown by the game's code.</summary>
 	public List<string> Errors { get { return (List<string>)Get("UnityEngine.Host", "Errors"); } }
 
+	/// <summary>Logs in from the login screen: name and password typed into their fields.</summary>
+	public void Login(string name, string pass)
+	{
+		Tap(240, 260);
+		Type(name);
+		Tap(240, 380);
+		Type(pass);
+		Tap("Login");
+		Wait(0.5f);
+	}
+
+	/// <summary>A player registered on the server as the registration screen does it.</summary>
+	public static void Register(int port, string name, string pass, string mail = "", string birth = "")
+	{
+		using (System.Net.Http.HttpClient c = new System.Net.Http.HttpClient())
+			c.GetStringAsync("http://127.0.0.1:" + port + "/scripts/quiz_login.php?mode=register&user=" + name + "&pass=" + pass + "&mail=" + mail + "&birth=" + birth + "&gender=male").Wait();
+	}
+
 	public static int FreePort()
 	{
 		TcpListener l = new TcpListener(IPAddress.Loopback, 0);

@@ -19,16 +19,28 @@ public partial class QuizServer
 		public string this[string key] { get { string v; return query.TryGetValue(key, out v) ? v : string.Empty; } }
 	}
 
+	/// <summary>A player as the server keeps it; each part of the server adds what it stores.</summary>
 	public partial class User
 	{
 		public int id;
 		public string name;
 		public string pass;
+		public string mail = string.Empty;
+		public string birth_year = string.Empty;
+		public string gender = string.Empty;
+		public string lang = "english";
+		public string avatar = string.Empty;
+		public int avatar_modus = 0;
+		public string avatar_photo = string.Empty;
+		public List<int> friends = new List<int>();
+		public int correct, wrong, won, lost, drawn, cancelled, best_game, perfect, points;
 	}
 
 	readonly HttpListener listener = new HttpListener();
 	readonly List<User> users = new List<User>();
 	public readonly int Port;
+	/// <summary>The stand-in's output, where the mails it sends are printed.</summary>
+	public System.IO.TextWriter Out = Console.Out;
 
 	public QuizServer(int port)
 	{
@@ -97,12 +109,57 @@ public partial class QuizServer
 		return r;
 	}
 
+	/// <summary>
+	/// Each part of the server answers the scripts and modes it knows. A script's unknown mode gives
+	/// "ok=0"; an unknown path is a 404.
+	/// </summary>
 	string Answer(Request r)
 	{
 		string answer = null;
 		if (r.script == "/scripts/quiz_service.php") answer = Reply("ok", 1, "anz_runden", anz_runden, "fragen_pro_runde", fragen_pro_runde);
 		if (r.script == "/scripts/quiz_track.php") answer = Track(r);
+		Accounts(r, ref answer);
+		Menu(r, ref answer);
+		Feeds(r, ref answer);
+		Avatars(r, ref answer);
+		Statistics(r, ref answer);
+		Duels(r, ref answer);
+		Codes(r, ref answer);
+		Invitations(r, ref answer);
+		WorldCup(r, ref answer);
+		Shows(r, ref answer);
+		Ads(r, ref answer);
+		if (answer == null && r.script.StartsWith("/scripts/") && r.script.EndsWith(".php")) answer = Reply("ok", 0);
 		return answer;
+	}
+
+	partial void Accounts(Request r, ref string answer);
+	partial void Menu(Request r, ref string answer);
+	partial void Feeds(Request r, ref string answer);
+	partial void Avatars(Request r, ref string answer);
+	partial void Statistics(Request r, ref string answer);
+	partial void Duels(Request r, ref string answer);
+	partial void Codes(Request r, ref string answer);
+	partial void Invitations(Request r, ref string answer);
+	partial void WorldCup(Request r, ref string answer);
+	partial void Shows(Request r, ref string answer);
+	partial void Ads(Request r, ref string answer);
+
+	User ByName(string name)
+	{
+		return users.Find(u => string.Equals(u.name, name, StringComparison.OrdinalIgnoreCase));
+	}
+
+	User ById(string id)
+	{
+		return users.Find(u => u.id.ToString() == id);
+	}
+
+	/// <summary>The player whose name ("user") and password ("pass") the request carries, or null.</summary>
+	User Login(Request r)
+	{
+		User u = ByName(r["user"]);
+		return u != null && u.pass == r["pass"] ? u : null;
 	}
 
 	const int anz_runden = 3;
