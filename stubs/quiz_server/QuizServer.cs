@@ -34,6 +34,46 @@ public partial class QuizServer
 		public string avatar_photo = string.Empty;
 		public List<int> friends = new List<int>();
 		public int correct, wrong, won, lost, drawn, cancelled, best_game, perfect, points;
+		/// <summary>The marketing survey's answers: the page id, then the choices joined by ';'.</summary>
+		public Dictionary<string, string> survey = new Dictionary<string, string>();
+
+		/// <summary>Skill: the share of right answers in percent.</summary>
+		public int Skill() { return correct + wrong == 0 ? 0 : correct * 100 / (correct + wrong); }
+
+		/// <summary>Activity points: ten for each finished game, one for each answer.</summary>
+		public int Activity() { return 10 * (won + lost + drawn) + correct + wrong; }
+	}
+
+	static readonly string[] skill_en = { "Beginner", "Amateur", "Professional", "Star", "Legend" };
+	static readonly string[] skill_de = { "Anfänger", "Amateur", "Profi", "Star", "Legende" };
+	static readonly string[] activity_en = { "Bench warmer", "Substitute", "Regular", "Captain", "Club legend" };
+	static readonly string[] activity_de = { "Bankdrücker", "Einwechselspieler", "Stammspieler", "Kapitän", "Vereinslegende" };
+	/// <summary>The activity points at which each activity step begins.</summary>
+	static readonly int[] activity_steps = { 0, 50, 150, 400, 1000 };
+
+	static string SkillText(User u, string lang)
+	{
+		return (lang == "german" ? skill_de : skill_en)[Math.Min(4, u.Skill() / 20)];
+	}
+
+	static int ActivityStep(User u)
+	{
+		int step = 0;
+		while (step + 1 < activity_steps.Length && u.Activity() >= activity_steps[step + 1]) step++;
+		return step;
+	}
+
+	static string ActivityText(User u, string lang)
+	{
+		return (lang == "german" ? activity_de : activity_en)[ActivityStep(u)];
+	}
+
+	/// <summary>How far the player has come from this activity step to the next, in percent.</summary>
+	static int ActivityPercent(User u)
+	{
+		int step = ActivityStep(u);
+		if (step + 1 >= activity_steps.Length) return 100;
+		return (u.Activity() - activity_steps[step]) * 100 / (activity_steps[step + 1] - activity_steps[step]);
 	}
 
 	readonly HttpListener listener = new HttpListener();
