@@ -143,6 +143,8 @@ public class network : MonoBehaviour
 
 		//IAP
 
+		//CHAT
+
 		//EINLADUNG
 	}
 

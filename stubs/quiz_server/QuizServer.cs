@@ -212,6 +212,39 @@ public partial class QuizServer
 		return Reply("ok", 1);
 	}
 
+	/// <summary>
+	/// The questions of a language ("english", "german"; others get English) from the data file beside
+	/// the program: a line each, "question;right answer;wrong;wrong;wrong[;1 for a special question]".
+	/// </summary>
+	public static List<string[]> Questions(string lang)
+	{
+		string file = System.IO.Path.Combine(AppContext.BaseDirectory, "questions_" + (lang == "german" ? "german" : "english") + ".txt");
+		List<string[]> all = new List<string[]>();
+		foreach (string line in System.IO.File.ReadAllLines(file))
+			if (line.Trim() != string.Empty) all.Add(line.Split(';'));
+		return all;
+	}
+
+	readonly Random chance = new Random();
+	int next_game_id = 1000;
+
+	/// <summary>count different questions, drawn at random.</summary>
+	public List<string[]> PickQuestions(string lang, int count)
+	{
+		List<string[]> all = Questions(lang);
+		List<string[]> back = new List<string[]>();
+		while (back.Count < count && all.Count > 0)
+		{
+			int i = chance.Next(all.Count);
+			back.Add(all[i]);
+			all.RemoveAt(i);
+		}
+		return back;
+	}
+
+	/// <summary>A new game id, shared by every kind of game, so that ids never clash.</summary>
+	public int NewGameId() { return ++next_game_id; }
+
 	/// <summary>Joins keys and values: Reply("ok", 1, "id", 5) gives "ok=1&amp;id=5".</summary>
 	public static string Reply(params object[] pairs)
 	{
