@@ -79,7 +79,7 @@ public class DBLCLICK : MonoBehaviour
 		float sizeKORR = 6.4f;
 		string filePath = "file://" +  Application.persistentDataPath + "/ad.html";
 		float krz = Screen.width / 320f;
-		float re = Screen.width * krz;
+		float re = 320 * krz;
 		float ho = Screen.width / sizeKORR;
 		float xpos = 0;
 		float ypos = 0;

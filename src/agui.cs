@@ -577,6 +577,7 @@ public class agui : MonoBehaviour
 
                             case "ad":
                                 Rect ad_rect = new Rect(int.Parse(ww[2]) * scx + randx, int.Parse(ww[3]) * scy + randy + GUI_POS_Y, int.Parse(ww[4]) * scx, int.Parse(ww[5]) * scy);
+                                werbung.Init_Werbebanner(ad_rect);
                                 break;
 
                             // The frame animation loads "gfx/" + name + frame number. Frames run

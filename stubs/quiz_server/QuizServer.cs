@@ -116,18 +116,21 @@ public partial class QuizServer
 	void Handle(HttpListenerContext context)
 	{
 		string answer;
+		byte[] file = null;
 		try
 		{
 			Request r = Parse(context.Request.Url);
 			lock (this) answer = Answer(r);
+			string path = System.IO.Path.Combine(AppContext.BaseDirectory, "ads", System.IO.Path.GetFileName(r.script));
+			if (r.script.StartsWith("/scripts/ads/") && System.IO.File.Exists(path)) file = System.IO.File.ReadAllBytes(path);
 		}
 		catch (Exception e)
 		{
 			Console.WriteLine(e);
 			answer = null;
 		}
-		context.Response.StatusCode = answer == null ? 404 : 200;
-		byte[] body = Encoding.UTF8.GetBytes(answer ?? "not found");
+		context.Response.StatusCode = answer == null && file == null ? 404 : 200;
+		byte[] body = file ?? Encoding.UTF8.GetBytes(answer ?? "not found");
 		context.Response.ContentType = "text/plain; charset=utf-8";
 		context.Response.ContentLength64 = body.Length;
 		context.Response.OutputStream.Write(body, 0, body.Length);
