@@ -136,6 +136,24 @@ public class network : MonoBehaviour
 		//MENU
 
 		//AVATAR
+		if (modus == "get_avatar")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				quiz_main.my_avatar.String = Get_Data("avatar_string=");
+				quiz_main.my_avatar.modus = int.Parse(Get_Data("avatar_modus="));
+				quiz_main.my_avatar.photo_url = Get_Data("avatar_photo=");
+				quiz_main.my_avatar.Make(0);
+			}
+		}
+
+		if (modus == "set_avatar" || modus == "set_avatar_photo")
+		{
+			if (Get_Data("ok=") != "1")
+			{
+				AMSG.Make(LANG._LOCA("lang_error_avatar"), Color.red, 2.0f);
+			}
+		}
 
 		//STATISTIK
 
@@ -163,8 +181,15 @@ public class network : MonoBehaviour
 	{
 	}
 
+	/// <summary>A coroutine: loads the picture at url into the avatar's photo; a failed request keeps the old one.</summary>
 	public static IEnumerator Get_Avatar_Photo(string url, quiz_main.c_avatar avatar)
 	{
-		yield break;
+		WWW www = new WWW(url);
+		yield return www;
+
+		if (www.error == null)
+		{
+			avatar.photo = www.texture;
+		}
 	}
 }
