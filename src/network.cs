@@ -142,6 +142,17 @@ public class network : MonoBehaviour
 		//LIVE-DUELL
 
 		//IAP
+		if (modus == "check_code")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				quiz_main.BUY_IAP_CODE();
+			}
+			else
+			{
+				quiz_main.ERROR_IAP_CODE(int.Parse(Get_Data("error=")));
+			}
+		}
 
 		//CHAT
 
