@@ -138,6 +138,60 @@ public class network : MonoBehaviour
 		//AVATAR
 
 		//STATISTIK
+		if (modus == "get_stat_me" || modus == "get_stat_game" || modus == "get_stat_other")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				Read_Stat();
+				if (modus != "get_stat_other")
+				{
+					ACHIEV.my_achievements = Get_Data("achievements=");
+				}
+				if (modus == "get_stat_game")
+				{
+					quiz_main.Make_Stat_Box();
+				}
+				else
+				{
+					if (modus == "get_stat_me") quiz_main.me_stat_old_skill = quiz_main.stat_skill;
+					quiz_main.t_stat = new quiz_main.c_stat[40];
+					quiz_main.t_stat_cnt = 0;
+					Make_Stat(true, true, true);
+				}
+			}
+		}
+
+		if (modus == "get_achievements")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				ACHIEV.Make_Achievements(Get_Data("ids="), Get_Data("unlocked="));
+			}
+		}
+
+		if (modus == "hs_show")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				quiz_main.c_hs[] liste = new quiz_main.c_hs[int.Parse(Get_Data("anz="))];
+				for (int i = 0; i < liste.Length; i++)
+				{
+					liste[i] = new quiz_main.c_hs();
+					liste[i].name = Get_Data("name_" + i + "=");
+					liste[i].punkte = Get_Data("punkte_" + i + "=");
+					liste[i].datum = Get_Data("datum_" + i + "=");
+					if (Get_Data("avatar_" + i + "=") != string.Empty || Get_Data("modus_" + i + "=") == "1")
+					{
+						liste[i].avatar = Make_Avatar(Get_Data("avatar_" + i + "="), Get_Data("modus_" + i + "="), Get_Data("photo_" + i + "="));
+					}
+				}
+				quiz_main.t_hs = liste;
+				if (Get_Data("my_hs_place=") != string.Empty)
+				{
+					quiz_main.my_hs_place = int.Parse(Get_Data("my_hs_place="));
+				}
+			}
+		}
 
 		//LIVE-DUELL
 
@@ -159,8 +213,83 @@ public class network : MonoBehaviour
 		quiz_main.t_stat_cnt++;
 	}
 
-	public static void Make_Stat(bool mit_avatar, bool mit_spiele, bool mit_achievements)
+	/// <summary>
+	/// Appends the standard statistic rows (answers, skill, games, WM quiz) and ends the table:
+	/// t_stat keeps the rows made. mit_avatar puts the "*avatar*" row first, mit_aufstieg adds the
+	/// activity points, step and progress, mit_achievements the count of unlocked achievements
+	/// the last answer carries.
+	/// </summary>
+	public static void Make_Stat(bool mit_avatar, bool mit_aufstieg, bool mit_achievements)
 	{
+		if (mit_avatar)
+		{
+			Make_Stat_Zeile("*avatar*", string.Empty);
+			Make_Stat_Zeile("*leer_halb*", string.Empty);
+		}
+		if (mit_aufstieg)
+		{
+			Make_Stat_Zeile(LANG._LOCA("lang_stat_activity_points"), quiz_main.stat_activity_points.ToString());
+			Make_Stat_Zeile(LANG._LOCA("lang_stat_activity_step"), quiz_main.stat_activity_steps.ToString());
+			Make_Stat_Zeile(LANG._LOCA("lang_stat_progress_climb"), quiz_main.stat_activity_percent.ToString() + "%");
+			Make_Stat_Zeile("*balken*", quiz_main.stat_activity_percent.ToString());
+			Make_Stat_Zeile("*leer_halb*", string.Empty);
+		}
+		Make_Stat_Zeile(LANG._LOCA("lang_stat_correct"), quiz_main.stat_correct.ToString());
+		Make_Stat_Zeile(LANG._LOCA("lang_stat_wrong"), quiz_main.stat_wrong.ToString());
+		Make_Stat_Zeile(LANG._LOCA("lang_stat_percent"), quiz_main.stat_skill.ToString() + "%");
+		Make_Stat_Zeile("*balken*", quiz_main.stat_skill.ToString());
+		Make_Stat_Zeile("*leer_halb*", string.Empty);
+		Make_Stat_Zeile(LANG._LOCA("lang_stat_won"), quiz_main.stat_won.ToString());
+		Make_Stat_Zeile(LANG._LOCA("lang_stat_lost"), quiz_main.stat_lost.ToString());
+		Make_Stat_Zeile(LANG._LOCA("lang_stat_drawn"), quiz_main.stat_drawn.ToString());
+		Make_Stat_Zeile(LANG._LOCA("lang_stat_cancelled"), quiz_main.stat_cancel.ToString());
+		Make_Stat_Zeile(LANG._LOCA("lang_stat_best_game"), quiz_main.stat_best_game.ToString());
+		Make_Stat_Zeile(LANG._LOCA("lang_stat_perfect"), quiz_main.stat_perfect.ToString());
+		Make_Stat_Zeile(LANG._LOCA("lang_stat_wm_quiz"), quiz_main.stat_wm_quiz);
+		if (mit_achievements)
+		{
+			int anzahl = 0;
+			foreach (string id in Get_Data("achievements=").Split(';'))
+			{
+				if (id.Length > 1) anzahl++;
+			}
+			Make_Stat_Zeile("*leer_halb*", string.Empty);
+			Make_Stat_Zeile(LANG._LOCA("lang_stat_achievements"), anzahl.ToString());
+		}
+		System.Array.Resize(ref quiz_main.t_stat, quiz_main.t_stat_cnt);
+	}
+
+	/// <summary>The values of a get_stat answer into quiz_main's stat_* fields and stat_avatar.</summary>
+	private static void Read_Stat()
+	{
+		quiz_main.stat_correct = int.Parse(Get_Data("correct="));
+		quiz_main.stat_wrong = int.Parse(Get_Data("wrong="));
+		quiz_main.stat_won = int.Parse(Get_Data("won="));
+		quiz_main.stat_lost = int.Parse(Get_Data("lost="));
+		quiz_main.stat_drawn = int.Parse(Get_Data("drawn="));
+		quiz_main.stat_cancel = int.Parse(Get_Data("cancelled="));
+		quiz_main.stat_best_game = int.Parse(Get_Data("best_game="));
+		quiz_main.stat_skill = int.Parse(Get_Data("skill="));
+		quiz_main.stat_skill_string = Get_Data("skill_text=");
+		quiz_main.stat_activity = Get_Data("activity=");
+		quiz_main.stat_activity_points = int.Parse(Get_Data("activity_points="));
+		quiz_main.stat_activity_steps = int.Parse(Get_Data("activity_steps="));
+		quiz_main.stat_activity_percent = int.Parse(Get_Data("activity_percent="));
+		quiz_main.stat_perfect = int.Parse(Get_Data("perfect="));
+		quiz_main.stat_wm_quiz = Get_Data("wm_quiz=");
+		quiz_main.stat_avatar_string = Get_Data("avatar=");
+		quiz_main.stat_avatar = Make_Avatar(quiz_main.stat_avatar_string, Get_Data("avatar_modus="), Get_Data("avatar_photo="));
+	}
+
+	private static quiz_main.c_avatar Make_Avatar(string avatar, string avatar_modus, string photo)
+	{
+		quiz_main.c_avatar a = new quiz_main.c_avatar();
+		a.Init();
+		a.String = avatar;
+		a.modus = avatar_modus == "1" ? 1 : 0;
+		a.photo_url = photo;
+		a.Make();
+		return a;
 	}
 
 	public static IEnumerator Get_Avatar_Photo(string url, quiz_main.c_avatar avatar)
