@@ -144,6 +144,21 @@ public class network : MonoBehaviour
 		//IAP
 
 		//CHAT
+		if (modus == "chat_send" || modus == "chat_list")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				// Names and texts come escaped, so that they hold no '&' or '='.
+				string[] t = new string[int.Parse(Get_Data("anz="))];
+				for (int i = 0; i < t.Length; i++)
+				{
+					t[i] = System.Uri.UnescapeDataString(Get_Data("name_" + i + "=")) + ": " + System.Uri.UnescapeDataString(Get_Data("text_" + i + "="));
+				}
+				ACHAT.t_chat = t;
+				// the retry of the connection error screen: back to the menu, where the chat is
+				if (quiz_main.modus == 5) quiz_main.Init_Menu();
+			}
+		}
 
 		//EINLADUNG
 	}

@@ -1,0 +1,127 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+public class EffectsTests : IDisposable
+{
+	readonly QuizServer server = new QuizServer(Player.FreePort());
+
+	public void Dispose() { server.Stop(); }
+
+	Player Menu(string name)
+	{
+		Player.Register(server.Port, name, "secret1");
+		Player p = new Player(server.Port);
+		p.Login(name, "secret1");
+		return p;
+	}
+
+	static string Clouds(string screen) { return string.Join("|", Regex.Matches(screen, "image fx/wolke .*")); }
+
+	[Fact]
+	public void Main_menu_particles_drift_the_frame_animation_cycles_and_a_new_screen_drops_the_particles()
+	{
+		Player p = Menu("alice1");
+		string clouds = Clouds(p.Screen());
+		// anim,wolken,5: drawn by OnGUI and at the layout's anim line
+		Assert.Equal(10, Regex.Matches(clouds, "wolke").Count);
+		HashSet<string> frames = new HashSet<string>();
+		for (int i = 0; i < 8; i++)
+		{
+			p.Wait(0.1f);
+			frames.Add(Regex.Match(p.Screen(), "image gfx/ball\\d 390,25,70,70").Value);
+		}
+		Assert.Equal(4, frames.Count);
+		Assert.NotEqual(clouds, Clouds(p.Screen()));
+
+		p.Tap("Settings");
+		Assert.DoesNotContain("fx/wolke", p.Screen());
+		p.Tap("OK");
+		Assert.Equal(10, Regex.Matches(p.Screen(), "image fx/wolke").Count);
+		Assert.Empty(p.Errors);
+	}
+
+	[Fact]
+	public void News_button_shows_the_item_titles_hides_them_again_and_leaving_the_menu_hides_them()
+	{
+		server.news.Insert(0, new[] { "Derby: Schalke & Dortmund <3:2>", "Ein Spiel" });
+		Player p = Menu("bobby1");
+		p.Tap(60, 685);
+		p.Wait(0.2f);
+		string s = p.Screen();
+		Assert.Contains("label \"Derby: Schalke & Dortmund <3:2>\"", s);
+		Assert.Contains("label \"Transfer: Stürmer wechselt nach England\"", s);
+		Assert.DoesNotContain("\"Fussball\"", s);
+
+		p.Tap(60, 685);
+		Assert.DoesNotContain("Derby", p.Screen());
+		// loaded once: shown again without asking the feed
+		server.news.Clear();
+		p.Tap(60, 685);
+		Assert.Contains("Derby", p.Screen());
+
+		p.Tap("Settings");
+		Assert.DoesNotContain("Derby", p.Screen());
+		p.Tap("OK");
+		Assert.DoesNotContain("Derby", p.Screen());
+		p.Tap(60, 685);
+		Assert.Contains("Derby", p.Screen());
+		Assert.Empty(p.Errors);
+	}
+
+	[Fact]
+	public void Chat_line_of_one_player_is_read_by_the_other_and_the_open_chat_holds_the_menu()
+	{
+		Player a = Menu("alice1");
+		Player b = Menu("bobby1");
+		a.Tap("Chat");
+		a.Tap(240, 540);
+		a.Type("Hello & good = luck");
+		a.Tap("Send");
+		a.Tap("Settings");
+		Assert.Contains("label \"alice1: Hello & good = luck\"", a.Screen());
+		a.Tap("Back");
+		Assert.Contains("button \"Chat\"", a.Screen());
+		Assert.Equal(20, a.Get("quiz_main", "modus"));
+
+		b.Tap("Chat");
+		Assert.Contains("label \"alice1: Hello & good = luck\"", b.Screen());
+		Assert.Empty(a.Errors);
+		Assert.Empty(b.Errors);
+	}
+
+	[Fact]
+	public void Jiggle_shows_its_image_top_right_for_its_time_and_new_achievements_show_one_after_another()
+	{
+		Player p = Menu("carol1");
+		object top_right = Enum.ToObject(p.Class("fx+position"), 0);
+		object offset = Activator.CreateInstance(p.Class("UnityEngine.Vector2"), 0f, 0f);
+		p.Call("fx", "Init_Jiggle", "_LOCA/english/top-aktuell", 4, 3.0f, top_right, offset, 0.0f);
+		p.Wait(0.1f);
+		int x1 = int.Parse(Regex.Match(p.Screen(), "image _LOCA/english/top-aktuell (\\d+),0,128,64").Groups[1].Value);
+		p.Wait(0.1f);
+		int x2 = int.Parse(Regex.Match(p.Screen(), "image _LOCA/english/top-aktuell (\\d+),0,128,64").Groups[1].Value);
+		Assert.NotEqual(x1, x2);
+		Assert.InRange(x1, 480 - 128 - 13, 480 - 128 + 13);
+		p.Wait(3f);
+		Assert.DoesNotContain("top-aktuell", p.Screen());
+
+		string[] v = (string[])p.Get("LANG", "lang_variable");
+		string[] t = (string[])p.Get("LANG", "lang_uebersetzung");
+		int n = (int)p.Get("LANG", "lang_anzahl");
+		v[n + 1] = "lang_b_x1"; t[n + 1] = "First goal";
+		v[n + 2] = "lang_b_x2"; t[n + 2] = "Hat trick";
+		p.Set("LANG", "lang_anzahl", n + 2);
+		p.Call("fx", "Init_Kombi", "x1;x2;");
+		p.Wait(0.1f);
+		Assert.Contains("label \"First goal\"", p.Screen());
+		Assert.Contains("label \"New achievement!\"", p.Screen());
+		p.Wait(2.5f);
+		Assert.DoesNotContain("First goal", p.Screen());
+		Assert.Contains("label \"Hat trick\"", p.Screen());
+		p.Wait(2.5f);
+		Assert.DoesNotContain("New achievement!", p.Screen());
+		Assert.Empty(p.Errors);
+	}
+}
