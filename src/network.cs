@@ -134,6 +134,122 @@ public class network : MonoBehaviour
 		}
 
 		//MENU
+		if (modus == "get_list_friends")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				int anzahl = int.Parse(Get_Data("count="));
+				quiz_main.t_friend = new quiz_main.c_friend[anzahl];
+				for (int i = 0; i < anzahl; i++)
+				{
+					quiz_main.c_friend f = new quiz_main.c_friend();
+					f.user_id = Get_Data("friend_id_" + i + "=");
+					f.user_name = Get_Data("friend_name_" + i + "=");
+					f.avatar = new quiz_main.c_avatar();
+					f.avatar.String = Get_Data("friend_avatar_" + i + "=");
+					f.avatar.modus = int.Parse(Get_Data("friend_modus_" + i + "="));
+					f.avatar.photo_url = Get_Data("friend_photo_" + i + "=");
+					f.avatar.Make(-1);
+					quiz_main.t_friend[i] = f;
+				}
+			}
+		}
+
+		if (modus == "list_invitation_games")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				quiz_main.c_invitation_game[] alt = quiz_main.t_invitation_game;
+				int anzahl = int.Parse(Get_Data("count="));
+				quiz_main.t_invitation_game = new quiz_main.c_invitation_game[anzahl];
+				for (int i = 0; i < anzahl; i++)
+				{
+					quiz_main.c_invitation_game g = new quiz_main.c_invitation_game();
+					g.game_id = Get_Data("game_id_" + i + "=");
+					g.p1 = Get_Data("p1_" + i + "=");
+					g.p2 = Get_Data("p2_" + i + "=");
+					g.p1_name = Get_Data("p1_name_" + i + "=");
+					g.p2_name = Get_Data("p2_name_" + i + "=");
+					g.p1_avatar_string = Get_Data("p1_avatar_" + i + "=");
+					g.p2_avatar_string = Get_Data("p2_avatar_" + i + "=");
+					g.p1_avatar_modus = int.Parse(Get_Data("p1_modus_" + i + "="));
+					g.p2_avatar_modus = int.Parse(Get_Data("p2_modus_" + i + "="));
+					g.p1_avatar_photo = Get_Data("p1_photo_" + i + "=");
+					g.p2_avatar_photo = Get_Data("p2_photo_" + i + "=");
+					g.p1_string = Get_Data("p1_answers_" + i + "=");
+					g.p2_string = Get_Data("p2_answers_" + i + "=");
+					g.p1_score = quiz_main.Get_Score(g.p1_string);
+					g.p2_score = quiz_main.Get_Score(g.p2_string);
+					g.p1_akt_runde = int.Parse(Get_Data("p1_runde_" + i + "="));
+					g.p2_akt_runde = int.Parse(Get_Data("p2_runde_" + i + "="));
+					g.p1_akt_frage = int.Parse(Get_Data("p1_frage_" + i + "="));
+					g.p2_akt_frage = int.Parse(Get_Data("p2_frage_" + i + "="));
+					g.status = Get_Data("status_" + i + "=");
+					// a delete the player has begun stays through the refresh of the list
+					for (int j = 0; alt != null && j < alt.Length; j++)
+					{
+						if (alt[j].game_id == g.game_id) g.delete = alt[j].delete;
+					}
+					quiz_main.t_invitation_game[i] = g;
+				}
+				quiz_main.info_invitation_aktionen = 0;
+				for (int i = 0; i < anzahl; i++)
+				{
+					quiz_main.Set_Flag_Status(i);
+				}
+			}
+		}
+
+		if (modus == "check_profile")
+		{
+			if (Get_Data("ok=") == "1" && Get_Data("complete=") == "0")
+			{
+				AMSG.Make(LANG._LOCA("lang_complete_profile"), Color.red, 2.0f);
+				quiz_main.Init_Konto_Profil();
+			}
+		}
+
+		if (modus == "get_profile")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				quiz_main.input_mail1 = Get_Data("mail=");
+				quiz_main.input_birth_year = Get_Data("birth_year=");
+				quiz_main.input_gender = Get_Data("gender=");
+				if (quiz_main.input_gender == "female")
+				{
+					agui.Select("button_gender_female");
+				}
+				else
+				{
+					quiz_main.input_gender = "male";
+					agui.Select("button_gender_male");
+				}
+			}
+		}
+
+		if (modus == "get_marketing")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				int anzahl = int.Parse(Get_Data("count="));
+				quiz_main.t_marketing = new quiz_main.c_marketing[anzahl];
+				for (int i = 0; i < anzahl; i++)
+				{
+					quiz_main.c_marketing m = new quiz_main.c_marketing();
+					m.id = Get_Data("page_" + i + "=");
+					m.text = Get_Data("question_" + i + "=");
+					m.wahl = Get_Data("choices_" + i + "=");
+					m.multi = Get_Data("multi_" + i + "=");
+					m.must = int.Parse(Get_Data("must_" + i + "="));
+					m.save_select = string.Empty;
+					quiz_main.t_marketing[i] = m;
+				}
+				quiz_main.marketing_save = Get_Data("saved=");
+				quiz_main.marketing_seite = 0;
+				quiz_main.Init_Marketing_Seite();
+			}
+		}
 
 		//AVATAR
 

@@ -11,7 +11,7 @@ public class AccountTests : IDisposable
 	[Fact]
 	public void Login_opens_the_main_menu_a_wrong_password_stays_and_the_name_is_remembered()
 	{
-		Player.Register(server.Port, "alice1", "secret1");
+		Player.Register(server.Port, "alice1", "secret1", "alice@example.org", "1990");
 		Player p = new Player(server.Port);
 		p.Login("alice1", "wrong1");
 		Assert.Contains("Name or password is wrong.", p.Screen());
@@ -74,7 +74,7 @@ public class AccountTests : IDisposable
 	[Fact]
 	public void Forgot_password_mails_a_code_and_sets_a_new_password()
 	{
-		Player.Register(server.Port, "carol1", "secret1", "carol@example.org");
+		Player.Register(server.Port, "carol1", "secret1", "carol@example.org", "1985");
 		StringWriter mail = new StringWriter();
 		server.Out = mail;
 		Player p = new Player(server.Port);
@@ -110,7 +110,7 @@ public class AccountTests : IDisposable
 	[Fact]
 	public void Password_change_from_the_account_settings()
 	{
-		Player.Register(server.Port, "davey1", "secret1");
+		Player.Register(server.Port, "davey1", "secret1", "davey@example.org", "1975");
 		Player p = new Player(server.Port);
 		p.Login("davey1", "secret1");
 		p.Tap("Settings");
