@@ -118,7 +118,7 @@ public class MenuTests : IDisposable
 	[Fact]
 	public void Incomplete_profile_is_asked_for_checked_and_saved_through_the_survey()
 	{
-		Player.Register(server.Port, "carol1", "secret1");
+		Player.Register(server.Port, "carol1", "secret1", "", "");
 		Player p = new Player(server.Port);
 		p.Login("carol1", "secret1");
 		Assert.Contains("Please complete your profile.", p.Screen());
