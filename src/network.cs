@@ -140,6 +140,129 @@ public class network : MonoBehaviour
 		//STATISTIK
 
 		//LIVE-DUELL
+		if ((modus == "start_game" || modus == "join_game" || modus == "create_game" || modus == "get_questions") && Get_Data("host_id=") != string.Empty)
+		{
+			quiz_main.host_id = Get_Data("host_id=");
+			quiz_main.client_id = Get_Data("client_id=");
+			quiz_main.host_name = Get_Data("host_name=");
+			quiz_main.client_name = Get_Data("client_name=");
+			quiz_main.host_avatar_string = Get_Data("host_avatar=");
+			quiz_main.host_avatar_modus = int.Parse(Get_Data("host_avatar_modus="));
+			quiz_main.host_avatar_photo = Get_Data("host_avatar_photo=");
+			quiz_main.client_avatar_string = Get_Data("client_avatar=");
+			quiz_main.client_avatar_modus = int.Parse(Get_Data("client_avatar_modus="));
+			quiz_main.client_avatar_photo = Get_Data("client_avatar_photo=");
+		}
+
+		if (modus == "start_game" || modus == "join_game")
+		{
+			if (Get_Data("host_id=") == string.Empty)
+			{
+				if (modus == "join_game") AMSG.Make(LANG._LOCA("lang_game_taken"), Color.red, 2.0f);
+			}
+			else if (quiz_main.modus != 60) //Slot und Listenzeile eines Spiels treten beide bei: nur einmal starten
+			{
+				quiz_main.Init_Start_Quiz();
+			}
+		}
+
+		if ((modus == "open_games" || modus == "open_random_games") && Get_Data("ok=") == "1")
+		{
+			int anz = int.Parse(Get_Data("count="));
+			if (modus == "open_random_games")
+			{
+				if (anz > 0) quiz_main.Join_Random_Game(Get_Data("user_id_0="));
+				else quiz_main.Create_Random_Game();
+			}
+			else
+			{
+				quiz_main.t_open_game = new quiz_main.c_open_game[anz];
+				for (int i = 0; i < anz; i++)
+				{
+					quiz_main.t_open_game[i] = new quiz_main.c_open_game();
+					quiz_main.t_open_game[i].user_id = Get_Data("user_id_" + i + "=");
+					quiz_main.t_open_game[i].user_name = Get_Data("user_name_" + i + "=");
+					quiz_main.t_open_game[i].avatar = new quiz_main.c_avatar();
+					quiz_main.t_open_game[i].avatar.String = Get_Data("avatar_" + i + "=");
+					quiz_main.t_open_game[i].avatar.modus = int.Parse(Get_Data("avatar_modus_" + i + "="));
+					quiz_main.t_open_game[i].avatar.photo_url = Get_Data("avatar_photo_" + i + "=");
+					quiz_main.t_open_game[i].avatar.Make();
+				}
+			}
+		}
+
+		if ((modus == "create_game" || modus == "get_questions") && Get_Data("ok=") == "1")
+		{
+			quiz_main.game_id = Get_Data("game_id=");
+			quiz_main.anz_runden = int.Parse(Get_Data("anz_runden="));
+			quiz_main.fragen_pro_runde = int.Parse(Get_Data("fragen_pro_runde="));
+			quiz_main.t_frage = new quiz_main.c_frage[quiz_main.anz_runden * quiz_main.fragen_pro_runde];
+			for (int i = 0; i < quiz_main.t_frage.Length; i++)
+			{
+				// question;right answer;wrong;wrong;wrong[;1 for a special question]
+				string[] t_f = Get_Data("frage" + i + "=").Split(";"[0]);
+				quiz_main.t_frage[i] = new quiz_main.c_frage();
+				quiz_main.t_frage[i].f = t_f[0];
+				quiz_main.t_frage[i].a1 = t_f[1];
+				quiz_main.t_frage[i].a2 = t_f[2];
+				quiz_main.t_frage[i].a3 = t_f[3];
+				quiz_main.t_frage[i].a4 = t_f[4];
+				quiz_main.t_frage[i].spezial = t_f.Length > 5 ? t_f[5] : string.Empty;
+			}
+			quiz_main.host_score = 0;
+			quiz_main.client_score = 0;
+			quiz_main.New_Game();
+			quiz_main.Init_VS_Screen();
+		}
+
+		if (modus == "get_vs_info" && Get_Data("ok=") == "1")
+		{
+			quiz_main.host_skill_string = Get_Data("host_skill=");
+			quiz_main.client_skill_string = Get_Data("client_skill=");
+			quiz_main.host_activity_string = Get_Data("host_activity=");
+			quiz_main.client_activity_string = Get_Data("client_activity=");
+		}
+
+		if (modus == "player_names" && Get_Data("ok=") == "1")
+		{
+			quiz_main.host_name = Get_Data("host_name=");
+			quiz_main.client_name = Get_Data("client_name=");
+		}
+
+		if (modus == "get_game_status" && Get_Data("ok=") == "1")
+		{
+			string[] host_a = Get_Data("host_answer=").Split(";"[0]);
+			string[] client_a = Get_Data("client_answer=").Split(";"[0]);
+			for (int x = 0; x < quiz_main.host_answer.Length; x++)
+			{
+				quiz_main.host_answer[x] = int.Parse(host_a[x]);
+				quiz_main.client_answer[x] = int.Parse(client_a[x]);
+			}
+			quiz_main.host_score = quiz_main.Get_Score(Get_Data("host_answer="));
+			quiz_main.client_score = quiz_main.Get_Score(Get_Data("client_answer="));
+			quiz_main.host_status = int.Parse(Get_Data("host_status="));
+			quiz_main.client_status = int.Parse(Get_Data("client_status="));
+			quiz_main.Check_Alive();
+
+			//Finale, wenn beide alles beantwortet haben oder einer weg ist
+			int letzte = quiz_main.host_answer.Length - 1;
+			bool host_fertig = quiz_main.Get_Answered(Get_Data("host_answer=")) == letzte || quiz_main.host_status == 3;
+			bool client_fertig = quiz_main.Get_Answered(Get_Data("client_answer=")) == letzte || quiz_main.client_status == 3;
+			if (quiz_main.modus == 80 && host_fertig && client_fertig)
+			{
+				quiz_main.Init_Quiz_Finale();
+			}
+		}
+
+		if (modus == "check_revenge" && Get_Data("ok=") == "1")
+		{
+			quiz_main.revenge_enabled = Get_Data("there=") == "1";
+			if (Get_Data("revenge=") == "1" && quiz_main.modus == 90)
+			{
+				quiz_main.t_frage = null;
+				quiz_main.Init_Start_Quiz();
+			}
+		}
 
 		//IAP
 

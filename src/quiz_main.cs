@@ -4561,7 +4561,7 @@ public class quiz_main : MonoBehaviour
 		my_punkte = 0;
 		if(my_answer == 1)
 		{
-			my_punkte = 1+ (int)(Mathf.Abs(Time.time-save_timerZeitbalken-antwort_zeit)*1000/4); //4ms pro Punkt, in 1000 multiplizieren mit (int) damit sie auch genutzt werden;
+			my_punkte = 1+ (int)(Mathf.Abs(time_click_answer-save_timerZeitbalken-antwort_zeit)*1000/4); //4ms pro Punkt, in 1000 multiplizieren mit (int) damit sie auch genutzt werden;
 
 		}
 
@@ -5299,7 +5299,7 @@ public class quiz_main : MonoBehaviour
 	public static int Get_Runde(string was)
 	{
 		int frage = Get_Answered(was);
-		int runde = frage/anz_runden;
+		int runde = frage/fragen_pro_runde;
 		if(frage == -1) return 0;
 		return runde+1;
 	}
