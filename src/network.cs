@@ -13,7 +13,8 @@ public class network : MonoBehaviour
 
 	/// <summary>
 	/// A coroutine. The request is remembered for the retry of the connection error screen, which a
-	/// failed request opens. SHOW's modes go to SHOW.Network_React, get_questions too while a show runs.
+	/// failed request opens. SHOW's modes go to SHOW.Network_React, get_questions too while a show runs;
+	/// the WM quiz's modes go to SingleModus.Network_React.
 	/// </summary>
 	public static IEnumerator Send(string modus, string data)
 	{
@@ -36,6 +37,10 @@ public class network : MonoBehaviour
 		if (modus == "check_shows" || modus == "make_show" || modus == "get_max" || modus == "send_answers" || (modus == "get_questions" && SHOW.show_mode > 0))
 		{
 			SHOW.Network_React(modus, data_return);
+		}
+		else if (modus == "get_wm" || modus == "set_wm")
+		{
+			SingleModus.Network_React(modus, data_return);
 		}
 		else
 		{
