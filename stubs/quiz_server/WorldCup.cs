@@ -1,14 +1,9 @@
 // Stand-in for the game's server: the World Cup quiz (quiz_wm.php): its questions, three for each of
-// the seven stages, and the stages a player has passed.
+// the seven stages, and the stages a player has passed (User.wm_stage, which the statistics show).
 public partial class QuizServer
 {
 	const int wm_stages = 7;
 	const int wm_questions_per_stage = 3;
-
-	public partial class User
-	{
-		public int wm_stage;
-	}
 
 	partial void WorldCup(Request r, ref string answer)
 	{
