@@ -232,6 +232,19 @@ public class network : MonoBehaviour
 		}
 
 		//CHAT
+		if (modus == "chat_send" || modus == "chat_list")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				// Names and texts come escaped, so that they hold no '&' or '='.
+				string[] t = new string[int.Parse(Get_Data("anz="))];
+				for (int i = 0; i < t.Length; i++)
+				{
+					t[i] = System.Uri.UnescapeDataString(Get_Data("name_" + i + "=")) + ": " + System.Uri.UnescapeDataString(Get_Data("text_" + i + "="));
+				}
+				ACHAT.t_chat = t;
+			}
+		}
 
 		//EINLADUNG
 	}
