@@ -104,8 +104,8 @@ public sealed class Player
 		Wait(0.5f);
 	}
 
-	/// <summary>A player registered on the server as the registration screen does it.</summary>
-	public static void Register(int port, string name, string pass, string mail = "", string birth = "")
+	/// <summary>A player registered on the server as the registration screen does it, with a complete profile.</summary>
+	public static void Register(int port, string name, string pass, string mail = "player@example.org", string birth = "1990")
 	{
 		using (System.Net.Http.HttpClient c = new System.Net.Http.HttpClient())
 			c.GetStringAsync("http://127.0.0.1:" + port + "/scripts/quiz_login.php?mode=register&user=" + name + "&pass=" + pass + "&mail=" + mail + "&birth=" + birth + "&gender=male").Wait();
