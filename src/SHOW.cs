@@ -321,6 +321,7 @@ public class SHOW : MonoBehaviour
 			
 			if( network.Get_Data("error=") == "1")
 			{
+				Exit_Show();
 				AMSG.Make("GAME bereits gespielt!", Color.red);
 			}
 		}
@@ -352,6 +353,7 @@ public class SHOW : MonoBehaviour
 					quiz_main.t_frage[i].a2 = quiz_main.t_frage[i].a2.Replace("%23", "&");
 					quiz_main.t_frage[i].a3 = quiz_main.t_frage[i].a3.Replace("%23", "&");
 					quiz_main.t_frage[i].a4 = quiz_main.t_frage[i].a4.Replace("%23", "&");
+					quiz_main.t_frage[i].spezial = string.Empty;
 				}
 
 				quiz_main.New_Game();
