@@ -36,8 +36,8 @@ public class ProgressTests : IDisposable
 		Assert.Contains("label \"Activity : Substitute\"", s);
 		Assert.Contains("label \"Skill : Star\"", s);
 		Assert.Contains("image avatar/head-6 138,192,140,140", s);
-		Assert.Contains("box \"  Correct answers\" 20,516,308,40\nbox \"30\" 328,516,105,40", s);
-		Assert.Contains("box \"  Correct in percent\" 20,596,308,40\nbox \"75%\" 328,596,105,40", s);
+		Follow(s, "box \"  Correct answers\" 20,516,308,40", "box \"30\" 328,516,105,40");
+		Follow(s, "box \"  Correct in percent\" 20,596,308,40", "box \"75%\" 328,596,105,40");
 		string[] rows = Rows(p);
 		Assert.Equal(new[] { "*avatar* ", "*leer_halb* ", "Activity points 80", "Activity step 2" }, rows[..4]);
 		Assert.Equal(new[] { "Won 3", "Lost 1", "Drawn 0", "Cancelled 0", "Best game 0", "Perfect games 0", "World Cup quiz stage 0", "*leer_halb* ", "Achievements 2" }, rows[^9..]);
@@ -54,9 +54,9 @@ public class ProgressTests : IDisposable
 		p.Tap("Highscores");
 		string s = p.Screen();
 		Assert.Contains("label \"Your place: 2\"", s);
-		Assert.Contains("box \"bobby1\" 96,160,174,40\nbox \"300\" 270,160,69,40", s);
+		Follow(s, "box \"bobby1\" 96,160,174,40", "box \"300\" 270,160,69,40");
 		Assert.Contains("image avatar_intern/Flag Schweiz 58,162,36,36", s);
-		Assert.Contains("box \"alice1\" 96,200,174,40\nbox \"120\" 270,200,69,40", s);
+		Follow(s, "box \"alice1\" 96,200,174,40", "box \"120\" 270,200,69,40");
 		p.Tap("<");
 		Assert.Contains("HIGHSCORES: LIGA 2", p.Screen());
 		Assert.DoesNotContain("Your place", p.Screen());
@@ -66,8 +66,8 @@ public class ProgressTests : IDisposable
 		s = p.Screen();
 		Assert.Contains("HIGHSCORES: NATIONAL", s);
 		Assert.DoesNotContain("Your place", s);
-		Assert.Contains("box \"Germany\" 56,160,322,40\nbox \"100%\" 378,160,69,40", s);
-		Assert.Contains("box \"Spain\" 56,200,322,40\nbox \"50%\" 378,200,69,40", s);
+		Follow(s, "box \"Germany\" 56,160,322,40", "box \"100%\" 378,160,69,40");
+		Follow(s, "box \"Spain\" 56,200,322,40", "box \"50%\" 378,200,69,40");
 		p.Tap(">");
 		Assert.Contains("HIGHSCORES: LIGA 1", p.Screen());
 		p.Tap(">");
@@ -82,8 +82,8 @@ public class ProgressTests : IDisposable
 		Player p = Played();
 		p.Tap("Achievements");
 		string s = p.Screen();
-		Assert.Contains("box \"  Play your first duel.\" 20,130,338,60\nimage gfx/haken 358,130,60,60\nbox \"  Play 10 duels.\"", s);
-		Assert.Contains("box \"  Win a duel.\" 20,250,338,60\nimage gfx/haken 358,250,60,60\nbox \"  Win 10 duels.\"", s);
+		Follow(s, "box \"  Play your first duel.\" 20,130,338,60", "image gfx/haken 358,130,60,60", "box \"  Play 10 duels.\"");
+		Follow(s, "box \"  Win a duel.\" 20,250,338,60", "image gfx/haken 358,250,60,60", "box \"  Win 10 duels.\"");
 		Assert.Equal(2, s.Split("gfx/haken").Length - 1);
 		Assert.Empty(p.Errors);
 	}
@@ -147,5 +147,11 @@ public class ProgressTests : IDisposable
 		string[] back = new string[t.Length];
 		for (int i = 0; i < t.Length; i++) back[i] = Field(t.GetValue(i), "info") + " " + Field(t.GetValue(i), "wert");
 		return back;
+	}
+
+	/// <summary>The lines follow each other on the screen, with only the images of their backgrounds between.</summary>
+	static void Follow(string s, params string[] lines)
+	{
+		Assert.Matches(string.Join("\n(image [^\n]*\n)*", System.Array.ConvertAll(lines, System.Text.RegularExpressions.Regex.Escape)), s);
 	}
 }

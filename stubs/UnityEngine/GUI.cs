@@ -104,9 +104,18 @@ namespace UnityEngine
 			return r.x < c.x + c.width && r.x + r.width > c.x && r.y < c.y + c.height && r.y + r.height > c.y;
 		}
 
-		/// <summary>Labels and boxes without text are left out; buttons are always listed.</summary>
+		static GUIStyle Style(string kind)
+		{
+			return kind == "label" ? current.label : kind == "box" ? current.box : kind == "button" ? current.button : current.textField;
+		}
+
+		/// <summary>
+		/// The style's background first, as Unity draws it; then the text. Labels and boxes without text
+		/// are left out; buttons are always listed.
+		/// </summary>
 		internal static void Text(string kind, Rect r, string text)
 		{
+			Image(r, Style(kind).normal.background);
 			if ((kind == "button" || !string.IsNullOrEmpty(text)) && Visible(r))
 				drawing.Add(kind + " \"" + (text ?? string.Empty).Replace("\n", "\\n") + "\" " + r);
 		}
@@ -135,7 +144,11 @@ namespace UnityEngine
 
 		public static void Box(Rect position, string text) { Text("box", position, text); }
 
-		public static void Box(Rect position, Texture image) { Image(position, image); }
+		public static void Box(Rect position, Texture image)
+		{
+			Image(position, current.box.normal.background);
+			Image(position, image);
+		}
 
 		public static bool Button(Rect position, string text)
 		{
@@ -286,7 +299,7 @@ namespace UnityEngine
 
 		public static void Box(string text, params GUILayoutOption[] options) { GUI.Text("box", Place(options), text); }
 
-		public static void Box(Texture image, params GUILayoutOption[] options) { GUI.Image(Place(options), image); }
+		public static void Box(Texture image, params GUILayoutOption[] options) { GUI.Box(Place(options), image); }
 
 		public static bool Button(string text, params GUILayoutOption[] options)
 		{
