@@ -358,6 +358,77 @@ public class network : MonoBehaviour
 		}
 
 		//EINLADUNG
+		if (modus == "start_invite_game")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				quiz_main.Init_Einladung_Menu();
+			}
+			else
+			{
+				AMSG.Make(LANG._LOCA("lang_error_unknown_name"), Color.red, 2.0f);
+			}
+		}
+
+		if (modus == "get_invitation_questions")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				quiz_main.anz_runden = int.Parse(Get_Data("anz_runden="));
+				quiz_main.fragen_pro_runde = int.Parse(Get_Data("fragen_pro_runde="));
+				quiz_main.t_frage = new quiz_main.c_frage[int.Parse(Get_Data("count="))];
+				for (int i = 0; i < quiz_main.t_frage.Length; i++)
+				{
+					string[] t = Get_Data("frage_" + i + "=").Split(';');
+					quiz_main.c_frage f = new quiz_main.c_frage();
+					f.f = t[0];
+					f.a1 = t[1];
+					f.a2 = t[2];
+					f.a3 = t[3];
+					f.a4 = t[4];
+					f.spezial = t.Length > 5 ? t[5] : string.Empty;
+					quiz_main.t_frage[i] = f;
+				}
+				quiz_main.New_Game();
+				quiz_main.Start_Inivitation_Game();
+			}
+		}
+
+		// an invitation game's answer brings back the answers of that seat for the round screen
+		if (modus == "send_answer" && quiz_main.game_typ == 2 && Get_Data("ok=") == "1")
+		{
+			int[] antworten = Get_Data("file=") == "a1" ? quiz_main.host_answer : quiz_main.client_answer;
+			string[] t = Get_Data("answers=").Split(';');
+			for (int i = 0; i < antworten.Length && i < t.Length; i++)
+			{
+				antworten[i] = int.Parse(t[i]);
+			}
+			if (Get_Data("file=") == "a1") quiz_main.host_score = quiz_main.Get_Score(Get_Data("answers="));
+			else quiz_main.client_score = quiz_main.Get_Score(Get_Data("answers="));
+		}
+
+		if (modus == "search_name")
+		{
+			if (Get_Data("ok=") == "1")
+			{
+				quiz_main.c_search_name[] liste = new quiz_main.c_search_name[int.Parse(Get_Data("count="))];
+				for (int i = 0; i < liste.Length; i++)
+				{
+					liste[i] = new quiz_main.c_search_name();
+					liste[i].name = Get_Data("name_" + i + "=");
+					liste[i].id = Get_Data("id_" + i + "=");
+					liste[i].avatar = Make_Avatar(Get_Data("avatar_" + i + "="), Get_Data("modus_" + i + "="), Get_Data("photo_" + i + "="));
+					liste[i].isFriend = quiz_main.Check_Friend(liste[i].name);
+				}
+				quiz_main.t_search_name = liste;
+			}
+		}
+
+		// both answer with the friends list as it is now, in the form of get_list_friends
+		if ((modus == "add_friend" || modus == "set_list_friends") && Get_Data("ok=") == "1")
+		{
+			Network_React("get_list_friends", data_return);
+		}
 	}
 
 	/// <summary>
