@@ -502,7 +502,7 @@ public class network : MonoBehaviour
 				quiz_main.t_frage = new quiz_main.c_frage[int.Parse(Get_Data("count="))];
 				for (int i = 0; i < quiz_main.t_frage.Length; i++)
 				{
-					string[] t = Get_Data("frage_" + i + "=").Split(';');
+					string[] t = Get_Data("frage" + i + "=").Split(';');
 					quiz_main.c_frage f = new quiz_main.c_frage();
 					f.f = t[0];
 					f.a1 = t[1];
@@ -520,13 +520,13 @@ public class network : MonoBehaviour
 		// an invitation game's answer brings back the answers of that seat for the round screen
 		if (modus == "send_answer" && quiz_main.game_typ == 2 && Get_Data("ok=") == "1")
 		{
-			int[] antworten = Get_Data("file=") == "a1" ? quiz_main.host_answer : quiz_main.client_answer;
+			bool host = Get_Data("file=") == "a1";
 			string[] t = Get_Data("answers=").Split(';');
-			for (int i = 0; i < antworten.Length && i < t.Length; i++)
+			for (int i = 0; i < t.Length; i++)
 			{
-				antworten[i] = int.Parse(t[i]);
+				(host ? quiz_main.host_answer : quiz_main.client_answer)[i] = int.Parse(t[i]);
 			}
-			if (Get_Data("file=") == "a1") quiz_main.host_score = quiz_main.Get_Score(Get_Data("answers="));
+			if (host) quiz_main.host_score = quiz_main.Get_Score(Get_Data("answers="));
 			else quiz_main.client_score = quiz_main.Get_Score(Get_Data("answers="));
 		}
 

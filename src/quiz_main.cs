@@ -4723,7 +4723,7 @@ public class quiz_main : MonoBehaviour
 					utils.Init_FX ();
 					akt_frage++;
 
-					akt_runde = (akt_frage+1)/fragen_pro_runde+1;
+					akt_runde = akt_frage/fragen_pro_runde+1;
 
 					if(DEBUG_ON) Debug.Log("akt_frage: "+akt_frage);
 					if(DEBUG_ON) Debug.Log("akt_runde: "+akt_runde);

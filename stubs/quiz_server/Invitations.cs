@@ -75,7 +75,7 @@ public partial class QuizServer
 		for (int i = 0; i < g.questions.Count; i++)
 		{
 			int k = Math.Max(en.FindIndex(q => q[0] == g.questions[i][0]), de.FindIndex(q => q[0] == g.questions[i][0]));
-			a.AddRange(new object[] { "frage_" + i, string.Join(";", k >= 0 ? asked[k] : g.questions[i]) });
+			a.AddRange(new object[] { "frage" + i, string.Join(";", k >= 0 ? asked[k] : g.questions[i]) });
 		}
 		return Reply(a.ToArray());
 	}
@@ -87,7 +87,7 @@ public partial class QuizServer
 		int n = 0;
 		foreach (User f in users)
 		{
-			if (search == string.Empty || f.name.IndexOf(search, StringComparison.OrdinalIgnoreCase) < 0) continue;
+			if (f.name.IndexOf(search, StringComparison.OrdinalIgnoreCase) < 0) continue;
 			a.AddRange(new object[] { "name_" + n, f.name, "id_" + n, f.id, "avatar_" + n, f.avatar, "modus_" + n, f.avatar_modus, "photo_" + n, f.avatar_photo });
 			n++;
 		}
