@@ -374,7 +374,7 @@ public class agui : MonoBehaviour
 
     public static void Init_GUI_Config(string datei,int ebene=1)
     {
-        last_config_datei = datei;
+        if (ebene == 1) last_config_datei = datei;
         config_datei = datei + ".txt";
         akt_gui = PlayerPrefs.GetInt("akt_gui", 0);
 
@@ -901,11 +901,11 @@ public class agui : MonoBehaviour
                         t_element[gui_index].col = HexToColor(ww[1]);
                     break;
 
-                    case "begin_group":
+                    case "begin":
                         ggruppe = ww[1];
                         break;
 
-                    case "end_group":
+                    case "end":
                         ggruppe = string.Empty;
                         break;
 

@@ -165,7 +165,7 @@ public class AguiTests
 		Assert.Contains("image gui_mobile_mirevik/button_on 0,100,100,50", p.Screen());
 	}
 
-	[Fact(Skip = "fault in agui: Make_GUI_Config switches on the command cut at its first '_', so begin_group and end_group never match and all elements share the group \"\"")]
+	[Fact]
 	public void A_selection_leaves_other_groups_alone()
 	{
 		Player p = Parts.Start();
@@ -282,7 +282,7 @@ public class AguiTests
 		Assert.Equal("180,900,600,140", p.RectOf("button_start"));
 	}
 
-	[Fact(Skip = "fault in agui: an overlay loaded by Init_GUI_Config(file, 2) becomes last_config_datei, so r or a resize rebuilds the overlay as layer 1 instead of the screen")]
+	[Fact]
 	public void A_rebuild_after_an_overlay_loads_the_screen_not_the_overlay()
 	{
 		Player p = Parts.Start();
