@@ -92,12 +92,17 @@ public class EffectsTests : IDisposable
 	}
 
 	[Fact]
-	public void Jiggle_shows_its_image_top_right_for_its_time_and_new_achievements_show_one_after_another()
+	public void A_special_question_jiggles_its_image_and_new_achievements_show_after_a_game_one_after_another()
 	{
 		Player p = Menu("carol1");
-		object top_right = Enum.ToObject(p.Class("fx+position"), 0);
-		object offset = Activator.CreateInstance(p.Class("UnityEngine.Vector2"), 0f, 0f);
-		p.Call("fx", "Init_Jiggle", "_LOCA/english/top-aktuell", 4, 3.0f, top_right, offset, 0.0f);
+		object frage = Activator.CreateInstance(p.Class("quiz_main+c_frage"));
+		foreach (string f in new[] { "f", "a1", "a2", "a3", "a4" }) frage.GetType().GetField(f).SetValue(frage, "Who? " + f);
+		frage.GetType().GetField("spezial").SetValue(frage, "1");
+		Array fragen = Array.CreateInstance(frage.GetType(), 1);
+		fragen.SetValue(frage, 0);
+		p.Set("quiz_main", "t_frage", fragen);
+		p.Set("quiz_main", "akt_frage", 0);
+		p.Call("quiz_main", "Init_Quiz_Frage");
 		p.Wait(0.1f);
 		int x1 = int.Parse(Regex.Match(p.Screen(), "image _LOCA/english/top-aktuell (\\d+),0,128,64").Groups[1].Value);
 		p.Wait(0.1f);
@@ -107,19 +112,15 @@ public class EffectsTests : IDisposable
 		p.Wait(3f);
 		Assert.DoesNotContain("top-aktuell", p.Screen());
 
-		string[] v = (string[])p.Get("LANG", "lang_variable");
-		string[] t = (string[])p.Get("LANG", "lang_uebersetzung");
-		int n = (int)p.Get("LANG", "lang_anzahl");
-		v[n + 1] = "lang_b_x1"; t[n + 1] = "First goal";
-		v[n + 2] = "lang_b_x2"; t[n + 2] = "Hat trick";
-		p.Set("LANG", "lang_anzahl", n + 2);
-		p.Call("fx", "Init_Kombi", "x1;x2;");
+		p.Set("ACHIEV", "old_achievements", "101;");
+		p.Set("ACHIEV", "my_achievements", "101;103;104;");
+		p.Call("quiz_main", "Make_Stat_Box");
 		p.Wait(0.1f);
-		Assert.Contains("label \"First goal\"", p.Screen());
+		Assert.Contains("label \"Win a duel.\"", p.Screen());
 		Assert.Contains("label \"New achievement!\"", p.Screen());
 		p.Wait(2.5f);
-		Assert.DoesNotContain("First goal", p.Screen());
-		Assert.Contains("label \"Hat trick\"", p.Screen());
+		Assert.DoesNotContain("Win a duel.", p.Screen());
+		Assert.Contains("label \"Win 10 duels.\"", p.Screen());
 		p.Wait(2.5f);
 		Assert.DoesNotContain("New achievement!", p.Screen());
 		Assert.Empty(p.Errors);
