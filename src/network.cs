@@ -150,11 +150,7 @@ public class network : MonoBehaviour
 					quiz_main.c_friend f = new quiz_main.c_friend();
 					f.user_id = Get_Data("friend_id_" + i + "=");
 					f.user_name = Get_Data("friend_name_" + i + "=");
-					f.avatar = new quiz_main.c_avatar();
-					f.avatar.String = Get_Data("friend_avatar_" + i + "=");
-					f.avatar.modus = int.Parse(Get_Data("friend_modus_" + i + "="));
-					f.avatar.photo_url = Get_Data("friend_photo_" + i + "=");
-					f.avatar.Make(-1);
+					f.avatar = Make_Avatar(Get_Data("friend_avatar_" + i + "="), Get_Data("friend_modus_" + i + "="), Get_Data("friend_photo_" + i + "="));
 					quiz_main.t_friend[i] = f;
 				}
 			}
@@ -375,11 +371,7 @@ public class network : MonoBehaviour
 					quiz_main.t_open_game[i] = new quiz_main.c_open_game();
 					quiz_main.t_open_game[i].user_id = Get_Data("user_id_" + i + "=");
 					quiz_main.t_open_game[i].user_name = Get_Data("user_name_" + i + "=");
-					quiz_main.t_open_game[i].avatar = new quiz_main.c_avatar();
-					quiz_main.t_open_game[i].avatar.String = Get_Data("avatar_" + i + "=");
-					quiz_main.t_open_game[i].avatar.modus = int.Parse(Get_Data("avatar_modus_" + i + "="));
-					quiz_main.t_open_game[i].avatar.photo_url = Get_Data("avatar_photo_" + i + "=");
-					quiz_main.t_open_game[i].avatar.Make();
+					quiz_main.t_open_game[i].avatar = Make_Avatar(Get_Data("avatar_" + i + "="), Get_Data("avatar_modus_" + i + "="), Get_Data("avatar_photo_" + i + "="));
 				}
 			}
 		}
@@ -638,6 +630,7 @@ public class network : MonoBehaviour
 		quiz_main.stat_avatar = Make_Avatar(quiz_main.stat_avatar_string, Get_Data("avatar_modus="), Get_Data("avatar_photo="));
 	}
 
+	/// <summary>A player's avatar for a list or a statistic: drawn from its parts, or its photo (modus "1").</summary>
 	private static quiz_main.c_avatar Make_Avatar(string avatar, string avatar_modus, string photo)
 	{
 		quiz_main.c_avatar a = new quiz_main.c_avatar();
