@@ -9,9 +9,7 @@ public class AvatarTests : IDisposable
 
 	Player Editor(string name)
 	{
-		Player.Register(server.Port, name, "secret1");
-		Player p = new Player(server.Port);
-		p.Login(name, "secret1");
+		Player p = Player.LoggedIn(server.Port, name);
 		p.Tap("Settings");
 		p.Tap("Avatar");
 		return p;

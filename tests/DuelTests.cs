@@ -13,9 +13,7 @@ public class DuelTests : IDisposable
 
 	Player Login(string name)
 	{
-		Player.Register(server.Port, name, "secret1");
-		Player p = new Player(server.Port);
-		p.Login(name, "secret1");
+		Player p = Player.LoggedIn(server.Port, name);
 		p.Tap("Live duel");
 		return p;
 	}

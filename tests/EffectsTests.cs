@@ -11,9 +11,7 @@ public class EffectsTests : IDisposable
 
 	Player Menu(string name)
 	{
-		Player.Register(server.Port, name, "secret1");
-		Player p = new Player(server.Port);
-		p.Login(name, "secret1");
+		Player p = Player.LoggedIn(server.Port, name);
 		return p;
 	}
 

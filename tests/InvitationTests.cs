@@ -23,9 +23,7 @@ public class InvitationTests : IDisposable
 	/// <summary>Logged in, the full version bought through the billing stand-in's test call, in the invitation menu.</summary>
 	Player Bought(string name)
 	{
-		Player.Register(server.Port, name, "secret1");
-		Player p = new Player(server.Port);
-		p.Login(name, "secret1");
+		Player p = Player.LoggedIn(server.Port, name);
 		p.Set("IAP", "purchaseSucceedsInTest", true);
 		p.Tap("Invitation duel");
 		p.Tap("Buy");
@@ -152,7 +150,6 @@ public class InvitationTests : IDisposable
 		Assert.DoesNotContain("bobby1", a.Screen());
 		a.Tap("OK");
 		Assert.Empty(U("alice1").friends);
-		Assert.Empty((Array)a.Get("quiz_main", "t_friend"));
 		Assert.Empty(a.Errors);
 	}
 

@@ -104,6 +104,15 @@ public sealed class Player
 		Wait(0.5f);
 	}
 
+	/// <summary>A new registered player, logged in: on the main menu.</summary>
+	public static Player LoggedIn(int port, string name)
+	{
+		Register(port, name, "secret1");
+		Player p = new Player(port);
+		p.Login(name, "secret1");
+		return p;
+	}
+
 	/// <summary>A player registered on the server as the registration screen does it, with a complete profile.</summary>
 	public static void Register(int port, string name, string pass, string mail = "player@example.org", string birth = "1990")
 	{

@@ -10,9 +10,7 @@ public class PurchaseTests : IDisposable
 
 	Player LoggedIn(string name)
 	{
-		Player.Register(server.Port, name, "secret1");
-		Player p = new Player(server.Port);
-		p.Login(name, "secret1");
+		Player p = Player.LoggedIn(server.Port, name);
 		return p;
 	}
 

@@ -11,9 +11,7 @@ public class ShowTests : IDisposable
 	Player LiveEvents()
 	{
 		server.show_interval = TimeSpan.FromMilliseconds(300);
-		Player.Register(server.Port, "alice1", "secret1");
-		Player p = new Player(server.Port);
-		p.Login("alice1", "secret1");
+		Player p = Player.LoggedIn(server.Port, "alice1");
 		p.Wait(1);
 		Assert.Contains("image gui_mobile_mirevik/gui_event_sticker 60,300,360,70", p.Screen());
 		p.Tap("Specials");
