@@ -29,19 +29,25 @@ public class AccountTests : IDisposable
 		Assert.Contains("button \"*******\"", p.Screen());
 	}
 
+	/// <summary>The registration's first page: name, password secret1 and its repetition, then Continue.</summary>
+	static void FirstPage(Player p, string name, string repeated)
+	{
+		p.Tap("Register");
+		p.Tap(240, 240);
+		p.Type(name);
+		p.Tap(240, 360);
+		p.Type("secret1");
+		p.Tap(240, 480);
+		p.Type(repeated);
+		p.Tap("Continue");
+	}
+
 	[Fact]
 	public void Registration_over_two_pages_checks_the_fields_and_refuses_a_taken_name()
 	{
 		Player.Register(server.Port, "taken1", "secret1");
 		Player p = new Player(server.Port);
-		p.Tap("Register");
-		p.Tap(240, 240);
-		p.Type("bobby1");
-		p.Tap(240, 360);
-		p.Type("secret1");
-		p.Tap(240, 480);
-		p.Type("secret2");
-		p.Tap("Continue");
+		FirstPage(p, "bobby1", "secret2");
 		p.Tap(240, 220);
 		p.Type("bob@example.org");
 		p.Tap(240, 440);
@@ -59,14 +65,7 @@ public class AccountTests : IDisposable
 		Assert.Contains("label \"Live duel\"", p.Screen());
 
 		Player q = new Player(server.Port);
-		q.Tap("Register");
-		q.Tap(240, 240);
-		q.Type("taken1");
-		q.Tap(240, 360);
-		q.Type("secret1");
-		q.Tap(240, 480);
-		q.Type("secret1");
-		q.Tap("Continue");
+		FirstPage(q, "taken1", "secret1");
 		q.Tap("Register");
 		Assert.Contains("This name is taken already.", q.Screen());
 	}

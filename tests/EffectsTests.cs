@@ -9,18 +9,12 @@ public class EffectsTests : IDisposable
 
 	public void Dispose() { server.Stop(); }
 
-	Player Menu(string name)
-	{
-		Player p = Player.LoggedIn(server.Port, name);
-		return p;
-	}
-
 	static string Clouds(string screen) { return string.Join("|", Regex.Matches(screen, "image fx/wolke .*")); }
 
 	[Fact]
 	public void Main_menu_particles_drift_the_frame_animation_cycles_and_a_new_screen_drops_the_particles()
 	{
-		Player p = Menu("alice1");
+		Player p = Player.LoggedIn(server.Port, "alice1");
 		string clouds = Clouds(p.Screen());
 		// anim,wolken,5: drawn by OnGUI and at the layout's anim line
 		Assert.Equal(10, Regex.Matches(clouds, "wolke").Count);
@@ -44,7 +38,7 @@ public class EffectsTests : IDisposable
 	public void News_button_shows_the_item_titles_hides_them_again_and_leaving_the_menu_hides_them()
 	{
 		server.news.Insert(0, new[] { "Derby: Schalke & Dortmund <3:2>", "Ein Spiel" });
-		Player p = Menu("bobby1");
+		Player p = Player.LoggedIn(server.Port, "bobby1");
 		p.Tap(60, 685);
 		p.Wait(0.2f);
 		string s = p.Screen();
@@ -71,8 +65,8 @@ public class EffectsTests : IDisposable
 	[Fact]
 	public void Chat_line_of_one_player_is_read_by_the_other_and_the_open_chat_holds_the_menu()
 	{
-		Player a = Menu("alice1");
-		Player b = Menu("bobby1");
+		Player a = Player.LoggedIn(server.Port, "alice1");
+		Player b = Player.LoggedIn(server.Port, "bobby1");
 		a.Tap("Chat");
 		a.Tap(240, 540);
 		a.Type("Hello & good = luck");
@@ -92,7 +86,7 @@ public class EffectsTests : IDisposable
 	[Fact]
 	public void A_special_question_jiggles_its_image_and_new_achievements_show_after_a_game_one_after_another()
 	{
-		Player p = Menu("carol1");
+		Player p = Player.LoggedIn(server.Port, "carol1");
 		object frage = Activator.CreateInstance(p.Class("quiz_main+c_frage"));
 		foreach (string f in new[] { "f", "a1", "a2", "a3", "a4" }) frage.GetType().GetField(f).SetValue(frage, "Who? " + f);
 		frage.GetType().GetField("spezial").SetValue(frage, "1");

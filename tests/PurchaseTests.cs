@@ -8,16 +8,10 @@ public class PurchaseTests : IDisposable
 
 	public void Dispose() { server.Stop(); }
 
-	Player LoggedIn(string name)
-	{
-		Player p = Player.LoggedIn(server.Port, name);
-		return p;
-	}
-
 	[Fact]
 	public void Invite_opens_the_store_a_buy_is_refused_OK_goes_back_and_a_code_is_refused()
 	{
-		Player p = LoggedIn("buyer1");
+		Player p = Player.LoggedIn(server.Port, "buyer1");
 		p.Tap("Invitation duel");
 		p.Tap("Buy");
 		Assert.Contains("Billing unavailable quiz_full_version", p.Screen());
@@ -45,7 +39,7 @@ public class PurchaseTests : IDisposable
 	[Fact]
 	public void A_purchase_hides_the_ads_and_the_store_and_opens_the_invitation_duel_and_the_WM_quiz()
 	{
-		Player p = LoggedIn("buyer2");
+		Player p = Player.LoggedIn(server.Port, "buyer2");
 		Assert.NotNull(p.Get("AdMob", "banner"));
 		p.Set("IAP", "purchaseSucceedsInTest", true);
 		p.Tap("Invitation duel");
@@ -74,7 +68,7 @@ public class PurchaseTests : IDisposable
 	[Fact]
 	public void The_product_list_restores_a_purchased_item()
 	{
-		Player p = LoggedIn("buyer3");
+		Player p = Player.LoggedIn(server.Port, "buyer3");
 		object item = Activator.CreateInstance(p.Class("GooglePurchase"));
 		item.GetType().GetField("productId").SetValue(item, "quiz_full_version");
 		((IList)p.Get("IAP", "androidPurchasedItems")).Add(item);
