@@ -223,6 +223,7 @@ public class SHOW : MonoBehaviour
 	{
 		if (quiz_main.DEBUG_ON) {Debug.Log("SHOW.Init_Wait_Screen()");}
 		agui.Init_GUI_Config("_wait_connect", 1);
+		quiz_main.modus = 54;
 		
 		show_mode = 99;
 	}

@@ -22,6 +22,16 @@ public class ShowTests : IDisposable
 		return p;
 	}
 
+	/// <summary>Waits until the show has released the next question and it is drawn.</summary>
+	static void Question(Player p)
+	{
+		while (!p.Screen().Contains("gui_answer_white"))
+		{
+			Thread.Sleep(100);
+			p.Wait(2);
+		}
+	}
+
 	static string Right(Player p)
 	{
 		object frage = ((Array)p.Get("quiz_main", "t_frage")).GetValue((int)p.Get("quiz_main", "akt_frage"));
@@ -34,11 +44,7 @@ public class ShowTests : IDisposable
 		Player p = LiveEvents();
 		for (int i = 0; i < 5; i++)
 		{
-			while (!p.Screen().Contains("gui_answer_white"))
-			{
-				Thread.Sleep(100);
-				p.Wait(2);
-			}
+			Question(p);
 			Assert.DoesNotContain("top-aktuell", p.Screen());
 			p.Tap(Right(p));
 			p.Wait(2.5f);
@@ -64,5 +70,15 @@ public class ShowTests : IDisposable
 		p.Tap("Cancel");
 		Assert.Contains("button \"Football Night Show\"", p.Screen());
 		Assert.Equal(0, p.Get("SHOW", "show_mode"));
+		server.show_interval = TimeSpan.FromSeconds(60);
+		p.Tap("Football Night Show");
+		Question(p);
+		p.Tap(Right(p));
+		p.Wait(2.5f);
+		Assert.Contains("label \"Please wait ...\"", p.Screen());
+		p.Tap("Cancel");
+		Assert.Contains("button \"Football Night Show\"", p.Screen());
+		p.Tap("Back");
+		Assert.Contains("label \"World Cup quiz\"", p.Screen());
 	}
 }
