@@ -3538,7 +3538,7 @@ public class quiz_main : MonoBehaviour
 	public static void Create_Random_Game()
 	{
 		random_mode = "create";
-		instance.StartCoroutine (network.Send ("start_game", "quiz_connect.php?mode=reset_user&user_id="+user_id+"&user_name="+input_login));
+		instance.StartCoroutine (network.Send ("start_game", "quiz_connect.php?mode=start_game&user_id="+user_id+"&user_name="+input_login));
 	}
 
 	public static void Join_Random_Game(string open_user_id)

@@ -111,7 +111,7 @@ public class DuelTests : IDisposable
 	{
 		Player a = Login("alice1"), b = Login("bobby1");
 		a.Tap("Random opponent");
-		a.Wait(3.5f);
+		a.Wait(1);
 		b.Tap("Random opponent");
 		Start(a, b);
 		Assert.Contains(Question, b.Screen());
