@@ -53,6 +53,7 @@ public class SingleModus : MonoBehaviour
 
 	public static void Next_Frage()		// nach jeder Antwort, quiz_main.my_punkte ist gesetzt
 	{
+		if (single_mode != 20) return;		// Abbruch zur Karte, waehrend die Antwort noch gezeigt wurde
 		if (quiz_main.my_punkte > 0) richtig++;
 		quiz_main.akt_frage++;
 

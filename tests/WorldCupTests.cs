@@ -69,5 +69,15 @@ public class WorldCupTests : IDisposable
 		p.Tap("Back");
 		Assert.Contains("label \"World Cup quiz\"", p.Screen());
 		Assert.Equal(0, p.Get("SingleModus", "single_mode"));
+
+		p.Tap("World Cup quiz");
+		p.Tap("Group match 1: play");
+		p.Tap(Answer(p, true));
+		p.Tap("Cancel");
+		p.Tap("OK");
+		p.Wait(2.6f);
+		Assert.Contains("label \"Group match 1: play\"", p.Screen());
+		Play(p, true, true, false);
+		Assert.Contains("Stage passed: 2 of 3 right.", p.Screen());
 	}
 }
