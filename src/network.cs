@@ -258,8 +258,6 @@ public class network : MonoBehaviour
 			if (Get_Data("ok=") == "1")
 			{
 				quiz_main.my_avatar.String = Get_Data("avatar_string=");
-				quiz_main.my_avatar.modus = int.Parse(Get_Data("avatar_modus="));
-				quiz_main.my_avatar.photo_url = Get_Data("avatar_photo=");
 				quiz_main.my_avatar.Make(0);
 			}
 		}

@@ -68,12 +68,19 @@ public class AvatarTests : IDisposable
 		p.Tap("<");
 		p.Tap("OK");
 		p.Tap("Avatar");
-		Assert.Contains("image avatar_intern/Flag Bulgarien 140,90,200,200", p.Screen());
-		Assert.Equal(1, My(p, "modus"));
+		Assert.Equal("Flag Bulgarien", p.Call("network", "Get_Data", "avatar_photo="));
+		Assert.Contains("image avatar/head-1 140,90,200,200", p.Screen());
+		Assert.DoesNotContain("avatar_intern", p.Screen());
 
 		p.Tap("Avatar photo");
 		p.Tap("Create avatar");
-		Assert.Contains("label \"Random\"", p.Screen());
+		p.Tap("Head");
+		p.Tap(">");
+		Assert.Contains("image avatar/head-2 140,90,200,200", p.Screen());
+		p.Tap("OK");
+		p.Tap("Avatar");
+		Assert.Equal("0", p.Call("network", "Get_Data", "avatar_modus="));
+		Assert.Contains("image avatar/head-2 140,90,200,200", p.Screen());
 		Assert.Empty(p.Errors);
 	}
 
