@@ -77,6 +77,10 @@ public class WorldCupTests : IDisposable
 		p.Tap("OK");
 		p.Wait(2.6f);
 		Assert.Contains("label \"Group match 1: play\"", p.Screen());
+		p.Tap("Group match 1: play");
+		p.Tap(Answer(p, true));
+		p.Tap("Cancel");
+		p.Tap("OK");
 		Play(p, true, true, false);
 		Assert.Contains("Stage passed: 2 of 3 right.", p.Screen());
 	}
