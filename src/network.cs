@@ -124,7 +124,7 @@ public class network : MonoBehaviour
 			if (Get_Data("ok=") == "1")
 			{
 				quiz_main.input_pass = quiz_main.new_1pass;
-				PlayerPrefs.SetString("input_pass", quiz_main.input_pass);
+				PlayerPrefs.DeleteKey("input_pass");
 				AMSG.Make(LANG._LOCA("lang_pass_changed"), Color.green, 2.0f);
 				if (modus == "set_new_pass")
 				{

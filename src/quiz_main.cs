@@ -951,7 +951,7 @@ public class quiz_main : MonoBehaviour
 		}
 
 		fntDialog = Resources.Load("fonts/KBold") as Font;
-		bmpDunkel = new Texture2D (1, 1);
+		if (bmpDunkel == null) bmpDunkel = new Texture2D (1, 1);
 		bmpDunkel.SetPixel (0, 0, new Color (0.0f, 0.0f, 0.0f, 0.8f));
 		bmpDunkel.Apply ();
 
@@ -1147,7 +1147,7 @@ public class quiz_main : MonoBehaviour
 			{
 				if(DEBUG_ON) Debug.Log("Start "+input_login+" "+utils.Scramble(input_pass));
 				PlayerPrefs.SetString("input_login", input_login);
-				PlayerPrefs.SetString("input_pass", input_pass);
+				PlayerPrefs.DeleteKey("input_pass");
 				utils.Init_FX ();
 				StartCoroutine(network.Send ("login", "quiz_login.php?mode=login&user="+input_login+"&pass="+input_pass));
 			}
@@ -1353,6 +1353,11 @@ public class quiz_main : MonoBehaviour
 				{
 					all_clear = false;
 					txtAnmeldung = LANG._LOCA("lang_error_pass_not_equal");;
+				}
+				if(input_mail1 != input_mail2)
+				{
+					all_clear = false;
+					txtAnmeldung = LANG._LOCA("lang_error_mail");
 				}
 				if(input_login == string.Empty)
 				{
@@ -1995,7 +2000,7 @@ public class quiz_main : MonoBehaviour
 		string my_save = string.Empty;
 		for(int x=0; x<t_marketing.Length; x++)
 		{
-			my_save = my_save + WWW.EscapeURL(t_marketing[x].id)+"%"+t_marketing[x].save_select+"@";
+			my_save = my_save + WWW.EscapeURL(t_marketing[x].id+"%"+t_marketing[x].save_select+"@");
 		}
 
 		my_save = my_save.Replace(" ", "%20");
@@ -3709,6 +3714,7 @@ public class quiz_main : MonoBehaviour
 			}
 		}
 
+		my_new_friend_list = my_new_friend_list.TrimEnd(';');
 		if(DEBUG_ON) Debug.Log("New Friend List: "+my_new_friend_list);
 		StartCoroutine (network.Send ("set_list_friends", "quiz_user.php?mode=set_list_friends&user="+input_login+"&pass="+input_pass+"&friends="+my_new_friend_list));
 	}
@@ -4686,13 +4692,13 @@ public class quiz_main : MonoBehaviour
 		//Nur falls extern_gui
 		if(agui.extern_gui)
 		{
-			if(my_avatar != null && host_avatar.rectAvatar == new Rect(0, 0, 0, 0))
+			if(host_avatar != null && host_avatar.rectAvatar == new Rect(0, 0, 0, 0))
 			{
-				my_avatar.Make(1);
+				host_avatar.Make(1);
 			}
-			if(my_avatar != null && client_avatar.rectAvatar == new Rect(0, 0, 0, 0))
+			if(client_avatar != null && client_avatar.rectAvatar == new Rect(0, 0, 0, 0))
 			{
-				my_avatar.Make(2);
+				client_avatar.Make(2);
 			}
 		}
 
@@ -5143,7 +5149,7 @@ public class quiz_main : MonoBehaviour
 				}
 			}
 			
-			if(!is_new && d1[x].Length > 1)
+			if(!is_new && d1[x].Length > 0)
 			{
 				w_back = w_back + d1[x]+";";
 			}
@@ -5359,7 +5365,7 @@ public class quiz_main : MonoBehaviour
 		public int maxNose;
 		public int aktNose;
 		public Rect rectAvatar;
-		public string String;
+		public string String = string.Empty;
         public Texture2D photo;
         public string photo_url = string.Empty;
 

@@ -9,7 +9,7 @@ public class AccountTests : IDisposable
 	public void Dispose() { server.Stop(); }
 
 	[Fact]
-	public void Login_opens_the_main_menu_a_wrong_password_stays_and_the_name_is_remembered()
+	public void Login_opens_the_main_menu_a_wrong_password_stays_and_the_name_is_remembered_not_the_password()
 	{
 		Player.Register(server.Port, "alice1", "secret1", "alice@example.org", "1990");
 		Player p = new Player(server.Port);
@@ -26,7 +26,7 @@ public class AccountTests : IDisposable
 		p.Call("quiz_main", "Init_Login", false);
 		p.Wait(0.1f);
 		Assert.Contains("button \"alice1\"", p.Screen());
-		Assert.Contains("button \"*******\"", p.Screen());
+		Assert.Contains("button \"\" 75,358,330,44", p.Screen());
 	}
 
 	/// <summary>The registration's first page: name, password secret1 and its repetition, then Continue.</summary>
@@ -49,6 +49,8 @@ public class AccountTests : IDisposable
 		Player p = new Player(server.Port);
 		FirstPage(p, "bobby1", "secret2");
 		p.Tap(240, 220);
+		p.Type("bob@example.org");
+		p.Tap(240, 330);
 		p.Type("bob@example.org");
 		p.Tap(240, 440);
 		p.Type("1990");

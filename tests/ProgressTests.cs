@@ -120,7 +120,7 @@ public class ProgressTests : IDisposable
 	}
 
 	[Fact]
-	public void Game_statistic_shows_new_achievements_of_two_characters_or_more_and_the_skill_trend()
+	public void Game_statistic_shows_new_achievements_single_digit_ids_too_and_the_skill_trend()
 	{
 		Player p = Played();
 		p.Set("ACHIEV", "old_achievements", "101;");
@@ -134,7 +134,7 @@ public class ProgressTests : IDisposable
 		p.Set("ACHIEV", "old_achievements", "101;103;");
 		p.Set("quiz_main", "me_stat_old_skill", 70);
 		p.Call("quiz_main", "Make_Stat_Box");
-		Assert.Equal(new[] { "Evaluation daumen_hoch", "To the next step 30%", "*leer_halb* ", "*leer_halb* " }, Rows(p)[..4]);
+		Assert.Equal(new[] { "Evaluation daumen_hoch", "To the next step 30%", "*leer_halb* ", " haken", "*leer_halb* " }, Rows(p)[..5]);
 		Assert.Empty(p.Errors);
 	}
 

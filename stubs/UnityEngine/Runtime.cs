@@ -87,6 +87,7 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { values[key] = value; }
 		public static int GetInt(string key, int fallback) { object v; return values.TryGetValue(key, out v) && v is int ? (int)v : fallback; }
 		public static void SetInt(string key, int value) { values[key] = value; }
+		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void Save() { }
 	}
 
