@@ -168,9 +168,9 @@ public class agui : MonoBehaviour
             Init_GUI_Config(last_config_datei,1);
         }
 
-        // Pressing "r" rebuilds the current layout from its file, which is useful when editing
-        // external layout files.
-        if (Input.GetKeyDown("r")) Init_GUI_Config(last_config_datei, 1);
+        // Pressing "r" outside a text field rebuilds the current layout from its file, which is
+        // useful when editing external layout files.
+        if (Input.GetKeyDown("r") && GUIUtility.keyboardControl == 0) Init_GUI_Config(last_config_datei, 1);
 
         if (t_element == null) return;
         for (int i = 0; i < t_element.Length; i++)
@@ -387,7 +387,7 @@ public class agui : MonoBehaviour
 
         if (extern_gui)
         {
-            instance.StartCoroutine(Load_Extern_Text(datei + ".txt"));                  
+            instance.StartCoroutine(Load_Extern_Text(datei + ".txt", ebene));                  
         }
         else
         {
@@ -652,7 +652,9 @@ public class agui : MonoBehaviour
                             t_element[gui_index].col = HexToColor(ww[10]);
                         }
 
+                        if (ww.Length > 11)
                             t_element[gui_index].fntSize = (int)(float.Parse(ww[11]) * scy);
+                        if (ww.Length > 12)
                             t_element[gui_index].fnt = Resources.Load("fonts/" + ww[12]) as Font;
                         
                         t_element[gui_index].draw = true;
@@ -1905,7 +1907,7 @@ public class agui : MonoBehaviour
 
     //-------------
 
-    static IEnumerator Load_Extern_Text(string datei)
+    static IEnumerator Load_Extern_Text(string datei, int ebene)
     {
         string my_file = "file://" + Application.dataPath + "/../EXTERN/gui/" + datei;
         if(quiz_main.my_platform == quiz_main.platform.osx) my_file = "file://" + Application.dataPath + "/../../EXTERN/gui/" + datei;
@@ -1915,19 +1917,21 @@ public class agui : MonoBehaviour
         yield return www;
 
         if (quiz_main.DEBUG_ON) Debug.Log("ww.text: " + www.text);
-        Make_GUI_Config(www.text,1);
+        if (www.error != null) Debug.Log("Load_Extern_Text() " + my_file + ": " + www.error);
+        Make_GUI_Config(www.text,ebene);
     }
 
     //-------------
 
     public static Texture2D Load_Element(string datei,int index,int bmp_nr)
     {
-        Texture2D back = new Texture2D(128, 128, TextureFormat.ARGB32, false);
+        Texture2D back = null;
 
         // Checked before the ".." prefix, so external layouts always load from the EXTERN gui
         // folder, even for ".." names.
         if (extern_gui == true)
         {
+            back = new Texture2D(128, 128, TextureFormat.ARGB32, false);
             instance.StartCoroutine(Load_Extern_BMP(datei + ".png", index, bmp_nr));
         }
         else if (datei.Substring(0, 2) == "..")
@@ -1945,7 +1949,8 @@ public class agui : MonoBehaviour
     /// <summary>
     /// Coroutine that fills a texture already stored on an element from the external folder. bmp_nr
     /// 1 and 2 write into the element's bmp1 or bmp2 in place. 10 to 14 replace textures held by
-    /// quiz_main. If the request fails, the element keeps the blank 128x128 texture.
+    /// quiz_main. If the request fails, the element keeps the blank 128x128 texture, except a
+    /// missing pressed-state image (2): it is dropped, so the button draws its normal image.
     /// </summary>
     static IEnumerator Load_Extern_BMP(string datei,int index,int bmp_nr)
     {
@@ -1969,6 +1974,7 @@ public class agui : MonoBehaviour
             if (bmp_nr == 13) quiz_main.bmpRichtig1 = www.texture;
             if (bmp_nr == 14) quiz_main.bmpRichtig2 = www.texture;
         }
+        else if (bmp_nr == 2) t_element[index].bmp2 = null;
     }
 
     //----------

@@ -56,6 +56,10 @@ public class AccountTests : IDisposable
 		p.Type("1990");
 		p.Tap("Female");
 		Assert.Contains("image gui_mobile_mirevik/button_on 250,490,170,60", p.Screen());
+		p.Tap(240, 220);
+		p.Do("key r");
+		p.Wait(0.1f);
+		Assert.Contains("image gui_mobile_mirevik/button_on 250,490,170,60", p.Screen());
 		p.Tap("Register");
 		Assert.Contains("The passwords are not the same.", p.Screen());
 

@@ -320,6 +320,13 @@ public class AguiTests
 		p.Wait(0.1f);
 		Assert.Equal("0,0,100,50", p.RectOf("img_edited"));
 
+		// An overlay from the external folder is built over the screen, as layer 2.
+		d.Write("../EXTERN/gui/_over.txt", "img_over,0,60,100,50,pic\n");
+		p.Call("agui", "Init_GUI_Config", "_over", 2);
+		p.Wait(0.1f);
+		Assert.Equal("0,0,100,50", p.RectOf("img_edited"));
+		Assert.Equal("0,60,100,50", p.RectOf("img_over"));
+
 		p.Set("quiz_main", "my_platform", Enum.Parse(p.Class("quiz_main+platform"), "osx"));
 		p.Call("agui", "Check_External_GUI");
 		p.Call("agui", "Init_GUI_Config", "_ext", 1);

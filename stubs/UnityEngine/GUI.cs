@@ -182,6 +182,9 @@ namespace UnityEngine
 
 	public static class GUIUtility
 	{
+		/// <summary>Not 0 while a text field has the keyboard focus (the last tap reached one).</summary>
+		public static int keyboardControl { get { return GUI.focus is string ? 1 : 0; } }
+
 		public static void ScaleAroundPivot(Vector2 scale, Vector2 pivot)
 		{
 			GUI.matrix = new Matrix4x4 { scaleX = scale.x, scaleY = scale.y, pivotX = pivot.x, pivotY = pivot.y };
