@@ -237,7 +237,7 @@ public class werbung : MonoBehaviour
 	{
 		rectInterstitial = Make_FullScreen(bmpInterstitial);
 		
-		bmpBG = new Texture2D (1, 1);
+		if(bmpBG == null) bmpBG = new Texture2D (1, 1);
 		bmpBG.SetPixel (0, 0, Color.black);
 		bmpBG.Apply ();
 
@@ -266,10 +266,11 @@ public class werbung : MonoBehaviour
 			{
 				if(show_interstitial == true)
 				{
-					// Ends once, returns control to quiz_main and brings the banner back.
+					// Ends once, returns control to quiz_main and brings the banner back, but on web,
+					// which has no banner.
 					show_interstitial = false;
 					quiz_main.ende_interstitial = true;
-					Show_Banner(true);
+					if(quiz_main.my_platform != quiz_main.platform.web) Show_Banner(true);
 				}
 			}
 		}
@@ -470,7 +471,7 @@ public class werbung : MonoBehaviour
 		WWW www = new WWW (url);
 		yield return www;
 		
-		if(www.isDone)
+		if(www.isDone && www.error == null)
 		{
 			if(quiz_main.DEBUG_ON)
 				Debug.Log("Photo OK!");
@@ -488,9 +489,13 @@ public class werbung : MonoBehaviour
 			}
 			if(wohin == "banner")
 			{
-				if(www.texture != null)
+				// Each read of www.texture makes a new texture: it is read once, and the replaced
+				// banner is destroyed.
+				Texture2D neu = www.texture;
+				if(bmpBanner != null) Destroy(bmpBanner);
+				if(neu != null)
 				{
-					bmpBanner = www.texture;
+					bmpBanner = neu;
 					Size_Banner();
 				}
 				else
