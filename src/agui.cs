@@ -410,8 +410,8 @@ public class agui : MonoBehaviour
        if (ebene == 1)
        {
            // gui_index is incremented before every line, so slot 0 is never used. A layer-1 file
-           // plus any later overlays together may hold at most maxGUIElemente - 1 lines; beyond
-           // that the array index throws.
+           // plus the overlays open over it may hold at most maxGUIElemente - 1 lines; beyond
+           // that the array index throws. Destroy_Elemente frees the trailing slots again.
            gui_index = 0;
 
            scx = (float)Screen.width / base_width;
@@ -869,10 +869,11 @@ public class agui : MonoBehaviour
                         t_element[gui_index].draw = true;
                         t_element[gui_index].group = ggruppe;
                         t_element[gui_index].selected = false;
-                        // Every scrollbox, including one in an overlay, clears the shared lists in
-                        // Clear_ScrollBox and rebuilds the 100 random avatars and the row
-                        // textures. Those are static and shared by all scrollboxes.
-                        Create_ScrollBox(gui_index);
+                        // Every scrollbox of a screen (not of an overlay, which would empty the
+                        // screen's list under it) clears the shared lists in Clear_ScrollBox and
+                        // rebuilds the 100 random avatars and the row textures. Those are static
+                        // and shared by all scrollboxes.
+                        if (ebene == 1) Create_ScrollBox(gui_index);
                         break;
 
                     case "bgcolor":
@@ -951,6 +952,7 @@ public class agui : MonoBehaviour
                 t_element[i] = null;
             }
         }
+        while (gui_index > 0 && t_element[gui_index] == null) gui_index--;
     }
 
     //--------------------------------------------------------------------------------
@@ -1563,6 +1565,7 @@ public class agui : MonoBehaviour
                         }
                         else
                         {
+                            quiz_main.instance.Save_Friend_List();
                             quiz_main.Init_Einladung_Start_Menu(quiz_main.t_friend[i].user_name);
                         }
                     }

@@ -971,6 +971,7 @@ public class quiz_main : MonoBehaviour
 				{
 					if(DEBUG_ON) Debug.Log("BUTTON_CANCEL");
 					Close_Dialog ();
+					CancelInvoke("Next_Frage");
 
 					if(SingleModus.single_mode > 0)
 					{
@@ -3698,7 +3699,7 @@ public class quiz_main : MonoBehaviour
 		agui.Draw ();
 	}
 
-	private void Save_Friend_List()
+	public void Save_Friend_List()
 	{
 		if (t_friend == null)
 						return;
@@ -3786,6 +3787,8 @@ public class quiz_main : MonoBehaviour
 		//werte erneut setzen wegen falscher host client ids fuer get spiele zum schnellen holen
 		host_id = t_invitation_game [index].p1;
 		client_id = t_invitation_game [index].p2;
+		host_status = 0;
+		client_status = 0;
 		
 		
 		string[] my_host_string = t_invitation_game[index].p1_string.Split(";"[0]);

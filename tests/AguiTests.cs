@@ -289,6 +289,11 @@ public class AguiTests
 		p.Call("agui", "Init_GUI_Config", "_login", 1);
 		p.Call("agui", "Init_GUI_Config", "_www_error", 2);
 		p.Call("agui", "Destroy_Elemente", 2);
+		for (int i = 0; i < 1000; i++)
+		{
+			p.Call("agui", "Init_GUI_Config", "_www_error", 2);
+			p.Call("agui", "Destroy_Elemente", 2);
+		}
 		p.Do("key r");
 		Assert.Equal("90,450,300,70", p.RectOf("button_start"));
 	}

@@ -159,8 +159,10 @@ public class DuelTests : IDisposable
 		Assert.Contains("Do you really want to leave the game?", b.Screen());
 		b.Tap("Cancel");
 		Assert.Contains(Question, b.Screen());
+		b.Tap(240, 360);
 		b.Tap("Cancel");
 		b.Tap("OK");
+		b.Wait(2.5f);
 		Assert.Contains("label \"Invitation duel\"", b.Screen());
 		for (int runde = 1; runde <= 3; runde++)
 		{

@@ -84,6 +84,10 @@ public class InvitationTests : IDisposable
 		a.Tap("Search");
 		a.Tap("+");
 		Assert.Equal(new List<int> { 2 }, U("alice1").friends);
+		a.Tap(40, 230);
+		Assert.Contains("label \"Statistics      bobby1\"", a.Screen());
+		a.Tap("OK");
+		Assert.Contains("button \"bobby1\"", a.Screen());
 		a.Tap("Back");
 		a.Tap("Friends");
 		a.Tap("bobby1");
@@ -107,7 +111,9 @@ public class InvitationTests : IDisposable
 		a.Tap("Continue");
 		Assert.Equal("wait", Flags(a));
 		Assert.Equal("go", Flags(b));
+		b.Set("quiz_main", "host_status", 3);
 		Round(b);
+		Assert.DoesNotContain("label \"--\"", b.Screen());
 		b.Tap("Continue");
 		Assert.Equal("go", Flags(a));
 		foreach (Player p in new[] { a, b, b, a })
@@ -150,6 +156,17 @@ public class InvitationTests : IDisposable
 		Assert.DoesNotContain("bobby1", a.Screen());
 		a.Tap("OK");
 		Assert.Empty(U("alice1").friends);
+
+		Player.Register(server.Port, "carol1", "secret1");
+		Ask("quiz_user.php?mode=add_friend&user=alice1&pass=secret1&new_friend=2");
+		Ask("quiz_user.php?mode=add_friend&user=alice1&pass=secret1&new_friend=3");
+		a.Tap("Back");
+		a.Tap("New game");
+		a.Tap("Friends");
+		a.Tap("-");
+		a.Tap("Delete");
+		a.Tap("carol1");
+		Assert.Equal(new List<int> { 3 }, U("alice1").friends);
 		Assert.Empty(a.Errors);
 	}
 
