@@ -27,7 +27,6 @@ public class SingleModus : MonoBehaviour
 	{
 		if (quiz_main.DEBUG_ON) Debug.Log("SingleModus.Init_MAP_Quiz() " + wm_stufe);
 		single_mode = 10;
-		quiz_main.instance.CancelInvoke("Next_Frage");		// Abbruch zur Karte, waehrend die Antwort noch gezeigt wurde
 		agui.Init_GUI_Config("_wm_map", 1);
 
 		for (int i = 1; i <= anz_stufen; i++)
