@@ -1146,7 +1146,7 @@ public class agui : MonoBehaviour
         if (t_element[index].fnt != null)
         {
             GUI.skin.box.font = t_element[index].fnt;
-            GUI.skin.box.fontSize = (int)t_element[index].fntSize;
+            GUI.skin.box.fontSize = t_element[index].fntSize;
         }
 
 
@@ -1162,7 +1162,7 @@ public class agui : MonoBehaviour
         if (t_element[index].fnt != null)
         {
             GUI.skin.button.font = t_element[index].fnt;
-            GUI.skin.button.fontSize = (int)t_element[index].fntSize;
+            GUI.skin.button.fontSize = t_element[index].fntSize;
         }
 
         // Start a scrollview
@@ -1181,30 +1181,28 @@ public class agui : MonoBehaviour
             // shows a compact list whose score is printed with "%".
             if (quiz_main.hs_liste_zeiger == 0)
             {
-                int b = (int)((t_element[index].rect.width * 10f) / 100);
-                int hhh = h;
-                int hh = (int)((float)h * 0.9f);
-                int j = (int)((t_element[index].rect.width * 38f) / 100);
-                int k = (int)((t_element[index].rect.width * 15f) / 100);
-                int l = (int)((t_element[index].rect.width * 20f) / 100);
+                int x1 = (int)((t_element[index].rect.width * 10f) / 100);
+                int x2 = (int)((t_element[index].rect.width * 38f) / 100);
+                int x3 = (int)((t_element[index].rect.width * 15f) / 100);
+                int x4 = (int)((t_element[index].rect.width * 20f) / 100);
 
                 for (int i = 0; i < z; i++)
                 {
                     if (quiz_main.t_hs == null) continue;
                     g = g + h;
                     GUI.skin.box.normal.background = null;
-                    GUILayout.BeginHorizontal("box", GUILayout.Height((float)h));
+                    GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                     {
                         GUI.skin.box.normal.background = bg_zeile_blau;
                         GUI.skin.box.normal.textColor = Color.white;
-                        GUILayout.Box((i + 1).ToString(), GUILayout.Width((float)b), GUILayout.Height((float)h));
+                        GUILayout.Box((i + 1).ToString(), GUILayout.Width(x1), GUILayout.Height(h));
                         GUI.skin.box.normal.textColor = Color.black;
                         GUI.skin.box.normal.background = bg_zeile_grau;
 
                         if (quiz_main.t_hs[i].avatar != null)
                         {
 
-                            if (quiz_main.t_hs[i].avatar.DrawBox(hhh,hhh,bg_zeile_weiss))
+                            if (quiz_main.t_hs[i].avatar.DrawBox(h,h,bg_zeile_weiss))
                             {
                                 quiz_main.Init_Dialog(50, quiz_main.t_hs[i].name);
                             }
@@ -1212,7 +1210,7 @@ public class agui : MonoBehaviour
                         else
                         {
                             GUI.skin.button.normal.background = bg_zeile_grau;
-                            if (GUILayout.Button("?", GUILayout.Width((float)hhh), GUILayout.Height((float)hhh)))
+                            if (GUILayout.Button("?", GUILayout.Width(h), GUILayout.Height(h)))
                             {
                                 if (!quiz_main.anDialog)
                                 {
@@ -1224,42 +1222,42 @@ public class agui : MonoBehaviour
 
                         GUI.skin.box.normal.background = bg_zeile_weiss;
                         GUI.skin.box.normal.textColor = Color.black;
-                        if (quiz_main.t_hs != null) GUILayout.Box(quiz_main.t_hs[i].name, GUILayout.Width((float)j), GUILayout.Height((float)h));
+                        if (quiz_main.t_hs != null) GUILayout.Box(quiz_main.t_hs[i].name, GUILayout.Width(x2), GUILayout.Height(h));
 
                         GUI.skin.box.normal.background = bg_zeile_blau;
                         GUI.skin.box.normal.textColor = Color.white;
-                        if (quiz_main.t_hs != null) GUILayout.Box(quiz_main.t_hs[i].punkte, GUILayout.Width((float)k), GUILayout.Height((float)h));
+                        if (quiz_main.t_hs != null) GUILayout.Box(quiz_main.t_hs[i].punkte, GUILayout.Width(x3), GUILayout.Height(h));
 
                         GUI.skin.box.normal.background = bg_zeile_blau;
                         GUI.skin.box.normal.textColor = Color.white;
-                        if (quiz_main.t_hs != null) GUILayout.Box(quiz_main.t_hs[i].datum, GUILayout.Width((float)l), GUILayout.Height((float)h));
+                        if (quiz_main.t_hs != null) GUILayout.Box(quiz_main.t_hs[i].datum, GUILayout.Width(x4), GUILayout.Height(h));
                     }
                     GUILayout.EndHorizontal();
                 }
             }
             else
             {
-                int i = (int)((t_element[index].rect.width * 10f) / 100);
-                int j = (int)((t_element[index].rect.width * 70f) / 100);
-                int k = (int)((t_element[index].rect.width * 15f) / 100);
+                int x1 = (int)((t_element[index].rect.width * 10f) / 100);
+                int x2 = (int)((t_element[index].rect.width * 70f) / 100);
+                int x3 = (int)((t_element[index].rect.width * 15f) / 100);
 
-                for (int i2 = 0; i2 < z; i2++)
+                for (int i = 0; i < z; i++)
                 {
                     if (quiz_main.t_hs == null) continue;
                     g = g + h;
                     GUI.skin.box.normal.background = null;
-                    GUILayout.BeginHorizontal("box", GUILayout.Height((float)h));
+                    GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                     {
                         GUI.skin.box.normal.background = bg_zeile_blau;
                         GUI.skin.box.normal.textColor = Color.white;
-                        GUILayout.Box((i2 + 1).ToString(), GUILayout.Width((float)i), GUILayout.Height((float)h));
+                        GUILayout.Box((i + 1).ToString(), GUILayout.Width(x1), GUILayout.Height(h));
                         GUI.skin.box.normal.background = bg_zeile_weiss;
                         GUI.skin.box.normal.textColor = Color.black;
-                        if (quiz_main.t_hs != null) GUILayout.Box(quiz_main.t_hs[i2].name, GUILayout.Width((float)j), GUILayout.Height((float)h));
+                        if (quiz_main.t_hs != null) GUILayout.Box(quiz_main.t_hs[i].name, GUILayout.Width(x2), GUILayout.Height(h));
 
                         GUI.skin.box.normal.background = bg_zeile_blau;
                         GUI.skin.box.normal.textColor = Color.white;
-                        if (quiz_main.t_hs != null) GUILayout.Box(quiz_main.t_hs[i2].punkte + "%", GUILayout.Width((float)k), GUILayout.Height((float)h));
+                        if (quiz_main.t_hs != null) GUILayout.Box(quiz_main.t_hs[i].punkte + "%", GUILayout.Width(x3), GUILayout.Height(h));
                     }
                     GUILayout.EndHorizontal();
                 }
@@ -1273,7 +1271,7 @@ public class agui : MonoBehaviour
             int z = quiz_main.t_invitation_game.Length;
 
             int x1 = (int)((t_element[index].rect.width * 10f) / 100);
-            int x2 = (int)h;
+            int x2 = h;
             int x3 = (int)((t_element[index].rect.width * 55f) / 100);
             int x4 = (int)((t_element[index].rect.width * 20f) / 100);
 
@@ -1288,14 +1286,14 @@ public class agui : MonoBehaviour
 
                 g = g + h;
                 GUI.skin.box.normal.background = null;
-                GUILayout.BeginHorizontal("box", GUILayout.Height((float)h));
+                GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                 {
                     GUI.skin.box.normal.background = bg_zeile_blau;
                     GUI.skin.box.normal.textColor = Color.white;
                     i = i + 1;
-                    GUILayout.Box(i.ToString(), GUILayout.Width((float)x1), GUILayout.Height((float)h));
+                    GUILayout.Box(i.ToString(), GUILayout.Width(x1), GUILayout.Height(h));
                     GUI.skin.box.normal.background = bg_zeile_grau;
-                    GUILayout.Box(string.Empty, GUILayout.Width((float)x2), GUILayout.Height((float)x2));
+                    GUILayout.Box(string.Empty, GUILayout.Width(x2), GUILayout.Height(x2));
 
                     string p = quiz_main.t_invitation_game[j].my_mode;
                     if (p != null)
@@ -1321,11 +1319,8 @@ public class agui : MonoBehaviour
                     GUI.skin.button.normal.background = bg_zeile_weiss;
                     GUI.skin.button.normal.textColor = Color.black;
 
-                    string score = quiz_main.t_invitation_game[j].p1_name + " vs. " + quiz_main.t_invitation_game[j].p2_name + "\n";
-                    p = score;
-
-                    score = p + quiz_main.t_invitation_game[j].p1_score + " - " + quiz_main.t_invitation_game[j].p2_score;
-                    if (GUILayout.Button(score, GUILayout.Width((float)x3), GUILayout.Height((float)h)))
+                    string score = quiz_main.t_invitation_game[j].p1_name + " vs. " + quiz_main.t_invitation_game[j].p2_name + "\n" + quiz_main.t_invitation_game[j].p1_score + " - " + quiz_main.t_invitation_game[j].p2_score;
+                    if (GUILayout.Button(score, GUILayout.Width(x3), GUILayout.Height(h)))
                     {
                         if (quiz_main.DEBUG_ON) Debug.Log("Continue GAME " + quiz_main.t_invitation_game[j].game_id);
                         quiz_main.Continue_Invitation_Game(j);
@@ -1333,15 +1328,14 @@ public class agui : MonoBehaviour
                     GUI.skin.button.normal.background = bg_zeile_rot;
                     GUI.skin.button.normal.textColor = Color.white;
 
-                    int num2 = quiz_main.t_invitation_game[j].delete;
-                    switch (num2)
+                    switch (quiz_main.t_invitation_game[j].delete)
                     {
                         case 0:
-                            if (GUILayout.Button("-", GUILayout.Width((float)x4), GUILayout.Height((float)h))) quiz_main.t_invitation_game[j].delete = 1;
+                            if (GUILayout.Button("-", GUILayout.Width(x4), GUILayout.Height(h))) quiz_main.t_invitation_game[j].delete = 1;
                             break;
 
                         case 1:
-                            if (GUILayout.Button(LANG._LOCA("lang_delete"), GUILayout.Width((float)x4), GUILayout.Height((float)h)))
+                            if (GUILayout.Button(LANG._LOCA("lang_delete"), GUILayout.Width(x4), GUILayout.Height(h)))
                             {
                                 quiz_main.t_invitation_game[j].delete = 2;
                                 instance.StartCoroutine(network.Send("delete_invite_game", "quiz_game.php?mode=delete_invite_game&game_id=" + quiz_main.t_invitation_game[j].game_id));
@@ -1360,18 +1354,18 @@ public class agui : MonoBehaviour
             int z = quiz_main.t_open_game.Length;
 
             int x1 = (int)((t_element[index].rect.width * 10f) / 100);
-            int x2 = (int)h;
+            int x2 = h;
             int x3 = (int)((t_element[index].rect.width * 65f) / 100);
 
             for (int i = 0; i < z; i++)
             {
                 g = g + h;
                 GUI.skin.box.normal.background = null;
-                GUILayout.BeginHorizontal("box", GUILayout.Height((float)h));
+                GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                 {
                     GUI.skin.box.normal.background = bg_box;
                     GUI.skin.box.normal.textColor = Color.black;
-                    GUILayout.Box((i + 1).ToString(), GUILayout.Width((float)x1), GUILayout.Height((float)h));
+                    GUILayout.Box((i + 1).ToString(), GUILayout.Width(x1), GUILayout.Height(h));
 
                     if (quiz_main.t_open_game[i].avatar != null)
                     {
@@ -1382,7 +1376,7 @@ public class agui : MonoBehaviour
                     }
                     else
                     {
-                        if (GUILayout.Button("?", GUILayout.Width((float)x2), GUILayout.Height((float)x2)))
+                        if (GUILayout.Button("?", GUILayout.Width(x2), GUILayout.Height(x2)))
                         {
                             if (!quiz_main.anDialog)
                             {
@@ -1393,7 +1387,7 @@ public class agui : MonoBehaviour
 
                     GUI.skin.button.normal.background = bg_box;
                     GUI.skin.button.normal.textColor = Color.black;
-                    if (GUILayout.Button(quiz_main.t_open_game[i].user_name, GUILayout.Width((float)x3), GUILayout.Height((float)h)))
+                    if (GUILayout.Button(quiz_main.t_open_game[i].user_name, GUILayout.Width(x3), GUILayout.Height(h)))
                     {
                         quiz_main.Join_Open_Game(i);
                     }
@@ -1408,7 +1402,7 @@ public class agui : MonoBehaviour
         {
             int z = SHOW.t_live_event.Length;
 
-            int x1 = (int)h;
+            int x1 = h;
             int x2 = (int)((t_element[index].rect.width * 50f) / 100);
             int x3 = (int)((t_element[index].rect.width * 30f) / 100);
 
@@ -1416,10 +1410,10 @@ public class agui : MonoBehaviour
             {
                 g = g + h;
                 GUI.skin.box.normal.background = null;
-                GUILayout.BeginHorizontal("box", GUILayout.Height((float)h));
+                GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                 {
                     GUI.skin.box.normal.background = bg_zeile_grau;
-                    GUILayout.Box(string.Empty, GUILayout.Width((float)x1), GUILayout.Height((float)x1));
+                    GUILayout.Box(string.Empty, GUILayout.Width(x1), GUILayout.Height(x1));
 
                     if (SHOW.t_live_event[i].my_status == "0")
                     {
@@ -1433,14 +1427,14 @@ public class agui : MonoBehaviour
                     GUI.Box(GUILayoutUtility.GetLastRect(), string.Empty);
                     GUI.skin.button.normal.background = bg_zeile_weiss;
                     GUI.skin.button.normal.textColor = Color.black;
-                    if (GUILayout.Button(SHOW.t_live_event[i].info, GUILayout.Width((float)x2), GUILayout.Height((float)h)))
+                    if (GUILayout.Button(SHOW.t_live_event[i].info, GUILayout.Width(x2), GUILayout.Height(h)))
                     {
                         SHOW.Start_Show(i);
                     }
 
                     GUI.skin.button.normal.background = bg_zeile_blau;
                     GUI.skin.button.normal.textColor = new Color(0.99f,0.71f,0f);
-                    GUILayout.Button(SHOW.t_live_event[i].time_end, GUILayout.Width((float)x3), GUILayout.Height((float)h));
+                    GUILayout.Button(SHOW.t_live_event[i].time_end, GUILayout.Width(x3), GUILayout.Height(h));
                 }
                 GUILayout.EndHorizontal();
             }
@@ -1452,7 +1446,7 @@ public class agui : MonoBehaviour
         {
             int z = quiz_main.t_search_name.Length;
 
-            int x1 = (int)h;
+            int x1 = h;
             int x2 = (int)((t_element[index].rect.width * 65f) / 100);
             int x3 = (int)((t_element[index].rect.width * 85f) / 100);
             int x4 = (int)((t_element[index].rect.width * 20f) / 100);
@@ -1461,7 +1455,7 @@ public class agui : MonoBehaviour
             {
                 g = g + h;
                 GUI.skin.box.normal.background = null;
-                GUILayout.BeginHorizontal("box", GUILayout.Height((float)h));
+                GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                 {
                     if (quiz_main.t_search_name[i].avatar != null)
                     {
@@ -1472,7 +1466,7 @@ public class agui : MonoBehaviour
                     }
                     else
                     {
-                        if (GUILayout.Button("?", GUILayout.Width((float)x1), GUILayout.Height((float)x1)))
+                        if (GUILayout.Button("?", GUILayout.Width(x1), GUILayout.Height(x1)))
                         {
                             if (!quiz_main.anDialog)
                             {
@@ -1486,14 +1480,14 @@ public class agui : MonoBehaviour
                         GUI.skin.button.normal.background = bg_zeile_weiss;
                         GUI.skin.button.normal.textColor = Color.black;
 
-                        if (GUILayout.Button(quiz_main.t_search_name[i].name, GUILayout.Width((float)x2), GUILayout.Height((float)h)))
+                        if (GUILayout.Button(quiz_main.t_search_name[i].name, GUILayout.Width(x2), GUILayout.Height(h)))
                         {
                             quiz_main.Init_Einladung_Start_Menu(quiz_main.t_search_name[i].name);
                         }
 
                         GUI.skin.button.normal.background = bg_zeile_blau;
                         GUI.skin.button.normal.textColor = new Color(0.99f, 0.71f, 0f);
-                        if (GUILayout.Button("+", GUILayout.Width((float)x4), GUILayout.Height((float)h)))
+                        if (GUILayout.Button("+", GUILayout.Width(x4), GUILayout.Height(h)))
                         {
                             if (quiz_main.DEBUG_ON) Debug.Log("Add Friend " + quiz_main.t_search_name[i].name);
                             // isFriend is set before the request so the "+" button goes away on
@@ -1507,7 +1501,7 @@ public class agui : MonoBehaviour
                         GUI.skin.button.normal.background = bg_zeile_weiss;
                         GUI.skin.button.normal.textColor = Color.black;
 
-                        if (GUILayout.Button(quiz_main.t_search_name[i].name, GUILayout.Width((float)x3), GUILayout.Height((float)h)))
+                        if (GUILayout.Button(quiz_main.t_search_name[i].name, GUILayout.Width(x3), GUILayout.Height(h)))
                         {
                             quiz_main.Init_Einladung_Start_Menu(quiz_main.t_search_name[i].name);
                         }
@@ -1522,7 +1516,7 @@ public class agui : MonoBehaviour
         {
             int z = quiz_main.t_friend.Length;
 
-            int x1 = (int)h;
+            int x1 = h;
             int x2 = (int)((t_element[index].rect.width * 70f) / 100);
             int x3 = (int)((t_element[index].rect.width * 18f) / 100);
 
@@ -1535,7 +1529,7 @@ public class agui : MonoBehaviour
 
                 g = g + h;
                 GUI.skin.box.normal.background = null;
-                GUILayout.BeginHorizontal("box", GUILayout.Height((float)h));
+                GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                 {
                     if (quiz_main.t_friend[i].avatar != null)
                     {
@@ -1546,7 +1540,7 @@ public class agui : MonoBehaviour
                     }
                     else
                     {
-                        if (GUILayout.Button("?", GUILayout.Width((float)x1), GUILayout.Height((float)x1)))
+                        if (GUILayout.Button("?", GUILayout.Width(x1), GUILayout.Height(x1)))
                         {
                             if (!quiz_main.anDialog)
                             {
@@ -1557,7 +1551,7 @@ public class agui : MonoBehaviour
 
                     GUI.skin.button.normal.background = bg_zeile_weiss;
                     GUI.skin.button.normal.textColor = Color.black;
-                    if (GUILayout.Button(quiz_main.t_friend[i].user_name, GUILayout.Width((float)x2), GUILayout.Height((float)h)))
+                    if (GUILayout.Button(quiz_main.t_friend[i].user_name, GUILayout.Width(x2), GUILayout.Height(h)))
                     {
                         if(quiz_main.t_friend[i].delete > 0)
                         {
@@ -1575,11 +1569,11 @@ public class agui : MonoBehaviour
                     switch (quiz_main.t_friend[i].delete)
                     {
                         case 0:
-                            if (GUILayout.Button("-", GUILayout.Width((float)x3), GUILayout.Height((float)h))) quiz_main.t_friend[i].delete = 1;
+                            if (GUILayout.Button("-", GUILayout.Width(x3), GUILayout.Height(h))) quiz_main.t_friend[i].delete = 1;
                             break;
 
                         case 1:
-                            if (GUILayout.Button(LANG._LOCA("lang_delete"), GUILayout.Width((float)x3), GUILayout.Height((float)h))){
+                            if (GUILayout.Button(LANG._LOCA("lang_delete"), GUILayout.Width(x3), GUILayout.Height(h))){
                                 quiz_main.t_friend[i].delete = 2;
                             }
                             break;
@@ -1596,7 +1590,7 @@ public class agui : MonoBehaviour
             int z = quiz_main.t_achievement.Length;
 
             int x0 = (int)((t_element[index].rect.width * 77f) / 100);
-            int h5 = (int)((float)h * 1.5f);
+            int h5 = (int)(h * 1.5f);
 
             for (int i = 0; i < z; i++)
             {
@@ -1609,12 +1603,12 @@ public class agui : MonoBehaviour
                     GUI.skin.box.normal.textColor = Color.black;
                     GUI.skin.box.alignment = TextAnchor.MiddleLeft;
                     GUI.skin.box.wordWrap = true;
-                    GUILayout.Box("  " + quiz_main.t_achievement[i].info, GUILayout.Width((float)x0), GUILayout.Height((float)h5));
+                    GUILayout.Box("  " + quiz_main.t_achievement[i].info, GUILayout.Width(x0), GUILayout.Height(h5));
        
                     GUI.skin.box.normal.background = bg_zeile_weiss;
                     GUI.skin.box.alignment = TextAnchor.MiddleCenter;
                     GUI.skin.box.normal.textColor = Color.white;
-                    GUILayout.Box(quiz_main.t_achievement[i].bmp, GUILayout.Width((float)h5), GUILayout.Height((float)h5));
+                    GUILayout.Box(quiz_main.t_achievement[i].bmp, GUILayout.Width(h5), GUILayout.Height(h5));
                 }
                 GUILayout.EndHorizontal();
             }
@@ -1629,7 +1623,7 @@ public class agui : MonoBehaviour
             int x1 = (int)((t_element[index].rect.width * 24f) / 100);
 
             // The avatar row is a third of the box height, and g counts it once before the loop.
-            int h2 = (int)((float)t_element[index].rect.height / 3);
+            int h2 = (int)(t_element[index].rect.height / 3);
 
             g = g + h2;
 
@@ -1672,10 +1666,10 @@ public class agui : MonoBehaviour
                             float w2 = (t_element[index].rect.width) * wert / 100;
 
                             GUI.skin.box.normal.background = bg_zeile_rot;
-                            GUILayout.Box(" ", GUILayout.Width(w1), GUILayout.Height((float)(h / 4)));
+                            GUILayout.Box(" ", GUILayout.Width(w1), GUILayout.Height(h / 4));
 
                             GUI.skin.box.normal.background = bg_zeile_gruen;
-                            GUILayout.Box(" ", GUILayout.Width(w2), GUILayout.Height((float)(h / 4)));
+                            GUILayout.Box(" ", GUILayout.Width(w2), GUILayout.Height(h / 4));
                         }
                         GUILayout.EndHorizontal();
                     }
@@ -1687,7 +1681,7 @@ public class agui : MonoBehaviour
                             GUI.skin.box.normal.background = null;
                             GUI.skin.box.normal.textColor = Color.black;
                             GUI.skin.box.alignment = TextAnchor.MiddleLeft;
-                            GUILayout.Box(" ", GUILayout.Height((float)h));
+                            GUILayout.Box(" ", GUILayout.Height(h));
                         }
                         GUILayout.EndHorizontal();
                     }
@@ -1699,7 +1693,7 @@ public class agui : MonoBehaviour
                             GUI.skin.box.normal.background = null;
                             GUI.skin.box.normal.textColor = Color.black;
                             GUI.skin.box.alignment = TextAnchor.MiddleLeft;
-                            GUILayout.Box(" ", GUILayout.Height((float)(h / 2)));
+                            GUILayout.Box(" ", GUILayout.Height(h / 2));
                         }
                         GUILayout.EndHorizontal();
                     }
@@ -1711,55 +1705,55 @@ public class agui : MonoBehaviour
                             GUI.skin.box.normal.background = bg_zeile_weiss;
                             GUI.skin.box.normal.textColor = Color.black;
                             GUI.skin.box.alignment = TextAnchor.MiddleLeft;
-                            GUILayout.Box("  " + quiz_main.t_stat[i].info, GUILayout.Width((float)x0), GUILayout.Height((float)h));
+                            GUILayout.Box("  " + quiz_main.t_stat[i].info, GUILayout.Width(x0), GUILayout.Height(h));
                             if (quiz_main.t_stat[i].wert == string.Empty)
                             {
                                 GUI.skin.box.normal.background = bg_zeile_weiss;
                                 GUI.skin.box.alignment = TextAnchor.MiddleCenter;
                                 GUI.skin.box.normal.textColor = Color.white;
-                                GUILayout.Box(string.Empty, GUILayout.Width((float)x1), GUILayout.Height((float)h));
+                                GUILayout.Box(string.Empty, GUILayout.Width(x1), GUILayout.Height(h));
                             }
                             else if (quiz_main.t_stat[i].wert == "pokal")
                             {
                                 GUI.skin.box.normal.background = null;
                                 GUI.skin.box.alignment = TextAnchor.MiddleCenter;
                                 GUI.skin.box.normal.textColor = Color.white;
-                                GUILayout.Box(bg_pokal, GUILayout.Width((float)x1), GUILayout.Height((float)h));
+                                GUILayout.Box(bg_pokal, GUILayout.Width(x1), GUILayout.Height(h));
                             }
                             else if (quiz_main.t_stat[i].wert == "haken")
                             {
                                 GUI.skin.box.normal.background = bg_zeile_weiss;
                                 GUI.skin.box.alignment = TextAnchor.MiddleCenter;
                                 GUI.skin.box.normal.textColor = Color.white;
-                                GUILayout.Box(bg_haken, GUILayout.Width((float)x1), GUILayout.Height((float)h));
+                                GUILayout.Box(bg_haken, GUILayout.Width(x1), GUILayout.Height(h));
                             }
                             else if (quiz_main.t_stat[i].wert == "daumen_quer")
                             {
                                 GUI.skin.box.normal.background = bg_zeile_weiss;
                                 GUI.skin.box.alignment = TextAnchor.MiddleCenter;
                                 GUI.skin.box.normal.textColor = Color.white;
-                                GUILayout.Box(bg_daumen_quer, GUILayout.Width((float)x1), GUILayout.Height((float)h));
+                                GUILayout.Box(bg_daumen_quer, GUILayout.Width(x1), GUILayout.Height(h));
                             }
                             else if (quiz_main.t_stat[i].wert == "daumen_hoch")
                             {
                                 GUI.skin.box.normal.background = bg_zeile_weiss;
                                 GUI.skin.box.alignment = TextAnchor.MiddleCenter;
                                 GUI.skin.box.normal.textColor = Color.white;
-                                GUILayout.Box(bg_daumen_hoch, GUILayout.Width((float)x1), GUILayout.Height((float)h));
+                                GUILayout.Box(bg_daumen_hoch, GUILayout.Width(x1), GUILayout.Height(h));
                             }
                             else if (quiz_main.t_stat[i].wert == "daumen_runter")
                             {
                                 GUI.skin.box.normal.background = bg_zeile_weiss;
                                 GUI.skin.box.alignment = TextAnchor.MiddleCenter;
                                 GUI.skin.box.normal.textColor = Color.white;
-                                GUILayout.Box(bg_daumen_runter, GUILayout.Width((float)x1), GUILayout.Height((float)h));
+                                GUILayout.Box(bg_daumen_runter, GUILayout.Width(x1), GUILayout.Height(h));
                             }
                             else
                             {
                                 GUI.skin.box.normal.background = bg_zeile_blau;
                                 GUI.skin.box.alignment = TextAnchor.MiddleCenter;
                                 GUI.skin.box.normal.textColor = Color.white;
-                                GUILayout.Box(quiz_main.t_stat[i].wert, GUILayout.Width((float)x1), GUILayout.Height((float)h));
+                                GUILayout.Box(quiz_main.t_stat[i].wert, GUILayout.Width(x1), GUILayout.Height(h));
                             }
                         }
                         GUILayout.EndHorizontal();
@@ -1774,7 +1768,7 @@ public class agui : MonoBehaviour
             int z = quiz_main.t_marketing_wahl.Length;
 
             int x0 = (int)((t_element[index].rect.width * 95f) / 100);
-            int h2 = (int)((float)t_element[index].rect.height / 3);
+            int h2 = (int)(t_element[index].rect.height / 3);
 
             g = g + h2;
 
@@ -1796,7 +1790,7 @@ public class agui : MonoBehaviour
                         GUI.skin.button.normal.textColor = Color.white; 
                     }
                     GUI.skin.button.alignment = TextAnchor.MiddleLeft;
-                    if (GUILayout.Button("  " + quiz_main.t_marketing_wahl[i].text, GUILayout.Width((float)x0), GUILayout.Height((float)h)))
+                    if (GUILayout.Button("  " + quiz_main.t_marketing_wahl[i].text, GUILayout.Width(x0), GUILayout.Height(h)))
                     {
                         if (quiz_main.DEBUG_ON) Debug.Log("Marketing Select" + quiz_main.t_marketing_wahl[i].text);
                         quiz_main.Marketing_Select(i);
@@ -1813,7 +1807,7 @@ public class agui : MonoBehaviour
             int x0 = 0;
             int x1 = 0;
 
-            int h2 = (int)((float)t_element[index].rect.height / 3);
+            int h2 = (int)(t_element[index].rect.height / 3);
 
             g = g + h2;
 
@@ -1845,7 +1839,7 @@ public class agui : MonoBehaviour
                     }
                     GUI.skin.button.alignment = TextAnchor.MiddleLeft;
                     GUI.skin.button.alignment = TextAnchor.MiddleLeft;
-                    if (GUILayout.Button("  " + quiz_main.t_catalog[i].title, GUILayout.Width((float)x0), GUILayout.Height((float)h)))
+                    if (GUILayout.Button("  " + quiz_main.t_catalog[i].title, GUILayout.Width(x0), GUILayout.Height(h)))
                     {
                         if (quiz_main.DEBUG_ON) Debug.Log("Catalog Select " + quiz_main.t_catalog[i].title);
                         // Only entries with active == 10 can be selected. Any other click clears
@@ -1866,7 +1860,7 @@ public class agui : MonoBehaviour
 
                     if (quiz_main.t_catalog[i].active != 10)
                     {
-                        if (GUILayout.Button("  " + LANG._LOCA("lang_buy"), GUILayout.Width((float)x1), GUILayout.Height((float)h)))
+                        if (GUILayout.Button("  " + LANG._LOCA("lang_buy"), GUILayout.Width(x1), GUILayout.Height(h)))
                         {
                             if (quiz_main.DEBUG_ON) Debug.Log("BUY " + quiz_main.t_catalog[i].title);
                         }
