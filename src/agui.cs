@@ -414,8 +414,8 @@ public class agui : MonoBehaviour
            // that the array index throws. Destroy_Elemente frees the trailing slots again.
            gui_index = 0;
 
-           scx = (float)Screen.width / base_width;
-           scy = (float)Screen.height / base_height;
+           scx = Screen.width / base_width;
+           scy = Screen.height / base_height;
            randx = 0;
            randy = 0;
 
@@ -425,11 +425,11 @@ public class agui : MonoBehaviour
            // screen. They can be negative when the scaled layout is larger than the screen.
            if (base_width < base_height)
            {
-               randx = ((float)Screen.width - (base_width * scy)) / 2;             
+               randx = (Screen.width - (base_width * scy)) / 2;             
            }
            else
            {
-               randy = ((float)Screen.height - (base_height * scx)) / 2;
+               randy = (Screen.height - (base_height * scx)) / 2;
            }           
        
             fx.Reset();
@@ -458,7 +458,7 @@ public class agui : MonoBehaviour
                 // Those slots keep an empty element with typ 0, which nothing draws.
                 gui_index++;
                 string[] ww = text_in_zeilen[zeile].Split(new char[] { (","[0]) });
-                string[] www = ww[0].Split(new char[] { ("_"[0]) });
+                string[] befehl_teile = ww[0].Split(new char[] { ("_"[0]) });
 
                 if (text_in_zeilen[zeile].IndexOf("//") > 0) continue;
 
@@ -480,7 +480,7 @@ public class agui : MonoBehaviour
                 t_element[gui_index] = new c_element();
                 t_element[gui_index].layer = ebene;
 
-                switch (www[0])
+                switch (befehl_teile[0])
                 {
                     case "screen":
                         int rw = int.Parse(ww[1]);
@@ -493,17 +493,17 @@ public class agui : MonoBehaviour
                     case "resolution":
                         base_width = int.Parse(ww[1]);
                         base_height = int.Parse(ww[2]);
-                        scx = (float)Screen.width / base_width;
-                        scy = (float)Screen.height / base_height;
+                        scx = Screen.width / base_width;
+                        scy = Screen.height / base_height;
                         randx = 0;
                         randy = 0;
                         if (base_width < base_height)
                         {
-                            randx = ((float)Screen.width - (base_width * scy)) / 2;
+                            randx = (Screen.width - (base_width * scy)) / 2;
                         }
                         else
                         {
-                            randy = ((float)Screen.height - (base_height * scx)) / 2;
+                            randy = (Screen.height - (base_height * scx)) / 2;
                         }
                         break;
 
@@ -676,7 +676,7 @@ public class agui : MonoBehaviour
                             {
                                 float ratio = t_element[gui_index].rect.width / t_element[gui_index].rect.height;
                                 t_element[gui_index].rect.width = Screen.width;
-                                t_element[gui_index].rect.height = (float)Screen.width / ratio;
+                                t_element[gui_index].rect.height = Screen.width / ratio;
                                 t_element[gui_index].rect.x = 0;
                                 t_element[gui_index].rect.y = 0;
                             }
