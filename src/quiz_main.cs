@@ -4461,7 +4461,7 @@ public class quiz_main : MonoBehaviour
 
 		float skala = 1.0f;
 		float max_len = 80.0f; //MaximalZeichenLaenge
-		skala = (float)t_frage[akt_frage].f.Length / max_len;
+		skala = t_frage[akt_frage].f.Length / max_len;
 		if(skala < 1.0f)
 		{
 			skala = 1.0f;

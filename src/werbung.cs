@@ -222,9 +222,9 @@ public class werbung : MonoBehaviour
 			{
 				Show_Banner(false);
 				if(quiz_main.my_platform == quiz_main.platform.web)
-					bmpInterstitial = Resources.Load ("ads/quer/gametwist_" + Random.Range(1,4)) as Texture2D;
+					bmpInterstitial = Resources.Load ("ads/quer/gametwist_" + Random.Range(1, maxWerbung + 1)) as Texture2D;
 				else
-					bmpInterstitial = Resources.Load ("ads/hoch/gametwist_" + Random.Range(1,4)) as Texture2D;
+					bmpInterstitial = Resources.Load ("ads/hoch/gametwist_" + Random.Range(1, maxWerbung + 1)) as Texture2D;
 				Make_Interstitial();
 			}
 		}
@@ -534,8 +534,6 @@ public class werbung : MonoBehaviour
 
 	private static void RequestBanner()
 	{
-        string adUnitId_android = client_ID.Get_android_admob_Banner_ID();
-
 			// Both IDs are passed, and the plugin uses the one for the running platform.
 			AdMob.createBanner(client_ID.Get_ios_admob_Banner_ID(), 
 			                client_ID.Get_android_admob_Banner_ID(), 
@@ -544,7 +542,6 @@ public class werbung : MonoBehaviour
 
 	private static void RequestInterstitial()
 	{
-		string adUnitId_android = client_ID.Get_android_admob_Interstitials_ID();
 		// Here the Android ID comes first, the reverse of the createBanner order.
 		AdMob.requestInterstital(client_ID.Get_android_admob_Interstitials_ID(),
 		                         client_ID.Get_ios_admob_Interstitials_ID());
