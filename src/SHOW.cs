@@ -199,19 +199,19 @@ public class SHOW : MonoBehaviour
 	static void Send_Finale_To_Server()
 	{
 		if( quiz_main.DEBUG_ON) {Debug.Log("Send_Finale_To_Server()");}
-		int _rigtig = 0;
-		int _falsch = 0;
+		int _richtig = 0;
+		int _punkte = 0;
 		string _antworten = string.Empty;
 		for (int i = 0; i < quiz_main.fragen_pro_runde; i++) 
 		{
 			if( quiz_main.DEBUG_ON) {Debug.Log(i + " - " + show_answer[i]);}
 			_antworten += show_answer[i].ToString() + ";"; 
-			if( show_answer[i] > 0) { _rigtig ++; }
-			_falsch += show_answer[i];
+			if( show_answer[i] > 0) { _richtig ++; }
+			_punkte += show_answer[i];
 		}
 		
 		string info_text = LANG._LOCA("lang_event_finale") + "\n\n";
-		info_text = info_text.Replace("%1", _rigtig.ToString());
+		info_text = info_text.Replace("%1", _richtig.ToString());
 		info_text = info_text.Replace("%2", quiz_main.fragen_pro_runde.ToString());
 		
 		agui.SetText("button_info", info_text);
