@@ -200,14 +200,12 @@ public class SHOW : MonoBehaviour
 	{
 		if( quiz_main.DEBUG_ON) {Debug.Log("Send_Finale_To_Server()");}
 		int _richtig = 0;
-		int _punkte = 0;
 		string _antworten = string.Empty;
 		for (int i = 0; i < quiz_main.fragen_pro_runde; i++) 
 		{
 			if( quiz_main.DEBUG_ON) {Debug.Log(i + " - " + show_answer[i]);}
 			_antworten += show_answer[i].ToString() + ";"; 
 			if( show_answer[i] > 0) { _richtig ++; }
-			_punkte += show_answer[i];
 		}
 		
 		string info_text = LANG._LOCA("lang_event_finale") + "\n\n";
