@@ -25,8 +25,6 @@ public class agui : MonoBehaviour
     public static float GUI_POS_Y = 0;
 
     public static bool extern_gui = false;
-    private static Texture2D extern_bmp = null;
-    private static string extern_text = null;
 
     public static string config_datei  = null;
     public static string last_config_datei = null;
@@ -379,8 +377,8 @@ public class agui : MonoBehaviour
         akt_gui = PlayerPrefs.GetInt("akt_gui", 0);
 
         string var_device = datei + "_" + quiz_main.DEVICE_STRING;
-        TextAsset pre_bmp = Resources.Load(gui_pfad + "/" + var_device) as TextAsset;
-        if (pre_bmp != null) datei = var_device;
+        TextAsset device_layout = Resources.Load(gui_pfad + "/" + var_device) as TextAsset;
+        if (device_layout != null) datei = var_device;
 
         // A trailing slash is dropped, because resource paths below join with "/".
         if(gui_pfad.Substring(gui_pfad.Length-1,1) == "/") gui_pfad = gui_pfad.Substring(0, gui_pfad.Length - 1); 
@@ -391,13 +389,11 @@ public class agui : MonoBehaviour
         }
         else
         {
-            TextAsset bindata = null;
-            bindata = Resources.Load(gui_pfad + "/" + datei) as TextAsset;
+            TextAsset bindata = Resources.Load(gui_pfad + "/" + datei) as TextAsset;
             
             if (bindata != null)
             {
-                string content = bindata.text;
-                Make_GUI_Config(content, ebene);              
+                Make_GUI_Config(bindata.text, ebene);              
             }
         }
     }
@@ -787,7 +783,6 @@ public class agui : MonoBehaviour
                         t_element[gui_index].rect = new Rect(int.Parse(ww[1]) * scx + randx, int.Parse(ww[2]) * scy + randy + GUI_POS_Y, int.Parse(ww[3]) * scx, int.Parse(ww[4]) * scy);
                         t_element[gui_index].bmp1 = Load_Element(ww[5], gui_index, 1);
 
-                        t_element[gui_index].border = new Rect();
                         t_element[gui_index].border = t_element[gui_index].rect;
 
                         t_element[gui_index].border.x += int.Parse(ww[6]) * scx;
@@ -1295,10 +1290,10 @@ public class agui : MonoBehaviour
                     GUI.skin.box.normal.background = bg_zeile_grau;
                     GUILayout.Box(string.Empty, GUILayout.Width(x2), GUILayout.Height(x2));
 
-                    string p = quiz_main.t_invitation_game[j].my_mode;
-                    if (p != null)
+                    string mode = quiz_main.t_invitation_game[j].my_mode;
+                    if (mode != null)
                     {
-                        switch (p)
+                        switch (mode)
                         {
                             case "go":
                                 GUI.skin.box.normal.background = quiz_main.flagGreen;
@@ -1837,7 +1832,6 @@ public class agui : MonoBehaviour
                         GUI.skin.button.normal.background = bg_zeile_blau;
                         GUI.skin.button.normal.textColor = Color.white;
                     }
-                    GUI.skin.button.alignment = TextAnchor.MiddleLeft;
                     GUI.skin.button.alignment = TextAnchor.MiddleLeft;
                     if (GUILayout.Button("  " + quiz_main.t_catalog[i].title, GUILayout.Width(x0), GUILayout.Height(h)))
                     {
