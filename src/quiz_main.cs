@@ -424,37 +424,37 @@ public class quiz_main : MonoBehaviour
 	{
 		agui.Init_GUI_Config ("_init", 1);
 
-		string my_dir = string.Empty;
+		string my_device = string.Empty;
 		switch (Application.platform) 
 		{
 		case RuntimePlatform.WindowsPlayer:
-			my_dir = "windows";
+			my_device = "windows";
 			break;
 		case RuntimePlatform.WindowsWebPlayer:
-			my_dir = "web_windows";
+			my_device = "web_windows";
 			break;
 		case RuntimePlatform.OSXWebPlayer:
-			my_dir = "web_osx";
+			my_device = "web_osx";
 			break;
 		case RuntimePlatform.IPhonePlayer:
-			my_dir = "ios";
+			my_device = "ios";
 			break;
 		case RuntimePlatform.Android:
-			my_dir = "android";
+			my_device = "android";
 			break;
 		case RuntimePlatform.OSXEditor:
-			my_dir = "editor_osx";
+			my_device = "editor_osx";
 			break;
 		case RuntimePlatform.WindowsEditor:
-			my_dir = "editor_windows";
+			my_device = "editor_windows";
 			break;
 
 		default:
-			my_dir = "unknown";
+			my_device = "unknown";
 			break;
 		}
 
-		StartCoroutine (network.Send ("service", "quiz_service.php?version=" + version_nr + "&lang=" + LANG.sel_language + "&device="+my_dir));
+		StartCoroutine (network.Send ("service", "quiz_service.php?version=" + version_nr + "&lang=" + LANG.sel_language + "&device="+my_device));
 	}
 
 	public static void Init_Start()
@@ -1091,9 +1091,7 @@ public class quiz_main : MonoBehaviour
 			{
 				utils.Init_FX ();
 				if(DEBUG_ON) Debug.Log("*** REPEAT WWW! ***");
-				string modus = network.www_last_modus;
-				string data = network.www_last_data;
-				StartCoroutine (network.Send (modus, data));
+				StartCoroutine (network.Send (network.www_last_modus, network.www_last_data));
 			}
 			if (utils.MausRect (agui.GetRect ("button_cancel"))) 
 			{
@@ -1530,26 +1528,26 @@ public class quiz_main : MonoBehaviour
 
 	static bool Check_Birth_Year(string was)
 	{
-		bool x = false;
+		bool is_korrekt = false;
 		
 		try
 		{
-			int i = int.Parse(was);
-			if(i>1900 && i<2100)
+			int jahr = int.Parse(was);
+			if(jahr>1900 && jahr<2100)
 			{
-				x=true;
+				is_korrekt=true;
 			}
 			else
 			{
-				x=false;
+				is_korrekt=false;
 			}
 		}
 		catch(System.Exception)
 		{
-			x=false;
+			is_korrekt=false;
 		}
 		
-		return x;
+		return is_korrekt;
 	}
 
 	static bool Korrekte_Zeichen(string was)
@@ -1561,16 +1559,16 @@ public class quiz_main : MonoBehaviour
 		for(int x=0; x<was.Length; x++)
 		{
 			string sein = was.Substring(x, 1);
-			bool z = false;
+			bool gefunden = false;
 			for(int k=0; k<korrekt.Length; k++)
 			{
 				if(korrekt.Substring(k, 1) == sein)
 				{
-					z = true;
+					gefunden = true;
 					break;
 				}
 			}
-			if(z==false)
+			if(gefunden==false)
 			{
 				is_korrekt = false;
 				break;
@@ -2320,9 +2318,9 @@ public class quiz_main : MonoBehaviour
 		t_hs = null;
 		StartCoroutine(network.Send ("hs_show", "quiz_hiscore.php?mode=hs_show&check_name="+input_login+"&liste_name="+hs_liste[hs_liste_zeiger]+"&lang="+LANG.sel_language));
 
-		string my_string = hs_liste [hs_liste_zeiger];
-		my_string = my_string.Replace ("_", " ");
-		agui.SetText ("label_name", "HIGHSCORES: " + my_string.ToUpper ());
+		string liste_name = hs_liste [hs_liste_zeiger];
+		liste_name = liste_name.Replace ("_", " ");
+		agui.SetText ("label_name", "HIGHSCORES: " + liste_name.ToUpper ());
 
 		if(hs_liste_zeiger > 0)
 		{
