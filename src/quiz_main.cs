@@ -3823,10 +3823,6 @@ public class quiz_main : MonoBehaviour
 		host_name = t_invitation_game[index].p1_name;
 		client_name = t_invitation_game[index].p2_name;
 		
-		int host_answered = Get_Answered (t_invitation_game [index].p1_string);
-		int client_answered = Get_Answered (t_invitation_game [index].p2_string);
-		int max_question = fragen_pro_runde * anz_runden;
-		
 		host_score = Get_Score(t_invitation_game[index].p1_string);
 		client_score = Get_Score(t_invitation_game[index].p2_string);
 		
@@ -4457,9 +4453,8 @@ public class quiz_main : MonoBehaviour
 			if(typZeitbalken == 2) bmpZeitbalken = Resources.Load("gfx/zeit_zahn") as Texture2D;
 		}
 
-		float skala = 1.0f;
 		float max_len = 80.0f; //MaximalZeichenLaenge
-		skala = t_frage[akt_frage].f.Length / max_len;
+		float skala = t_frage[akt_frage].f.Length / max_len;
 		if(skala < 1.0f)
 		{
 			skala = 1.0f;
@@ -4476,13 +4471,13 @@ public class quiz_main : MonoBehaviour
 		if(anDialog) return;
 		if(werbung.show_interstitial) return;
 
-		float z = Time.time-timerZeitbalken;
-		float q = 100.0f - z*100.0f/antwort_zeit;
+		float vergangen = Time.time-timerZeitbalken;
+		float rest_prozent = 100.0f - vergangen*100.0f/antwort_zeit;
 		
 		if(typZeitbalken == 1)
 		{
 			Rect my_bak = agui.GetRectBorder("img_timer");
-			rectZeitbalken = new Rect (my_bak.x, my_bak.y, my_bak.width*q/100.0f, my_bak.height);
+			rectZeitbalken = new Rect (my_bak.x, my_bak.y, my_bak.width*rest_prozent/100.0f, my_bak.height);
 		}
 
 		if(typZeitbalken == 2)
@@ -4513,7 +4508,7 @@ public class quiz_main : MonoBehaviour
 			}
 		}
 
-		if(z>antwort_zeit)
+		if(vergangen>antwort_zeit)
 		{
 			my_answer = 0;
 			Action_Answer();
@@ -4600,11 +4595,11 @@ public class quiz_main : MonoBehaviour
 
 		if(DEBUG_ON) Debug.Log ("Next_Frage() ");
 		
-		string action = "a1";
+		string answer_file = "a1";
 		//Je nachdem wer ich bin, soll es auf host-eintrag oder client-eintrag gespeichert werden
 		if(int.Parse(user_id) != int.Parse(host_id))
 		{
-			action = "a2";
+			answer_file = "a2";
 		}
 
 		//bei sofort nav holen
@@ -4613,7 +4608,7 @@ public class quiz_main : MonoBehaviour
 			StartCoroutine (network.Send ("player_names", "quiz_game.php?mode=get_player_names&host_id="+host_id+"&client_id="+client_id));
 		}
 		
-		StartCoroutine (network.Send ("send_answer", "quiz_game.php?mode=send_answer&file="+action+"&game_id="+game_id+"&akt_frage="+akt_frage+"&answer_string="+my_punkte));
+		StartCoroutine (network.Send ("send_answer", "quiz_game.php?mode=send_answer&file="+answer_file+"&game_id="+game_id+"&akt_frage="+akt_frage+"&answer_string="+my_punkte));
 		
 		akt_frage++;
 		
@@ -5128,31 +5123,31 @@ public class quiz_main : MonoBehaviour
 		network.Make_Stat(false, false, false);
 	}
 
-	private static string Berechne_String_Diff(string w1, string w2)
+	private static string Berechne_String_Diff(string neu, string alt)
 	{
 		//ALT= 1,2,3,4,5 NEU   1,2,3,4,5,6      ABZGEL 6
 		
 		string w_back = string.Empty;
-		string[] d1 = w1.Split(";"[0]);
-		string[] d2 = w2.Split(";"[0]);
+		string[] neu_teile = neu.Split(";"[0]);
+		string[] alt_teile = alt.Split(";"[0]);
 		
 		//ALT mit NEU abgelichen
-		for(int x=0; x<d1.Length; x++)
+		for(int x=0; x<neu_teile.Length; x++)
 		{
-			bool is_new = false;
+			bool gefunden = false;
 			//Alle Details im Alte scehen
-			for(int y=0; y<d2.Length; y++)
+			for(int y=0; y<alt_teile.Length; y++)
 			{
-				if(d1[x] == d2[y])
+				if(neu_teile[x] == alt_teile[y])
 				{
 					//gefunden
-					is_new = true;
+					gefunden = true;
 				}
 			}
 			
-			if(!is_new && d1[x].Length > 0)
+			if(!gefunden && neu_teile[x].Length > 0)
 			{
-				w_back = w_back + d1[x]+";";
+				w_back = w_back + neu_teile[x]+";";
 			}
 		}
 		
@@ -5205,7 +5200,6 @@ public class quiz_main : MonoBehaviour
 		
 		int my_akt_runde = 0;
 		int my_akt_frage = 0;
-		int gegner_akt_runde = 0;
 		int gegner_akt_frage = 0;
 		
 		//ICH BIN P1
@@ -5217,7 +5211,6 @@ public class quiz_main : MonoBehaviour
 			
 			my_akt_runde = t_invitation_game [index].p1_akt_runde;
 			my_akt_frage = t_invitation_game [index].p1_akt_frage;
-			gegner_akt_runde = t_invitation_game [index].p2_akt_runde;
 			gegner_akt_frage = t_invitation_game [index].p2_akt_frage;
 
 		} else {
@@ -5229,7 +5222,6 @@ public class quiz_main : MonoBehaviour
 			
 			my_akt_runde = t_invitation_game [index].p2_akt_runde;
 			my_akt_frage = t_invitation_game [index].p2_akt_frage;
-			gegner_akt_runde = t_invitation_game [index].p1_akt_runde;
 			gegner_akt_frage = t_invitation_game [index].p1_akt_frage;
 		}
 		
@@ -5287,7 +5279,7 @@ public class quiz_main : MonoBehaviour
 	
 	public static int Get_Correct(string was)
 	{
-		int score = 0;
+		int correct = 0;
 		string[] sa = was.Split(";"[0]);
 		for(int x=0; x<sa.Length; x++)
 		{
@@ -5296,11 +5288,11 @@ public class quiz_main : MonoBehaviour
 			
 			if(int.Parse(sa[x]) > 0)
 			{
-				score++;
+				correct++;
 			}
 		}
 		
-		return score;
+		return correct;
 	}
 	
 	public static int Get_Runde(string was)
@@ -5314,7 +5306,7 @@ public class quiz_main : MonoBehaviour
 	public static int Get_Answered(string was)
 	{
 		//wie oft der wert nicht "-1" ist, da das das answer_string-encoding ist
-		int score = 0;
+		int answered = 0;
 		string[] sa = was.Split(";"[0]);
 		for(int x=0; x<sa.Length; x++)
 		{
@@ -5324,12 +5316,12 @@ public class quiz_main : MonoBehaviour
 			//0 ist falsch, -1 ist nie gespielt, falsch muss als beantwortete Frage gelten
 			if(int.Parse(sa[x]) >= 0)
 			{
-				score++;
+				answered++;
 			}
 		}
 		
 		//immer die letzte beantwortete wird gewollt
-		return score-1;
+		return answered-1;
 	}
 
 	///Classes
