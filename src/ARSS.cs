@@ -57,9 +57,9 @@ public class ARSS : MonoBehaviour
 		{
 			XmlDocument doc = new XmlDocument();
 			doc.LoadXml(text);
-			foreach (XmlNode item in doc.SelectNodes("/rss/channel/item/title"))
+			foreach (XmlNode title in doc.SelectNodes("/rss/channel/item/title"))
 			{
-				titel.Add(item.InnerText.Trim());
+				titel.Add(title.InnerText.Trim());
 			}
 		}
 		catch (XmlException e)

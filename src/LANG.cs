@@ -69,7 +69,7 @@ public class LANG : MonoBehaviour
 		{
 			if( lang_variable[i].ToLower() == was.ToLower())
 			{
-				_back = lang_uebersetzung[i].ToString();
+				_back = lang_uebersetzung[i];
 				_back = _back.Replace("#", "\n");
 				break;
 			}
@@ -84,17 +84,17 @@ public class LANG : MonoBehaviour
 	static void GetLanguage()
 	{
 		lang_anzahl = 0;
-		string query_string = "_LOCA/" + lang_pfad + "/in_game";
-		TextAsset asset = Resources.Load(query_string) as TextAsset;
+		string datei = "_LOCA/" + lang_pfad + "/in_game";
+		TextAsset asset = Resources.Load(datei) as TextAsset;
 		string[] zeile = asset.text.Split("\n"[0]);
 		for (int i = 0; i < zeile.Length; i++)
 		{
 			if( zeile[i].Length > 3)
 			{
-				string[] _lines = zeile[i].Split(";"[0]);
+				string[] _teile = zeile[i].Split(";"[0]);
 				lang_anzahl ++;
-				lang_variable[lang_anzahl] = _lines[0];
-				lang_uebersetzung[lang_anzahl] = _lines[1];
+				lang_variable[lang_anzahl] = _teile[0];
+				lang_uebersetzung[lang_anzahl] = _teile[1];
 			}
 		}
 		if( quiz_main.DEBUG_ON) { Debug.Log("lang_anzahl: " + lang_anzahl);}
@@ -106,18 +106,18 @@ public class LANG : MonoBehaviour
 		lang_variable = new string[1000];
 		lang_uebersetzung = new string[1000];
 
-		string query_string = lang_pfad + "/in_game.txt";
-		string s = File.ReadAllText(query_string);
+		string datei = lang_pfad + "/in_game.txt";
+		string s = File.ReadAllText(datei);
 
 		string[] zeile = s.Split("\n"[0]);
 		for (int i = 0; i < zeile.Length; i++)
 		{
 			if( zeile[i].Length > 3)
 			{
-				string[] _lines = zeile[i].Split(";"[0]);
+				string[] _teile = zeile[i].Split(";"[0]);
 				lang_anzahl ++;
-				lang_variable[lang_anzahl] = _lines[0];
-				lang_uebersetzung[lang_anzahl] = _lines[1];
+				lang_variable[lang_anzahl] = _teile[0];
+				lang_uebersetzung[lang_anzahl] = _teile[1];
 			}
 		}
 	}

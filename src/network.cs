@@ -629,13 +629,13 @@ public class network : MonoBehaviour
 	}
 
 	/// <summary>A player's avatar for a list or a statistic: drawn from its parts, or its photo (modus "1").</summary>
-	private static quiz_main.c_avatar Make_Avatar(string avatar, string avatar_modus, string photo)
+	private static quiz_main.c_avatar Make_Avatar(string avatar_string, string avatar_modus, string photo_url)
 	{
 		quiz_main.c_avatar a = new quiz_main.c_avatar();
 		a.Init();
-		a.String = avatar;
+		a.String = avatar_string;
 		a.modus = avatar_modus == "1" ? 1 : 0;
-		a.photo_url = photo;
+		a.photo_url = photo_url;
 		a.Make();
 		return a;
 	}
