@@ -951,9 +951,12 @@ public class quiz_main : MonoBehaviour
 		}
 
 		fntDialog = Resources.Load("fonts/KBold") as Font;
-		if (bmpDunkel == null) bmpDunkel = new Texture2D (1, 1);
-		bmpDunkel.SetPixel (0, 0, new Color (0.0f, 0.0f, 0.0f, 0.8f));
-		bmpDunkel.Apply ();
+		if (bmpDunkel == null)
+		{
+			bmpDunkel = new Texture2D (1, 1);
+			bmpDunkel.SetPixel (0, 0, new Color (0.0f, 0.0f, 0.0f, 0.8f));
+			bmpDunkel.Apply ();
+		}
 
 		typDialog = dialog_typ;
 		anDialog = true;

@@ -237,9 +237,12 @@ public class werbung : MonoBehaviour
 	{
 		rectInterstitial = Make_FullScreen(bmpInterstitial);
 		
-		if(bmpBG == null) bmpBG = new Texture2D (1, 1);
-		bmpBG.SetPixel (0, 0, Color.black);
-		bmpBG.Apply ();
+		if(bmpBG == null)
+		{
+			bmpBG = new Texture2D (1, 1);
+			bmpBG.SetPixel (0, 0, Color.black);
+			bmpBG.Apply ();
+		}
 
 		// The internal interstitial is shown for 5 s.
 		timer_interstitial = Time.time + 5f;
