@@ -1354,7 +1354,7 @@ public class quiz_main : MonoBehaviour
 				if(input_pass != input_pass_check)
 				{
 					all_clear = false;
-					txtAnmeldung = LANG._LOCA("lang_error_pass_not_equal");;
+					txtAnmeldung = LANG._LOCA("lang_error_pass_not_equal");
 				}
 				if(input_mail1 != input_mail2)
 				{
@@ -1894,7 +1894,7 @@ public class quiz_main : MonoBehaviour
 
 		//Alle meine eigenen 
 		string[] my_save = marketing_save.Split("@"[0]);
-		string[] my_save_id = {""};
+		string[] my_save_wahl = {""};
 		for(int x=0; x<my_save.Length; x++)
 		{
 			if(DEBUG_ON) Debug.Log("my_save["+x+"]: "+my_save[x]);
@@ -1903,8 +1903,8 @@ public class quiz_main : MonoBehaviour
 			{
 				if(DEBUG_ON) Debug.Log("Marketing ID gefunden: "+t_marketing[marketing_seite].id+" "+my_single_save[1]);
 				string[] my_single_wahl = my_single_save[1].Split(";"[0]);
-				my_save_id = my_single_wahl;
-				for(int y=0; y<my_save_id.Length; y++)
+				my_save_wahl = my_single_wahl;
+				for(int y=0; y<my_save_wahl.Length; y++)
 				{
 					if(DEBUG_ON) Debug.Log(y+": "+my_single_wahl[y]);
 				}
@@ -1919,9 +1919,9 @@ public class quiz_main : MonoBehaviour
 			t_marketing_wahl[x].text = wahl[x];
 			t_marketing_wahl[x].select = false;
 
-			for(int y=0; y<my_save_id.Length; y++)
+			for(int y=0; y<my_save_wahl.Length; y++)
 			{
-				if(my_save_id[y] == t_marketing_wahl[x].text && my_save_id[y] != string.Empty)
+				if(my_save_wahl[y] == t_marketing_wahl[x].text && my_save_wahl[y] != string.Empty)
 				{
 					t_marketing_wahl[x].select = true;
 				}
@@ -2438,7 +2438,7 @@ public class quiz_main : MonoBehaviour
 				if(new_1pass != new_2pass)
 				{
 					passwort_ok = false;
-					txtAnmeldung = LANG._LOCA("lang_error_pass_not_equal");;
+					txtAnmeldung = LANG._LOCA("lang_error_pass_not_equal");
 				}
 				if(new_1pass == string.Empty)
 				{
@@ -3305,7 +3305,6 @@ public class quiz_main : MonoBehaviour
 		agui.Draw ();
 		GUI.skin.label.fontSize = (int) (36*agui.scy);
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-		GUI.skin.label.normal.textColor = Color.white;
 		GUI.skin.label.normal.textColor = agui.GetColor("button_ok");
 		GUI.Label(agui.GetRectBorder("button_ok"), "OK");
 	}
