@@ -45,7 +45,7 @@ public class werbung : MonoBehaviour
 		anInterstitial = false;
 		anBanner = false;
 
-		ftnInterstitial = Resources.Load ("fonts/Impact") as Font;
+		fntInterstitial = Resources.Load ("fonts/Impact") as Font;
 
 		// Must run before iap_purchased is read below.
 		MY_IAP.Check();
@@ -187,8 +187,8 @@ public class werbung : MonoBehaviour
 	}
 
 	//////////////////////////////////////////////// Interstitials
-	private static Font ftnInterstitial;
-	private static UnityEngine.Rect rectInterstitial;
+	private static Font fntInterstitial;
+	private static Rect rectInterstitial;
 	private static Texture2D bmpInterstitial;
 	public static float timer_interstitial;
 	private static Texture2D bmpBG;
@@ -294,7 +294,7 @@ public class werbung : MonoBehaviour
 			// inherit them.
 			GUI.skin.label.alignment = TextAnchor.UpperRight;
 			GUI.skin.label.normal.textColor = Color.white;
-			GUI.skin.label.font = ftnInterstitial;
+			GUI.skin.label.font = fntInterstitial;
 			GUI.skin.label.fontSize = (int)(Screen.height * 0.02f);
 
 			// The value is truncated: 4.7 s left shows "4", and under 1 s nothing is shown.
