@@ -107,9 +107,7 @@ public class LANG : MonoBehaviour
 		lang_uebersetzung = new string[1000];
 
 		string datei = lang_pfad + "/in_game.txt";
-		string s = File.ReadAllText(datei);
-
-		string[] zeile = s.Split("\n"[0]);
+		string[] zeile = File.ReadAllText(datei).Split("\n"[0]);
 		for (int i = 0; i < zeile.Length; i++)
 		{
 			if( zeile[i].Length > 3)
