@@ -366,7 +366,7 @@ public class agui : MonoBehaviour
 
              if (t_element[i].typ == 99) fx.Draw_HG();
          } 
-     } // DRAW
+     } // DrawOverlay
 
     //--------------------------------------------------------------------------------
 
@@ -438,7 +438,7 @@ public class agui : MonoBehaviour
         if (ebene == 1)
         {
             TextAsset 	bindata = Resources.Load(gui_pfad + "/" + "_makro") as TextAsset;
-            if(bindata != null) txt = txt + bindata;
+            if(bindata != null) txt = txt + bindata.text;
         }
 
         string[] text_in_zeilen = txt.Split(new char[] { ("\n"[0]) });

@@ -38,7 +38,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text;
-		public override string ToString() { return text; }
 	}
 
 	public class Font : Object { }
