@@ -508,7 +508,7 @@ public class network : MonoBehaviour
 					quiz_main.t_frage[i] = f;
 				}
 				quiz_main.New_Game();
-				quiz_main.Start_Inivitation_Game();
+				quiz_main.Start_Invitation_Game();
 			}
 		}
 

@@ -3226,7 +3226,7 @@ public class quiz_main : MonoBehaviour
 		
 		agui.Init_GUI_Config ("_language", 1);
 
-		if(DEBUG_ON) Debug.Log("Aktive E:D Spiele: "+Get_Count_Inivitationspiele());
+		if(DEBUG_ON) Debug.Log("Aktive E:D Spiele: "+Get_Count_Invitationspiele());
 	}
 	
 	void Update_Sprache()
@@ -3236,7 +3236,7 @@ public class quiz_main : MonoBehaviour
 
 			if (utils.MausRect (agui.GetRect ("button_eng"))) 
 			{
-				if(Get_Count_Inivitationspiele() > 0)
+				if(Get_Count_Invitationspiele() > 0)
 				{
 					AMSG.Make (LANG._LOCA("lang_error_change_lang"), Color.red, 2.0f);
 				}
@@ -3251,7 +3251,7 @@ public class quiz_main : MonoBehaviour
 
 			if (utils.MausRect (agui.GetRect ("button_ger"))) 
 			{
-				if(Get_Count_Inivitationspiele() > 0)
+				if(Get_Count_Invitationspiele() > 0)
 				{
 					AMSG.Make (LANG._LOCA("lang_error_change_lang"), Color.red, 2.0f);
 				}
@@ -3779,9 +3779,9 @@ public class quiz_main : MonoBehaviour
 		instance.StartCoroutine (network.Send ("get_invitation_questions", "quiz_game.php?mode=get_questions&game_id="+game_id+"&game_typ="+game_typ+"&lang="+LANG.sel_language));
 	}
 	
-	public static void Start_Inivitation_Game()
+	public static void Start_Invitation_Game()
 	{
-		if(DEBUG_ON) Debug.Log("Start_Inivitation_Game() "+select_invitation_game);
+		if(DEBUG_ON) Debug.Log("Start_Invitation_Game() "+select_invitation_game);
 		int index = select_invitation_game;
 		
 		//werte erneut setzen wegen falscher host client ids fuer get spiele zum schnellen holen
@@ -5177,7 +5177,7 @@ public class quiz_main : MonoBehaviour
 		return false;
 	}
 
-	public static int Get_Count_Inivitationspiele()
+	public static int Get_Count_Invitationspiele()
 	{
 		int count = 0;
 		if (t_invitation_game == null)

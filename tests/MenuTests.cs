@@ -55,12 +55,12 @@ public class MenuTests : IDisposable
 		p.Tap("Settings");
 		p.Tap("OK");
 		Assert.Equal(1, p.Get("quiz_main", "info_invitation_aktionen"));
-		Assert.Equal(2, p.Call("quiz_main", "Get_Count_Inivitationspiele"));
+		Assert.Equal(2, p.Call("quiz_main", "Get_Count_Invitationspiele"));
 		Assert.Equal(3, ((Array)p.Get("quiz_main", "t_invitation_game")).Length);
 		Player q = new Player(server.Port);
 		q.Login("bobby1", "secret1");
 		Assert.Equal(0, q.Get("quiz_main", "info_invitation_aktionen"));
-		Assert.Equal(3, q.Call("quiz_main", "Get_Count_Inivitationspiele"));
+		Assert.Equal(3, q.Call("quiz_main", "Get_Count_Invitationspiele"));
 	}
 
 	[Fact]
