@@ -5229,25 +5229,25 @@ public class quiz_main : MonoBehaviour
 		
 		
 		//runde berechnen, wer schaut rein und in welcher Runde muss weiter gespielt werden
-		int game_play_runde = t_invitation_game [index].p1_akt_runde;
-		if (t_invitation_game [index].p2_akt_runde > game_play_runde) {
-			game_play_runde = t_invitation_game [index].p2_akt_runde;
+		int akt_game_runde = t_invitation_game [index].p1_akt_runde;
+		if (t_invitation_game [index].p2_akt_runde > akt_game_runde) {
+			akt_game_runde = t_invitation_game [index].p2_akt_runde;
 		}
 		
 		if (t_invitation_game [index].p1_akt_runde >= 1 && t_invitation_game [index].p1_akt_runde == t_invitation_game [index].p2_akt_runde) { //naechste runde
-			game_play_runde++;
-			if (game_play_runde > anz_runden)
-				game_play_runde = anz_runden;
+			akt_game_runde++;
+			if (akt_game_runde > anz_runden)
+				akt_game_runde = anz_runden;
 		}
 		
-		if (game_play_runde == 0)
-			game_play_runde = 1;
+		if (akt_game_runde == 0)
+			akt_game_runde = 1;
 		
 		if (DEBUG_ON) {
-			Debug.Log ("STATUS " + index + " akt_game_runde: " + game_play_runde + ": meine_runde: " + my_akt_runde + " meine_fragen: " + my_akt_frage + " max_fragen: " + (anz_runden * fragen_pro_runde) + " status: " + t_invitation_game [index].status);
+			Debug.Log ("STATUS " + index + " akt_game_runde: " + akt_game_runde + ": meine_runde: " + my_akt_runde + " meine_fragen: " + my_akt_frage + " max_fragen: " + (anz_runden * fragen_pro_runde) + " status: " + t_invitation_game [index].status);
 		}
 		
-		if (my_akt_frage < (game_play_runde * fragen_pro_runde) - 1) {
+		if (my_akt_frage < (akt_game_runde * fragen_pro_runde) - 1) {
 			t_invitation_game [index].my_mode = "go";
 			info_invitation_aktionen++;
 		}
