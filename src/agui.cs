@@ -432,7 +432,7 @@ public class agui : MonoBehaviour
             ACHAT.Reset();
         }
 
-        string ggruppe = string.Empty;
+        string gruppe = string.Empty;
         GUI_POS_Y = 0;
 
         if (ebene == 1)
@@ -538,7 +538,7 @@ public class agui : MonoBehaviour
                                 t_element[gui_index].border = new Rect(int.Parse(ww[7]) * scx + randx, int.Parse(ww[8]) * scy + randy, int.Parse(ww[9]) * scx, int.Parse(ww[10]) * scy);
                                 t_element[gui_index].typ = 100;
                                 t_element[gui_index].draw = true;
-                                t_element[gui_index].group = ggruppe;
+                                t_element[gui_index].group = gruppe;
                                 t_element[gui_index].selected = false;
                                 if(ARSS.RSS_OK)
                                 {
@@ -562,7 +562,7 @@ public class agui : MonoBehaviour
                                 t_element[gui_index].bmp1 = Load_Element(ww[6], gui_index, 1);
                                 t_element[gui_index].typ = 101;
                                 t_element[gui_index].draw = true;
-                                t_element[gui_index].group = ggruppe;
+                                t_element[gui_index].group = gruppe;
                                 t_element[gui_index].selected = false;
                                 break;
 
@@ -625,7 +625,7 @@ public class agui : MonoBehaviour
                         }
 
                         t_element[gui_index].draw = true;
-                        t_element[gui_index].group = ggruppe;
+                        t_element[gui_index].group = gruppe;
                         t_element[gui_index].selected = false;
                         break;
                     case "input":
@@ -654,7 +654,7 @@ public class agui : MonoBehaviour
                             t_element[gui_index].fnt = Resources.Load("fonts/" + ww[12]) as Font;
                         
                         t_element[gui_index].draw = true;
-                        t_element[gui_index].group = ggruppe;
+                        t_element[gui_index].group = gruppe;
                         t_element[gui_index].selected = false;
                         break;
                     case "img":
@@ -687,7 +687,7 @@ public class agui : MonoBehaviour
                         }
 
                         t_element[gui_index].draw = true;
-                        t_element[gui_index].group = ggruppe;
+                        t_element[gui_index].group = gruppe;
                         t_element[gui_index].selected = false;
                         break;
 
@@ -753,7 +753,7 @@ public class agui : MonoBehaviour
                         t_element[gui_index].border = new Rect(0, 0, 0, 0);
 
                         t_element[gui_index].draw = true;
-                        t_element[gui_index].group = ggruppe;
+                        t_element[gui_index].group = gruppe;
                         t_element[gui_index].selected = false;
                         break;
 
@@ -773,7 +773,7 @@ public class agui : MonoBehaviour
                         }
 
                         t_element[gui_index].draw = true;
-                        t_element[gui_index].group = ggruppe;
+                        t_element[gui_index].group = gruppe;
                         t_element[gui_index].selected = false;
                         break;
 
@@ -797,7 +797,7 @@ public class agui : MonoBehaviour
                         t_element[gui_index].text = ww[14];
 
                         t_element[gui_index].draw = true;
-                        t_element[gui_index].group = ggruppe;
+                        t_element[gui_index].group = gruppe;
                         t_element[gui_index].selected = false;
                         break;
 
@@ -862,7 +862,7 @@ public class agui : MonoBehaviour
                         }
 
                         t_element[gui_index].draw = true;
-                        t_element[gui_index].group = ggruppe;
+                        t_element[gui_index].group = gruppe;
                         t_element[gui_index].selected = false;
                         // Every scrollbox of a screen (not of an overlay, which would empty the
                         // screen's list under it) clears the shared lists in Clear_ScrollBox and
@@ -901,11 +901,11 @@ public class agui : MonoBehaviour
                     break;
 
                     case "begin":
-                        ggruppe = ww[1];
+                        gruppe = ww[1];
                         break;
 
                     case "end":
-                        ggruppe = string.Empty;
+                        gruppe = string.Empty;
                         break;
 
                     // A top-level "anim" command starts particle effects; "action,anim" is a frame
@@ -1986,11 +1986,11 @@ public class agui : MonoBehaviour
         }
         if (found >= 0)
         {
-            string ggr = t_element[found].group;
+            string gruppe = t_element[found].group;
             for (int x = 0; x < t_element.Length; x++)
             {
                 if (t_element[x] == null) continue;
-                if (t_element[x].group == ggr)
+                if (t_element[x].group == gruppe)
                 {
                     if (x != found) t_element[x].selected = false;
                 }
