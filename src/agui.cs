@@ -441,7 +441,7 @@ public class agui : MonoBehaviour
             if(bindata != null) txt = txt + bindata.text;
         }
 
-        string[] text_in_zeilen = txt.Split(new char[] { ("\n"[0]) });
+        string[] text_in_zeilen = txt.Split("\n"[0]);
 
             if(ebene == 1)
             {
@@ -453,8 +453,8 @@ public class agui : MonoBehaviour
                 // Every line takes a slot, including comments, group markers and unknown commands.
                 // Those slots keep an empty element with typ 0, which nothing draws.
                 gui_index++;
-                string[] ww = text_in_zeilen[zeile].Split(new char[] { (","[0]) });
-                string[] befehl_teile = ww[0].Split(new char[] { ("_"[0]) });
+                string[] ww = text_in_zeilen[zeile].Split(","[0]);
+                string[] befehl_teile = ww[0].Split("_"[0]);
 
                 if (text_in_zeilen[zeile].IndexOf("//") > 0) continue;
 
@@ -479,9 +479,7 @@ public class agui : MonoBehaviour
                 switch (befehl_teile[0])
                 {
                     case "screen":
-                        int rw = int.Parse(ww[1]);
-                        int rh = int.Parse(ww[2]);
-                        Set_App_Resolution(rw, rh);
+                        Set_App_Resolution(int.Parse(ww[1]), int.Parse(ww[2]));
                         break;
 
                     // Replaces the base size in the middle of the file. Only lines after this one
@@ -858,7 +856,7 @@ public class agui : MonoBehaviour
                         }
                         if (ww.Length > 8)
                         {
-                            t_element[gui_index].fntSize = ((int)(int.Parse(ww[8]) * scy));
+                            t_element[gui_index].fntSize = (int)(int.Parse(ww[8]) * scy);
                         }
 
                         t_element[gui_index].draw = true;
