@@ -1755,7 +1755,7 @@ public class agui : MonoBehaviour
             }
         }
 
-        // marketng
+        // marketing
         if (typ == 28 && quiz_main.t_marketing_wahl != null)
         {
             int z = quiz_main.t_marketing_wahl.Length;
@@ -2201,7 +2201,7 @@ public class agui : MonoBehaviour
     {
         if (quiz_main.my_platform == quiz_main.platform.windows || quiz_main.my_platform == quiz_main.platform.osx)
         {
-            Debug.Log("New App Resouktion: " + width + " x " + height);
+            Debug.Log("New App Resolution: " + width + " x " + height);
             Screen.SetResolution(width, height, false);          
         }
     }
