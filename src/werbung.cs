@@ -526,8 +526,7 @@ public class werbung : MonoBehaviour
 		{
 			if(teile[i].IndexOf(was) >= 0)
 			{
-				string[] unter = teile[i].Split("="[0]);
-				return unter[1];
+				return teile[i].Split("="[0])[1];
 			}
 		}
 		return back;
