@@ -105,17 +105,12 @@ public class utils : MonoBehaviour
 	}
 	public static string Get_Device()
 	{
-		string device = string.Empty;
-
-		device = "android";
-
-		return device;
+		return "android";
 	}
 
 	public static string GetIOS_Device()
 	{
-		string device = "iphone";
-		return device;
+		return "iphone";
 	}
 
 	/// <summary>
