@@ -78,20 +78,20 @@ public class DBLCLICK : MonoBehaviour
 	{
 		float sizeKORR = 6.4f;
 		string filePath = "file://" +  Application.persistentDataPath + "/ad.html";
-		float krz = Screen.width / 320f;
-		float re = 320 * krz;
-		float ho = Screen.width / sizeKORR;
+		float skala = Screen.width / 320f;
+		float breite = 320 * skala;
+		float hoehe = Screen.width / sizeKORR;
 		float xpos = 0;
 		float ypos = 0;
 		if( my_adPos == "bottom")
 		{
-			ypos = (Screen.height - ho);
+			ypos = (Screen.height - hoehe);
 		}
 		Debug.Log("filePath: " + filePath);
 		Debug.Log("screen.width: " + Screen.width);
-		EtceteraAndroid.inlineWebViewSetFrame( (int)xpos, (int)ypos , (int)re, (int)ho );
+		EtceteraAndroid.inlineWebViewSetFrame( (int)xpos, (int)ypos , (int)breite, (int)hoehe );
 		EtceteraAndroid.inlineWebViewSetUrl( filePath );
-		saveRect = new Rect(0, 0, (int)re, (int)ho);
+		saveRect = new Rect(0, 0, (int)breite, (int)hoehe);
 	}
 
 	public static void Make_WebView()
