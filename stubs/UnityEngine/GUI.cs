@@ -43,7 +43,7 @@ namespace UnityEngine
 	public class TouchScreenKeyboard
 	{
 		public string text;
-		/// <summary>True from the first Open on; it stays true until the next Open.</summary>
+		/// <summary>True from the first Open on: the stand-in never hides the keyboard.</summary>
 		public static bool visible;
 
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType type = TouchScreenKeyboardType.Default, bool autocorrection = true, bool multiline = false, bool secure = false, bool alert = false, string textPlaceholder = "")

@@ -9,7 +9,7 @@ public partial class QuizServer
 		public string code = string.Empty;
 	}
 
-	readonly Random codes = new Random();
+	readonly Random code_chance = new Random();
 
 	partial void Accounts(Request r, ref string answer)
 	{
@@ -38,7 +38,7 @@ public partial class QuizServer
 						answer = Reply("ok", 0);
 						break;
 					}
-					u.code = codes.Next(10000000, 100000000).ToString();
+					u.code = code_chance.Next(10000000, 100000000).ToString();
 					Out.WriteLine("MAIL to " + u.mail + ": your code is " + u.code);
 					answer = Reply("ok", 1);
 					break;
