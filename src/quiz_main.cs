@@ -100,8 +100,8 @@ public class quiz_main : MonoBehaviour
 	public static int game_play_runde = 0;
 	public static int info_invitation_aktionen = 0;
 	private static float einladung_update_timer;
-	private static string inivite_gegner_name = string.Empty;
-	private static int inivite_gegner_id = 0;
+	private static string invite_gegner_name = string.Empty;
+	private static int invite_gegner_id = 0;
 	private static string search_name;
 	public static string random_mode = string.Empty;
 
@@ -3605,14 +3605,14 @@ public class quiz_main : MonoBehaviour
 
 		if(my_gegner_name == string.Empty)
 		{
-			inivite_gegner_name = PlayerPrefs.GetString ("inivite_gegner_name", string.Empty);
+			invite_gegner_name = PlayerPrefs.GetString ("inivite_gegner_name", string.Empty);
 		}
 		else
 		{
-			inivite_gegner_name = my_gegner_name;
+			invite_gegner_name = my_gegner_name;
 		}
 
-		inivite_gegner_id = 0;
+		invite_gegner_id = 0;
 		
 		modus = 57;
 		game_typ = 2;
@@ -3643,15 +3643,15 @@ public class quiz_main : MonoBehaviour
 			{
 				if(DEBUG_ON) Debug.Log("Invite");
 				utils.Init_FX ();
-				PlayerPrefs.SetString("inivite_gegner_name", inivite_gegner_name);
+				PlayerPrefs.SetString("inivite_gegner_name", invite_gegner_name);
 				
-				if(inivite_gegner_name == input_login)
+				if(invite_gegner_name == input_login)
 				{
 					AMSG.Make(LANG._LOCA("lang_error_invite_myself"), Color.red, 2.0f);
 				}
 				else
 				{
-					StartCoroutine (network.Send ("start_invite_game", "quiz_game.php?mode=create_invite_game&host_id="+user_id+"&client_name="+inivite_gegner_name));
+					StartCoroutine (network.Send ("start_invite_game", "quiz_game.php?mode=create_invite_game&host_id="+user_id+"&client_name="+invite_gegner_name));
 				}
 			}
 			if (utils.MausRect (agui.GetRect ("button_cancel"))) 
@@ -3666,7 +3666,7 @@ public class quiz_main : MonoBehaviour
 	private void Draw_Einladung_Start_Menu()
 	{
 		agui.Draw ();
-		agui.SetText("button_name", inivite_gegner_name);
+		agui.SetText("button_name", invite_gegner_name);
 	}
 
 	//FRIEND LIST
