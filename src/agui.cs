@@ -933,7 +933,7 @@ public class agui : MonoBehaviour
 
     /// <summary>
     /// Removes all elements of one layer, for example to close an overlay. Their slots stay empty,
-    /// and gui_index is not reduced.
+    /// and gui_index moves back over the empty slots at the end of the table, so they are used again.
     /// </summary>
     public static void Destroy_Elemente(int ebene)
     {
