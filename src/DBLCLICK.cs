@@ -121,7 +121,7 @@ public class DBLCLICK : MonoBehaviour
 
 	static void Click_Action()
 	{
-		Debug.Log("Clck_Action()");
+		Debug.Log("Click_Action()");
 		EtceteraAndroid.inlineWebViewSetFrame( -10, -10, 1, 1);
 
 		Application.OpenURL("market://details?id=com.rendafen.mathequiz");

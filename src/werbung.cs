@@ -310,7 +310,7 @@ public class werbung : MonoBehaviour
 	private static Rect Make_FullScreen(Texture2D was)
 	{
 		Rect r = new Rect(0,0,0,0);
-		Debug.Log("Interstiatial: " + was.width + " x " + was.height);
+		Debug.Log("Interstitial: " + was.width + " x " + was.height);
 		float s = (float)was.width / was.height;
 		float neu_w = Screen.width;
 		float neu_h = neu_w / s;
