@@ -453,8 +453,8 @@ public class agui : MonoBehaviour
                 // Every line takes a slot, including comments, group markers and unknown commands.
                 // Those slots keep an empty element with typ 0, which nothing draws.
                 gui_index++;
-                string[] ww = text_in_zeilen[zeile].Split(","[0]);
-                string[] befehl_teile = ww[0].Split("_"[0]);
+                string[] teile = text_in_zeilen[zeile].Split(","[0]);
+                string[] befehl_teile = teile[0].Split("_"[0]);
 
                 if (text_in_zeilen[zeile].IndexOf("//") > 0) continue;
 
@@ -479,14 +479,14 @@ public class agui : MonoBehaviour
                 switch (befehl_teile[0])
                 {
                     case "screen":
-                        Set_App_Resolution(int.Parse(ww[1]), int.Parse(ww[2]));
+                        Set_App_Resolution(int.Parse(teile[1]), int.Parse(teile[2]));
                         break;
 
                     // Replaces the base size in the middle of the file. Only lines after this one
                     // use the new scale, so it has to come before any positioned element.
                     case "resolution":
-                        base_width = int.Parse(ww[1]);
-                        base_height = int.Parse(ww[2]);
+                        base_width = int.Parse(teile[1]);
+                        base_height = int.Parse(teile[2]);
                         scx = Screen.width / base_width;
                         scy = Screen.height / base_height;
                         randx = 0;
@@ -507,7 +507,7 @@ public class agui : MonoBehaviour
                     // down by the same amount. MOVE_Y takes a value in base pixels and scales it
                     // by scy.
                     case "GUI":
-                        switch (ww[1])
+                        switch (teile[1])
                         {
                             case "RESET":
                             GUI_POS_Y = 0;
@@ -522,18 +522,18 @@ public class agui : MonoBehaviour
                             break;
 
                         case "MOVE_Y":
-                            GUI_POS_Y = (int)(float.Parse(ww[2]) * scy);
+                            GUI_POS_Y = (int)(float.Parse(teile[2]) * scy);
                             break;
                         }
                         break;
 
                     case "action":
-                        switch (ww[1])
+                        switch (teile[1])
                         {
                             case "rss":
-                                t_element[gui_index].rect = new Rect(int.Parse(ww[2]) * scx + randx, int.Parse(ww[3]) * scy + randy + GUI_POS_Y, int.Parse(ww[4]) * scx, int.Parse(ww[5]) * scy);
-                                t_element[gui_index].bmp1 = Load_Element(ww[6], gui_index, 1);
-                                t_element[gui_index].border = new Rect(int.Parse(ww[7]) * scx + randx, int.Parse(ww[8]) * scy + randy, int.Parse(ww[9]) * scx, int.Parse(ww[10]) * scy);
+                                t_element[gui_index].rect = new Rect(int.Parse(teile[2]) * scx + randx, int.Parse(teile[3]) * scy + randy + GUI_POS_Y, int.Parse(teile[4]) * scx, int.Parse(teile[5]) * scy);
+                                t_element[gui_index].bmp1 = Load_Element(teile[6], gui_index, 1);
+                                t_element[gui_index].border = new Rect(int.Parse(teile[7]) * scx + randx, int.Parse(teile[8]) * scy + randy, int.Parse(teile[9]) * scx, int.Parse(teile[10]) * scy);
                                 t_element[gui_index].typ = 100;
                                 t_element[gui_index].draw = true;
                                 t_element[gui_index].group = gruppe;
@@ -556,8 +556,8 @@ public class agui : MonoBehaviour
                                     t_element[gui_index].draw = false;
                                     continue;
                                 }
-                                t_element[gui_index].rect = new Rect(int.Parse(ww[2]) * scx + randx, int.Parse(ww[3]) * scy + randy + GUI_POS_Y, int.Parse(ww[4]) * scx, int.Parse(ww[5]) * scy);
-                                t_element[gui_index].bmp1 = Load_Element(ww[6], gui_index, 1);
+                                t_element[gui_index].rect = new Rect(int.Parse(teile[2]) * scx + randx, int.Parse(teile[3]) * scy + randy + GUI_POS_Y, int.Parse(teile[4]) * scx, int.Parse(teile[5]) * scy);
+                                t_element[gui_index].bmp1 = Load_Element(teile[6], gui_index, 1);
                                 t_element[gui_index].typ = 101;
                                 t_element[gui_index].draw = true;
                                 t_element[gui_index].group = gruppe;
@@ -565,12 +565,12 @@ public class agui : MonoBehaviour
                                 break;
 
                             case "chat":
-                                Rect chat_rect = new Rect(int.Parse(ww[2]) * scx + randx, int.Parse(ww[3]) * scy + randy + GUI_POS_Y, int.Parse(ww[4]) * scx, int.Parse(ww[5]) * scy);
+                                Rect chat_rect = new Rect(int.Parse(teile[2]) * scx + randx, int.Parse(teile[3]) * scy + randy + GUI_POS_Y, int.Parse(teile[4]) * scx, int.Parse(teile[5]) * scy);
                                 ACHAT.Init_Chat(chat_rect);
                                 break;
 
                             case "ad":
-                                Rect ad_rect = new Rect(int.Parse(ww[2]) * scx + randx, int.Parse(ww[3]) * scy + randy + GUI_POS_Y, int.Parse(ww[4]) * scx, int.Parse(ww[5]) * scy);
+                                Rect ad_rect = new Rect(int.Parse(teile[2]) * scx + randx, int.Parse(teile[3]) * scy + randy + GUI_POS_Y, int.Parse(teile[4]) * scx, int.Parse(teile[5]) * scy);
                                 werbung.Init_Werbebanner(ad_rect);
                                 break;
 
@@ -578,9 +578,9 @@ public class agui : MonoBehaviour
                             // from 1 to the count given here, and Update advances them every 0.1
                             // seconds.
                             case "anim":
-                                t_element[gui_index].text = ww[2];
-                                t_element[gui_index].rect = new Rect(int.Parse(ww[3]) * scx + randx, int.Parse(ww[4]) * scy + randy + GUI_POS_Y, int.Parse(ww[5]) * scx, int.Parse(ww[6]) * scy);
-                                t_element[gui_index].frames = int.Parse(ww[7]);
+                                t_element[gui_index].text = teile[2];
+                                t_element[gui_index].rect = new Rect(int.Parse(teile[3]) * scx + randx, int.Parse(teile[4]) * scy + randy + GUI_POS_Y, int.Parse(teile[5]) * scx, int.Parse(teile[6]) * scy);
+                                t_element[gui_index].frames = int.Parse(teile[7]);
                                 t_element[gui_index].typ = 110;
                                 t_element[gui_index].cur_frame = 1;
                                 break;
@@ -588,37 +588,37 @@ public class agui : MonoBehaviour
                         break;
 
                     case "button":
-                        t_element[gui_index].id = ww[0];
+                        t_element[gui_index].id = teile[0];
                         t_element[gui_index].typ = 1;
-                        t_element[gui_index].rect = new Rect(int.Parse(ww[1]) * scx + randx, int.Parse(ww[2]) * scy + randy + GUI_POS_Y, int.Parse(ww[3]) * scx, int.Parse(ww[4]) * scy);
-                        t_element[gui_index].bmp1 = Load_Element(ww[5], gui_index, 1);
-                        t_element[gui_index].bmp2 = Load_Element(ww[5] + "_on", gui_index, 2);
+                        t_element[gui_index].rect = new Rect(int.Parse(teile[1]) * scx + randx, int.Parse(teile[2]) * scy + randy + GUI_POS_Y, int.Parse(teile[3]) * scx, int.Parse(teile[4]) * scy);
+                        t_element[gui_index].bmp1 = Load_Element(teile[5], gui_index, 1);
+                        t_element[gui_index].bmp2 = Load_Element(teile[5] + "_on", gui_index, 2);
                         t_element[gui_index].border = t_element[gui_index].rect;
 
                         // The four numbers after the image name are insets in base pixels: left,
                         // top, right, bottom. The text border is the rect shrunk by them. Example
                         // with scx = 2: rect x 100, width 300 and insets 10 and 5 give border x
                         // 120 and width 300 - (10 + 5) * 2 = 270.
-                        t_element[gui_index].border.x += int.Parse(ww[6]) * scx;
-                        t_element[gui_index].border.y += int.Parse(ww[7]) * scy;
-                        t_element[gui_index].border.width -= (int.Parse(ww[8]) * scx) + (int.Parse(ww[6]) * scx);
-                        t_element[gui_index].border.height -= (int.Parse(ww[9]) * scy) + (int.Parse(ww[7]) * scy);	
+                        t_element[gui_index].border.x += int.Parse(teile[6]) * scx;
+                        t_element[gui_index].border.y += int.Parse(teile[7]) * scy;
+                        t_element[gui_index].border.width -= (int.Parse(teile[8]) * scx) + (int.Parse(teile[6]) * scx);
+                        t_element[gui_index].border.height -= (int.Parse(teile[9]) * scy) + (int.Parse(teile[7]) * scy);	
 
-                        if (ww.Length > 10) 
+                        if (teile.Length > 10) 
                         {
-                            t_element[gui_index].col = HexToColor(ww[10]);
+                            t_element[gui_index].col = HexToColor(teile[10]);
                         }
-                        if (ww.Length > 11)
+                        if (teile.Length > 11)
                         {
-                            t_element[gui_index].fntSize = (int)(float.Parse(ww[11]) * scy);
+                            t_element[gui_index].fntSize = (int)(float.Parse(teile[11]) * scy);
                         }
-                        if (ww.Length > 12)
+                        if (teile.Length > 12)
                         {
-                            t_element[gui_index].fnt = Resources.Load("fonts/" + ww[12]) as Font;
+                            t_element[gui_index].fnt = Resources.Load("fonts/" + teile[12]) as Font;
                         }
-                        if (ww.Length > 13)
+                        if (teile.Length > 13)
                         {
-                            t_element[gui_index].text = LANG._LOCA(ww[13]);
+                            t_element[gui_index].text = LANG._LOCA(teile[13]);
                             t_element[gui_index].text = t_element[gui_index].text.Replace("#","\n");
                         }
 
@@ -627,46 +627,46 @@ public class agui : MonoBehaviour
                         t_element[gui_index].selected = false;
                         break;
                     case "input":
-                        t_element[gui_index].id = ww[0];
+                        t_element[gui_index].id = teile[0];
                         t_element[gui_index].typ = 2;
-                        t_element[gui_index].rect = new Rect(int.Parse(ww[1]) * scx + randx, int.Parse(ww[2]) * scy + randy, int.Parse(ww[3]) * scx, int.Parse(ww[4]) * scy);
-                        t_element[gui_index].bmp1 = Load_Element(ww[5], gui_index, 1);
+                        t_element[gui_index].rect = new Rect(int.Parse(teile[1]) * scx + randx, int.Parse(teile[2]) * scy + randy, int.Parse(teile[3]) * scx, int.Parse(teile[4]) * scy);
+                        t_element[gui_index].bmp1 = Load_Element(teile[5], gui_index, 1);
                         t_element[gui_index].border = new Rect(0, 0, 0, 0);
-                        if (ww.Length > 6)
+                        if (teile.Length > 6)
                         {
                             t_element[gui_index].border = t_element[gui_index].rect;
-                            t_element[gui_index].border.x += int.Parse(ww[6]) * scx;
-                            t_element[gui_index].border.y += int.Parse(ww[7]) * scy;
-                            t_element[gui_index].border.width -= (int.Parse(ww[8]) * scx) + (int.Parse(ww[6]) * scx);
-                            t_element[gui_index].border.height -= (int.Parse(ww[9]) * scy) + (int.Parse(ww[7]) * scy);	
+                            t_element[gui_index].border.x += int.Parse(teile[6]) * scx;
+                            t_element[gui_index].border.y += int.Parse(teile[7]) * scy;
+                            t_element[gui_index].border.width -= (int.Parse(teile[8]) * scx) + (int.Parse(teile[6]) * scx);
+                            t_element[gui_index].border.height -= (int.Parse(teile[9]) * scy) + (int.Parse(teile[7]) * scy);	
                         }
 
-                        if (ww.Length > 10)
+                        if (teile.Length > 10)
                         {
-                            t_element[gui_index].col = HexToColor(ww[10]);
+                            t_element[gui_index].col = HexToColor(teile[10]);
                         }
 
-                        if (ww.Length > 11)
-                            t_element[gui_index].fntSize = (int)(float.Parse(ww[11]) * scy);
-                        if (ww.Length > 12)
-                            t_element[gui_index].fnt = Resources.Load("fonts/" + ww[12]) as Font;
+                        if (teile.Length > 11)
+                            t_element[gui_index].fntSize = (int)(float.Parse(teile[11]) * scy);
+                        if (teile.Length > 12)
+                            t_element[gui_index].fnt = Resources.Load("fonts/" + teile[12]) as Font;
                         
                         t_element[gui_index].draw = true;
                         t_element[gui_index].group = gruppe;
                         t_element[gui_index].selected = false;
                         break;
                     case "img":
-                        t_element[gui_index].id = ww[0];
+                        t_element[gui_index].id = teile[0];
                         t_element[gui_index].typ = 3;
-                        t_element[gui_index].rect = new Rect(int.Parse(ww[1]) * scx + randx, int.Parse(ww[2]) * scy + randy + GUI_POS_Y, int.Parse(ww[3]) * scx, int.Parse(ww[4]) * scy);
-                        t_element[gui_index].bmp1 = Load_Element(ww[5], gui_index, 1);
+                        t_element[gui_index].rect = new Rect(int.Parse(teile[1]) * scx + randx, int.Parse(teile[2]) * scy + randy + GUI_POS_Y, int.Parse(teile[3]) * scx, int.Parse(teile[4]) * scy);
+                        t_element[gui_index].bmp1 = Load_Element(teile[5], gui_index, 1);
                         t_element[gui_index].border = new Rect(0, 0, 0, 0);
-                        if (ww.Length > 6)
+                        if (teile.Length > 6)
                         {
                             // SCALE_WIDTH_TOP ignores the given position and keeps only the aspect
                             // ratio of the given size. Example: 480x200 on a 1080-wide screen
                             // becomes 1080x450 at 0,0.
-                            if (ww[6] == "SCALE_WIDTH_TOP")
+                            if (teile[6] == "SCALE_WIDTH_TOP")
                             {
                                 float ratio = t_element[gui_index].rect.width / t_element[gui_index].rect.height;
                                 t_element[gui_index].rect.width = Screen.width;
@@ -677,10 +677,10 @@ public class agui : MonoBehaviour
                             else
                             {
                                 t_element[gui_index].border = t_element[gui_index].rect;
-                                t_element[gui_index].border.x += int.Parse(ww[6]) * scx;
-                                t_element[gui_index].border.y += int.Parse(ww[7]) * scy;
-                                t_element[gui_index].border.width -= (int.Parse(ww[8]) * scx) + (int.Parse(ww[6]) * scx);
-                                t_element[gui_index].border.height -= (int.Parse(ww[9]) * scy) + (int.Parse(ww[7]) * scy);	
+                                t_element[gui_index].border.x += int.Parse(teile[6]) * scx;
+                                t_element[gui_index].border.y += int.Parse(teile[7]) * scy;
+                                t_element[gui_index].border.width -= (int.Parse(teile[8]) * scx) + (int.Parse(teile[6]) * scx);
+                                t_element[gui_index].border.height -= (int.Parse(teile[9]) * scy) + (int.Parse(teile[7]) * scy);	
                             }
                         }
 
@@ -690,10 +690,10 @@ public class agui : MonoBehaviour
                         break;
 
                     case "background":
-                        t_element[gui_index].id = ww[0];
+                        t_element[gui_index].id = teile[0];
                         t_element[gui_index].typ = 4;
 
-                        t_element[gui_index].bmp1 = Load_Element(ww[1], gui_index, 1);
+                        t_element[gui_index].bmp1 = Load_Element(teile[1], gui_index, 1);
 
                         // A background covers the whole screen while keeping its aspect ratio:
                         // first it is fitted to the screen width, and if that leaves it shorter
@@ -701,9 +701,9 @@ public class agui : MonoBehaviour
                         // image (ratio 0.6) on a 1080x1920 screen gives a height of 1800, which is
                         // less than 1920, so it becomes 1152x1920. With "center", x is (1080 -
                         // 1152) / 2 = -36. Unknown alignment words leave the offset at 0.
-                        float bmp_ratio = float.Parse(ww[2]) / float.Parse(ww[3]);
-                        string hor = ww[4];
-                        string ver = ww[5];
+                        float bmp_ratio = float.Parse(teile[2]) / float.Parse(teile[3]);
+                        string hor = teile[4];
+                        string ver = teile[5];
                         float new_x = 0;
                         float new_y = 0;
                         float new_width = Screen.width;
@@ -756,17 +756,17 @@ public class agui : MonoBehaviour
                         break;
 
                     case "label":
-                        t_element[gui_index].id = ww[0];
+                        t_element[gui_index].id = teile[0];
                         t_element[gui_index].typ = 5;
-                        t_element[gui_index].rect = new Rect(int.Parse(ww[1]) * scx + randx, int.Parse(ww[2]) * scy + randy + GUI_POS_Y, int.Parse(ww[3]) * scx, int.Parse(ww[4]) * scy);
-                        t_element[gui_index].bmp1 = Load_Element(ww[5], gui_index, 1);
-                        t_element[gui_index].hor_pos = ww[6];
-                        t_element[gui_index].col = HexToColor(ww[7]);
-                        t_element[gui_index].fntSize = (int)(float.Parse(ww[8]) * scy);
-                        t_element[gui_index].fnt = Resources.Load("fonts/" + ww[9]) as Font;
-                        if (ww.Length > 10)
+                        t_element[gui_index].rect = new Rect(int.Parse(teile[1]) * scx + randx, int.Parse(teile[2]) * scy + randy + GUI_POS_Y, int.Parse(teile[3]) * scx, int.Parse(teile[4]) * scy);
+                        t_element[gui_index].bmp1 = Load_Element(teile[5], gui_index, 1);
+                        t_element[gui_index].hor_pos = teile[6];
+                        t_element[gui_index].col = HexToColor(teile[7]);
+                        t_element[gui_index].fntSize = (int)(float.Parse(teile[8]) * scy);
+                        t_element[gui_index].fnt = Resources.Load("fonts/" + teile[9]) as Font;
+                        if (teile.Length > 10)
                         {
-                            t_element[gui_index].text = LANG._LOCA(ww[10]);
+                            t_element[gui_index].text = LANG._LOCA(teile[10]);
                             t_element[gui_index].text = t_element[gui_index].text.Replace("#", "\n");
                         }
 
@@ -776,23 +776,23 @@ public class agui : MonoBehaviour
                         break;
 
                     case "text":
-                        t_element[gui_index].id = ww[0];
+                        t_element[gui_index].id = teile[0];
                         t_element[gui_index].typ = 6;
-                        t_element[gui_index].rect = new Rect(int.Parse(ww[1]) * scx + randx, int.Parse(ww[2]) * scy + randy + GUI_POS_Y, int.Parse(ww[3]) * scx, int.Parse(ww[4]) * scy);
-                        t_element[gui_index].bmp1 = Load_Element(ww[5], gui_index, 1);
+                        t_element[gui_index].rect = new Rect(int.Parse(teile[1]) * scx + randx, int.Parse(teile[2]) * scy + randy + GUI_POS_Y, int.Parse(teile[3]) * scx, int.Parse(teile[4]) * scy);
+                        t_element[gui_index].bmp1 = Load_Element(teile[5], gui_index, 1);
 
                         t_element[gui_index].border = t_element[gui_index].rect;
 
-                        t_element[gui_index].border.x += int.Parse(ww[6]) * scx;
-                        t_element[gui_index].border.y += int.Parse(ww[7]) * scy;
-                        t_element[gui_index].border.width -= (int.Parse(ww[8]) * scx) + (int.Parse(ww[6]) * scx);
-                        t_element[gui_index].border.height -= (int.Parse(ww[9]) * scy) + (int.Parse(ww[7]) * scy);	
+                        t_element[gui_index].border.x += int.Parse(teile[6]) * scx;
+                        t_element[gui_index].border.y += int.Parse(teile[7]) * scy;
+                        t_element[gui_index].border.width -= (int.Parse(teile[8]) * scx) + (int.Parse(teile[6]) * scx);
+                        t_element[gui_index].border.height -= (int.Parse(teile[9]) * scy) + (int.Parse(teile[7]) * scy);	
                         
-                        t_element[gui_index].hor_pos = ww[10];
-                        t_element[gui_index].col = HexToColor(ww[11]);
-                        t_element[gui_index].fntSize = (int)(float.Parse(ww[12]) * scy);
-                        t_element[gui_index].fnt = Resources.Load("fonts/" + ww[13]) as Font;
-                        t_element[gui_index].text = ww[14];
+                        t_element[gui_index].hor_pos = teile[10];
+                        t_element[gui_index].col = HexToColor(teile[11]);
+                        t_element[gui_index].fntSize = (int)(float.Parse(teile[12]) * scy);
+                        t_element[gui_index].fnt = Resources.Load("fonts/" + teile[13]) as Font;
+                        t_element[gui_index].text = teile[14];
 
                         t_element[gui_index].draw = true;
                         t_element[gui_index].group = gruppe;
@@ -800,8 +800,8 @@ public class agui : MonoBehaviour
                         break;
 
                     case "scrollbox":
-                        t_element[gui_index].id = ww[0];
-                        switch(ww[1])
+                        t_element[gui_index].id = teile[0];
+                        switch(teile[1])
                         {
                             case "highscore":
                                 t_element[gui_index].typ = 20;
@@ -843,20 +843,20 @@ public class agui : MonoBehaviour
                                 t_element[gui_index].typ = 29;
                             break;
                          }
-                        t_element[gui_index].rect = new Rect(int.Parse(ww[2]) * scx + randx, int.Parse(ww[3]) * scy + randy + GUI_POS_Y, int.Parse(ww[4]) * scx, int.Parse(ww[5]) * scy);
+                        t_element[gui_index].rect = new Rect(int.Parse(teile[2]) * scx + randx, int.Parse(teile[3]) * scy + randy + GUI_POS_Y, int.Parse(teile[4]) * scx, int.Parse(teile[5]) * scy);
                         t_element[gui_index].border = t_element[gui_index].rect;
                         // The text area excludes 80 base pixels on the right, presumably room for
                         // the scrollbar.
                         t_element[gui_index].border.width -= (80 * scx);
                         // h_zeile is kept in base pixels and scaled by scy only when drawing.
-                        t_element[gui_index].h_zeile = float.Parse(ww[6]);
-                        if (ww.Length > 7)
+                        t_element[gui_index].h_zeile = float.Parse(teile[6]);
+                        if (teile.Length > 7)
                         {
-                            t_element[gui_index].fnt = Resources.Load("fonts/" + ww[7]) as Font;
+                            t_element[gui_index].fnt = Resources.Load("fonts/" + teile[7]) as Font;
                         }
-                        if (ww.Length > 8)
+                        if (teile.Length > 8)
                         {
-                            t_element[gui_index].fntSize = (int)(int.Parse(ww[8]) * scy);
+                            t_element[gui_index].fntSize = (int)(int.Parse(teile[8]) * scy);
                         }
 
                         t_element[gui_index].draw = true;
@@ -870,9 +870,9 @@ public class agui : MonoBehaviour
                         break;
 
                     case "bgcolor":
-                        float rd = int.Parse(ww[1]);
-                        float gn = int.Parse(ww[2]);
-                        float bl = int.Parse(ww[3]);
+                        float rd = int.Parse(teile[1]);
+                        float gn = int.Parse(teile[2]);
+                        float bl = int.Parse(teile[3]);
                         if (quiz_main.DEBUG_ON) Debug.Log("BG RGB: " + rd + " " + gn + " " + bl);
                         // The values are expected in 0-255 and converted to the 0-1 range that
                         // Color uses.
@@ -880,26 +880,26 @@ public class agui : MonoBehaviour
                         break;
 
                     case "font":
-                        switch (ww[1])
+                        switch (teile[1])
                         {
                             case "text":
-                                my_font_label = Resources.Load("fonts/" + ww[2]) as Font;
+                                my_font_label = Resources.Load("fonts/" + teile[2]) as Font;
                                 break;
 
                             case "input":
-                                my_font_input = Resources.Load("fonts/" + ww[2]) as Font;
+                                my_font_input = Resources.Load("fonts/" + teile[2]) as Font;
                             break;
                         }
                     break;
 
                     case "fntcolor":
-                        t_element[gui_index].id = ww[0];
+                        t_element[gui_index].id = teile[0];
                         t_element[gui_index].typ = 10;
-                        t_element[gui_index].col = HexToColor(ww[1]);
+                        t_element[gui_index].col = HexToColor(teile[1]);
                     break;
 
                     case "begin":
-                        gruppe = ww[1];
+                        gruppe = teile[1];
                         break;
 
                     case "end":
@@ -911,8 +911,8 @@ public class agui : MonoBehaviour
                     case "anim":
                         t_element[gui_index].typ = 99;
                         int anz = 3;
-                        if (ww.Length > 2) anz = int.Parse(ww[2]);
-                        switch(ww[1])
+                        if (teile.Length > 2) anz = int.Parse(teile[2]);
+                        switch(teile[1])
                         {
                             case "wolken":
                                 fx.Init_Particle("wolke",anz,0);
@@ -1905,7 +1905,7 @@ public class agui : MonoBehaviour
         WWW www = new WWW(my_file);
         yield return www;
 
-        if (quiz_main.DEBUG_ON) Debug.Log("ww.text: " + www.text);
+        if (quiz_main.DEBUG_ON) Debug.Log("teile.text: " + www.text);
         if (www.error != null) Debug.Log("Load_Extern_Text() " + my_file + ": " + www.error);
         Make_GUI_Config(www.text,ebene);
     }
