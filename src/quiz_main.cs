@@ -849,12 +849,12 @@ public class quiz_main : MonoBehaviour
 		int save_depth = GUI.depth;
 		GUI.depth = -1;
 
-		float so = Screen.height*0.03f;
-		rectHGBlanko = new Rect(0, Screen.height-so, Screen.width, so);
+		float hoehe = Screen.height*0.03f;
+		rectHGBlanko = new Rect(0, Screen.height-hoehe, Screen.width, hoehe);
 		if(bmpHGBlanko != null) GUI.DrawTexture(rectHGBlanko, bmpHGBlanko);
 		GUI.skin.label.font = fntDialog;
 		GUI.skin.label.alignment = TextAnchor.MiddleCenter;
-		GUI.skin.label.fontSize = (int) (so*0.5f);
+		GUI.skin.label.fontSize = (int) (hoehe*0.5f);
 		GUI.skin.label.normal.textColor = Color.red;
 		GUI.Label (rectHGBlanko, agui.config_datei);
 
@@ -5264,15 +5264,15 @@ public class quiz_main : MonoBehaviour
 	{
 		if(DEBUG_ON) Debug.Log("Get_Score: "+was);
 		int score = 0;
-		string[] sa = was.Split(";"[0]);
-		for(int x=0; x<sa.Length; x++)
+		string[] werte = was.Split(";"[0]);
+		for(int x=0; x<werte.Length; x++)
 		{
-			if(sa[x] == string.Empty)
+			if(werte[x] == string.Empty)
 				continue;
 			
-			if(int.Parse(sa[x]) >= 0)
+			if(int.Parse(werte[x]) >= 0)
 			{
-				score = score + int.Parse(sa[x]);
+				score = score + int.Parse(werte[x]);
 			}
 		}
 		
@@ -5282,13 +5282,13 @@ public class quiz_main : MonoBehaviour
 	public static int Get_Correct(string was)
 	{
 		int correct = 0;
-		string[] sa = was.Split(";"[0]);
-		for(int x=0; x<sa.Length; x++)
+		string[] werte = was.Split(";"[0]);
+		for(int x=0; x<werte.Length; x++)
 		{
-			if(sa[x] == string.Empty)
+			if(werte[x] == string.Empty)
 				continue;
 			
-			if(int.Parse(sa[x]) > 0)
+			if(int.Parse(werte[x]) > 0)
 			{
 				correct++;
 			}
@@ -5309,14 +5309,14 @@ public class quiz_main : MonoBehaviour
 	{
 		//wie oft der wert nicht "-1" ist, da das das answer_string-encoding ist
 		int answered = 0;
-		string[] sa = was.Split(";"[0]);
-		for(int x=0; x<sa.Length; x++)
+		string[] werte = was.Split(";"[0]);
+		for(int x=0; x<werte.Length; x++)
 		{
-			if(sa[x] == string.Empty)
+			if(werte[x] == string.Empty)
 				continue;
 			
 			//0 ist falsch, -1 ist nie gespielt, falsch muss als beantwortete Frage gelten
-			if(int.Parse(sa[x]) >= 0)
+			if(int.Parse(werte[x]) >= 0)
 			{
 				answered++;
 			}
