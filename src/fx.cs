@@ -109,12 +109,12 @@ public class fx : MonoBehaviour
 	{
 		t_kombi = new List<c_kombi>();
 		float start = Time.time;
-		string[] t = ids.Split(";"[0]);
-		for (int i = 0; i < t.Length; i++)
+		string[] teile = ids.Split(";"[0]);
+		for (int i = 0; i < teile.Length; i++)
 		{
-			if (t[i].Length == 0) continue;
+			if (teile[i].Length == 0) continue;
 			c_kombi k = new c_kombi();
-			k.text = LANG._LOCA("lang_b_" + t[i]);
+			k.text = LANG._LOCA("lang_b_" + teile[i]);
 			k.start = start;
 			k.ende = start + kombi_zeit;
 			start = k.ende;

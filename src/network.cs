@@ -465,12 +465,12 @@ public class network : MonoBehaviour
 			if (Get_Data("ok=") == "1")
 			{
 				// Names and texts come escaped, so that they hold no '&' or '='.
-				string[] t = new string[int.Parse(Get_Data("anz="))];
-				for (int i = 0; i < t.Length; i++)
+				string[] zeilen = new string[int.Parse(Get_Data("anz="))];
+				for (int i = 0; i < zeilen.Length; i++)
 				{
-					t[i] = System.Uri.UnescapeDataString(Get_Data("name_" + i + "=")) + ": " + System.Uri.UnescapeDataString(Get_Data("text_" + i + "="));
+					zeilen[i] = System.Uri.UnescapeDataString(Get_Data("name_" + i + "=")) + ": " + System.Uri.UnescapeDataString(Get_Data("text_" + i + "="));
 				}
-				ACHAT.t_chat = t;
+				ACHAT.t_chat = zeilen;
 			}
 		}
 
@@ -496,14 +496,14 @@ public class network : MonoBehaviour
 				quiz_main.t_frage = new quiz_main.c_frage[int.Parse(Get_Data("count="))];
 				for (int i = 0; i < quiz_main.t_frage.Length; i++)
 				{
-					string[] t = Get_Data("frage" + i + "=").Split(';');
+					string[] teile = Get_Data("frage" + i + "=").Split(';');
 					quiz_main.c_frage f = new quiz_main.c_frage();
-					f.f = t[0];
-					f.a1 = t[1];
-					f.a2 = t[2];
-					f.a3 = t[3];
-					f.a4 = t[4];
-					f.spezial = t.Length > 5 ? t[5] : string.Empty;
+					f.f = teile[0];
+					f.a1 = teile[1];
+					f.a2 = teile[2];
+					f.a3 = teile[3];
+					f.a4 = teile[4];
+					f.spezial = teile.Length > 5 ? teile[5] : string.Empty;
 					quiz_main.t_frage[i] = f;
 				}
 				quiz_main.New_Game();
@@ -515,10 +515,10 @@ public class network : MonoBehaviour
 		if (modus == "send_answer" && quiz_main.game_typ == 2 && Get_Data("ok=") == "1")
 		{
 			bool host = Get_Data("file=") == "a1";
-			string[] t = Get_Data("answers=").Split(';');
-			for (int i = 0; i < t.Length; i++)
+			string[] antworten = Get_Data("answers=").Split(';');
+			for (int i = 0; i < antworten.Length; i++)
 			{
-				(host ? quiz_main.host_answer : quiz_main.client_answer)[i] = int.Parse(t[i]);
+				(host ? quiz_main.host_answer : quiz_main.client_answer)[i] = int.Parse(antworten[i]);
 			}
 			if (host) quiz_main.host_score = quiz_main.Get_Score(Get_Data("answers="));
 			else quiz_main.client_score = quiz_main.Get_Score(Get_Data("answers="));
