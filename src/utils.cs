@@ -119,7 +119,6 @@ public class utils : MonoBehaviour
 	/// </summary>
 	public static Rect Make_FullScreen(Texture2D was)
 	{
-		Rect r = new Rect(0,0,0,0);
 		float s = (float)was.width / was.height;
 		float neu_w = Screen.width;
 		float neu_h = neu_w / s;
@@ -131,8 +130,7 @@ public class utils : MonoBehaviour
 		Debug.Log("new: " + neu_w + " x " + neu_h + " sc: " + s);
 		float mpx = (Screen.width - neu_w) / 2;
 		float mpy = (Screen.height - neu_h) / 2;
-		r = new Rect(mpx, mpy, neu_w, neu_h);
-		return r;
+		return new Rect(mpx, mpy, neu_w, neu_h);
 	}
 
 	//////////////////////////////////////////////// fade

@@ -309,7 +309,6 @@ public class werbung : MonoBehaviour
 	/// </summary>
 	private static Rect Make_FullScreen(Texture2D was)
 	{
-		Rect r = new Rect(0,0,0,0);
 		Debug.Log("Interstitial: " + was.width + " x " + was.height);
 		float s = (float)was.width / was.height;
 		float neu_w = Screen.width;
@@ -322,8 +321,7 @@ public class werbung : MonoBehaviour
 		Debug.Log("new: " + neu_w + " x " + neu_h + " sc: " + s);
 		float mpx = (Screen.width - neu_w) / 2;
 		float mpy = (Screen.height - neu_h) / 2;
-		r = new Rect(mpx, mpy, neu_w, neu_h);
-		return r;
+		return new Rect(mpx, mpy, neu_w, neu_h);
 	}
 
 	//////////////////////////////////////////////// Banner
