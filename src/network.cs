@@ -256,7 +256,7 @@ public class network : MonoBehaviour
 		{
 			if (Get_Data("ok=") == "1")
 			{
-				quiz_main.my_avatar.String = Get_Data("avatar_string=");
+				quiz_main.my_avatar.avatar_string = Get_Data("avatar_string=");
 				quiz_main.my_avatar.Make(0);
 			}
 		}
@@ -632,7 +632,7 @@ public class network : MonoBehaviour
 	{
 		quiz_main.c_avatar a = new quiz_main.c_avatar();
 		a.Init();
-		a.String = avatar_string;
+		a.avatar_string = avatar_string;
 		a.modus = avatar_modus == "1" ? 1 : 0;
 		a.photo_url = photo_url;
 		a.Make();

@@ -3808,7 +3808,7 @@ public class quiz_main : MonoBehaviour
 		host_avatar_string =  t_invitation_game[index].p1_avatar_string;
 		host_avatar_modus =  t_invitation_game[index].p1_avatar_modus;
 		host_avatar_photo =  t_invitation_game[index].p1_avatar_photo;
-		host_avatar.String = host_avatar_string;
+		host_avatar.avatar_string = host_avatar_string;
 		host_avatar.modus = host_avatar_modus;
 		host_avatar.photo_url = host_avatar_photo;
 		host_avatar.Make(1);
@@ -3817,7 +3817,7 @@ public class quiz_main : MonoBehaviour
 		client_avatar_string =  t_invitation_game[index].p2_avatar_string;
 		client_avatar_modus =  t_invitation_game[index].p2_avatar_modus;
 		client_avatar_photo =  t_invitation_game[index].p2_avatar_photo;
-		client_avatar.String = client_avatar_string;
+		client_avatar.avatar_string = client_avatar_string;
 		client_avatar.modus = client_avatar_modus;
 		client_avatar.photo_url = client_avatar_photo;
 		client_avatar.Make(2);
@@ -4044,13 +4044,13 @@ public class quiz_main : MonoBehaviour
 
 		//Avatares
 		host_avatar = new c_avatar ();
-		host_avatar.String =  host_avatar_string;
+		host_avatar.avatar_string =  host_avatar_string;
 		host_avatar.modus = host_avatar_modus;
 		host_avatar.photo_url =  host_avatar_photo;
 		host_avatar.Make(1);
 
 		client_avatar = new c_avatar ();
-		client_avatar.String =  client_avatar_string;
+		client_avatar.avatar_string =  client_avatar_string;
 		client_avatar.modus = client_avatar_modus;
 		client_avatar.photo_url =  client_avatar_photo;
 		client_avatar.Make(2);
@@ -5360,7 +5360,7 @@ public class quiz_main : MonoBehaviour
 		public int maxNose;
 		public int aktNose;
 		public Rect rectAvatar;
-		public string String = string.Empty;
+		public string avatar_string = string.Empty;
         public Texture2D photo;
         public string photo_url = string.Empty;
 
@@ -5388,40 +5388,40 @@ public class quiz_main : MonoBehaviour
 		}
 		public void Make(int wo = -1)
 		{
-			if(String.Length >= 10)
+			if(avatar_string.Length >= 10)
 			{
 				for(int x=1; x<=9; x++)
 				{
 					int z = (x-1)*2;
-					if(z<String.Length)
+					if(z<avatar_string.Length)
 					{
 						switch (x) {
 						case 1:
-							aktEars = int.Parse(String.Substring(z, 2));
+							aktEars = int.Parse(avatar_string.Substring(z, 2));
 							break;
 						case 2:
-							aktEyes = int.Parse(String.Substring(z, 2));
+							aktEyes = int.Parse(avatar_string.Substring(z, 2));
 							break;
 						case 3:
-							aktGlasses = int.Parse(String.Substring(z, 2));
+							aktGlasses = int.Parse(avatar_string.Substring(z, 2));
 							break;
 						case 4:
-							aktHair = int.Parse(String.Substring(z, 2));
+							aktHair = int.Parse(avatar_string.Substring(z, 2));
 							break;
 						case 5:
-							aktHat = int.Parse(String.Substring(z, 2));
+							aktHat = int.Parse(avatar_string.Substring(z, 2));
 							break;
 						case 6:
-							aktHead = int.Parse(String.Substring(z, 2));
+							aktHead = int.Parse(avatar_string.Substring(z, 2));
 							break;
 						case 7:
-							aktMoustache = int.Parse(String.Substring(z, 2));
+							aktMoustache = int.Parse(avatar_string.Substring(z, 2));
 							break;
 						case 8:
-							aktMouth = int.Parse(String.Substring(z, 2));
+							aktMouth = int.Parse(avatar_string.Substring(z, 2));
 							break;
 						case 9:
-							aktNose = int.Parse(String.Substring(z, 2));
+							aktNose = int.Parse(avatar_string.Substring(z, 2));
 							break;
 						}
 					}
@@ -5505,7 +5505,7 @@ public class quiz_main : MonoBehaviour
 			my_str += aktMoustache.ToString ("00");
 			my_str += aktMouth.ToString ("00");
 			my_str += aktNose.ToString ("00");
-			String = my_str;
+			avatar_string = my_str;
 		}
 
 		public void Draw()

@@ -39,17 +39,17 @@ public class AvatarTests : IDisposable
 		Assert.Equal(1, My(p, "aktHead"));
 
 		p.Tap("Random");
-		string saved = (string)My(p, "String");
+		string saved = (string)My(p, "avatar_string");
 		p.Tap("OK");
 		Assert.Contains("Your avatar has been saved.", p.Screen());
 		p.Tap("Avatar");
-		Assert.Equal(saved, My(p, "String"));
+		Assert.Equal(saved, My(p, "avatar_string"));
 		Assert.Contains("image avatar/head-" + int.Parse(saved.Substring(10, 2)) + " 140,90,200,200", p.Screen());
 
 		p.Tap("Random");
 		p.Tap("Cancel");
 		p.Tap("Avatar");
-		Assert.Equal(saved, My(p, "String"));
+		Assert.Equal(saved, My(p, "avatar_string"));
 		Assert.Empty(p.Errors);
 	}
 
@@ -107,11 +107,11 @@ public class AvatarTests : IDisposable
 		a.aktMouth = 10;
 		a.aktNose = 9;
 		a.Make_String();
-		Assert.Equal("001300001215001009", a.String);
+		Assert.Equal("001300001215001009", a.avatar_string);
 
 		quiz_main.c_avatar b = new quiz_main.c_avatar();
 		b.Init();
-		b.String = a.String;
+		b.avatar_string = a.avatar_string;
 		b.Make();
 		Assert.Equal(new[] { 0, 13, 0, 0, 12, 15, 0, 10, 9 }, new[] { b.aktEars, b.aktEyes, b.aktGlasses, b.aktHair, b.aktHat, b.aktHead, b.aktMoustache, b.aktMouth, b.aktNose });
 
