@@ -1561,11 +1561,11 @@ public class quiz_main : MonoBehaviour
 		
 		for(int x=0; x<was.Length; x++)
 		{
-			string sein = was.Substring(x, 1);
+			string zeichen = was.Substring(x, 1);
 			bool gefunden = false;
 			for(int k=0; k<korrekt.Length; k++)
 			{
-				if(korrekt.Substring(k, 1) == sein)
+				if(korrekt.Substring(k, 1) == zeichen)
 				{
 					gefunden = true;
 					break;
