@@ -1110,7 +1110,7 @@ public class agui : MonoBehaviour
     /// <summary>
     /// Draws one scrollable list inside the element's rect, using GUILayout. Column widths are
     /// percentages of the rect width. Row height h is h_zeile scaled by scy, and the font falls
-    /// back to half the row height unless the layout gave one. g adds up the content height so that
+    /// back to half the row height unless the layout gave one. inhalt_hoehe adds up the content height so that
     /// touch scrolling and the thumb image can tell whether the content overflows.
     /// </summary>
     private static void Draw_ScrollBox(int index)
@@ -1163,7 +1163,7 @@ public class agui : MonoBehaviour
 
         t_element[index].scrollPosition = GUILayout.BeginScrollView(t_element[index].scrollPosition, false, true);
 
-        int g = 0;
+        int inhalt_hoehe = 0;
 
         //-------------
 
@@ -1182,7 +1182,7 @@ public class agui : MonoBehaviour
                 for (int i = 0; i < z; i++)
                 {
                     if (quiz_main.t_hs == null) continue;
-                    g = g + h;
+                    inhalt_hoehe = inhalt_hoehe + h;
                     GUI.skin.box.normal.background = null;
                     GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                     {
@@ -1237,7 +1237,7 @@ public class agui : MonoBehaviour
                 for (int i = 0; i < z; i++)
                 {
                     if (quiz_main.t_hs == null) continue;
-                    g = g + h;
+                    inhalt_hoehe = inhalt_hoehe + h;
                     GUI.skin.box.normal.background = null;
                     GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                     {
@@ -1277,7 +1277,7 @@ public class agui : MonoBehaviour
                 if (quiz_main.t_invitation_game[j].zeigen == false) continue;
                 if (quiz_main.t_invitation_game[j].delete == 2) continue; // Delete von Anderem Spiel
 
-                g = g + h;
+                inhalt_hoehe = inhalt_hoehe + h;
                 GUI.skin.box.normal.background = null;
                 GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                 {
@@ -1352,7 +1352,7 @@ public class agui : MonoBehaviour
 
             for (int i = 0; i < z; i++)
             {
-                g = g + h;
+                inhalt_hoehe = inhalt_hoehe + h;
                 GUI.skin.box.normal.background = null;
                 GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                 {
@@ -1401,7 +1401,7 @@ public class agui : MonoBehaviour
 
             for (int i = 0; i < z; i++)
             {
-                g = g + h;
+                inhalt_hoehe = inhalt_hoehe + h;
                 GUI.skin.box.normal.background = null;
                 GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                 {
@@ -1446,7 +1446,7 @@ public class agui : MonoBehaviour
 
             for (int i = 0; i < z; i++)
             {
-                g = g + h;
+                inhalt_hoehe = inhalt_hoehe + h;
                 GUI.skin.box.normal.background = null;
                 GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                 {
@@ -1520,7 +1520,7 @@ public class agui : MonoBehaviour
                 // hides the friend locally.
                 if (quiz_main.t_friend[i].delete == 2) continue;
 
-                g = g + h;
+                inhalt_hoehe = inhalt_hoehe + h;
                 GUI.skin.box.normal.background = null;
                 GUILayout.BeginHorizontal("box", GUILayout.Height(h));
                 {
@@ -1588,7 +1588,7 @@ public class agui : MonoBehaviour
             for (int i = 0; i < z; i++)
             {
                 
-                g = g + h;
+                inhalt_hoehe = inhalt_hoehe + h;
                 GUI.skin.box.normal.background = null;
                 GUILayout.BeginHorizontal("box");
                 {
@@ -1615,10 +1615,10 @@ public class agui : MonoBehaviour
             int x0 = (int)((t_element[index].rect.width * 70f) / 100);
             int x1 = (int)((t_element[index].rect.width * 24f) / 100);
 
-            // The avatar row is a third of the box height, and g counts it once before the loop.
+            // The avatar row is a third of the box height, and inhalt_hoehe counts it once before the loop.
             int h2 = (int)(t_element[index].rect.height / 3);
 
-            g = g + h2;
+            inhalt_hoehe = inhalt_hoehe + h2;
 
             for (int i = 0; i < z; i++)
             {
@@ -1641,7 +1641,7 @@ public class agui : MonoBehaviour
                 }
                 else
                 {
-                    g = g + h;
+                    inhalt_hoehe = inhalt_hoehe + h;
                     if (quiz_main.t_stat[i].info == "*balken*")
                     {
                         // wert is a percentage from 0 to 100. Example: 70 in a 400-wide box gives
@@ -1763,12 +1763,12 @@ public class agui : MonoBehaviour
             int x0 = (int)((t_element[index].rect.width * 95f) / 100);
             int h2 = (int)(t_element[index].rect.height / 3);
 
-            g = g + h2;
+            inhalt_hoehe = inhalt_hoehe + h2;
 
             for (int i = 0; i < z; i++)
             {
                 if (quiz_main.t_marketing_wahl[i].text == string.Empty) continue;
-                g = g + h;
+                inhalt_hoehe = inhalt_hoehe + h;
                 GUI.skin.box.normal.background = null;
                 GUILayout.BeginHorizontal("box");
                 {
@@ -1802,11 +1802,11 @@ public class agui : MonoBehaviour
 
             int h2 = (int)(t_element[index].rect.height / 3);
 
-            g = g + h2;
+            inhalt_hoehe = inhalt_hoehe + h2;
 
             for (int i = 0; i < z; i++)
             {
-                g = g + h;
+                inhalt_hoehe = inhalt_hoehe + h;
                 GUI.skin.box.normal.background = null;
                 GUILayout.BeginHorizontal("box");
                 {
@@ -1862,10 +1862,10 @@ public class agui : MonoBehaviour
             }
         }
 
-        t_element[index].h_scroll = g;
+        t_element[index].h_scroll = inhalt_hoehe;
 
         // The slider image only shows when the rows are taller than the box.
-        if (g < t_element[index].rect.height)
+        if (inhalt_hoehe < t_element[index].rect.height)
         {
             GUI.skin.verticalScrollbarThumb.normal.background = null;
         }
